@@ -1,0 +1,10 @@
+namespace Configurator.Configuration.FormElements
+{
+    public enum SourceNodeType
+    {
+        /// <summary>
+        /// Bound source is a requisite or a table.
+        /// </summary>
+        Requisite, Table
+    }
+}

@@ -1,0 +1,52 @@
+namespace Configurator.UI.Forms
+{
+    partial class GlobalModuleEditorForm
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GlobalModuleEditorForm));
+            this.SuspendLayout();
+            // 
+            // GlobalModuleEditorForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(734, 612);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Image = global::Configurator.Properties.Resources.GlobalModule;
+            this.Name = "GlobalModuleEditorForm";
+            this.Text = "Global module";
+            this.Activated += new System.EventHandler(this.GlobalModuleEditorForm_Activated);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GlobalModuleEditorForm_FormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.GlobalModuleEditorForm_FormClosed);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

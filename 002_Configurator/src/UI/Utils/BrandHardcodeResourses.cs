@@ -1,0 +1,10 @@
+using System.Windows;
+
+using Configurator.Configuration;
+
+namespace Configurator.UI.Utils
+{
+    partial class BrandHardcodeResourses
+    {
+    }
+}

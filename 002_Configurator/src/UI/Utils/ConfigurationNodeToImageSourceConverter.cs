@@ -1,0 +1,50 @@
+using System;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Media.Imaging;
+
+using Configurator.Configuration;
+
+namespace Configurator.UI.Utils
+{
+    /// <summary>
+    /// Maps a configuration node to its tree icon. The order of checks matters: CodeRequisite and
+    /// NameRequisite are tested before Requisite, so they keep the special icon even if they derive
+    /// from Requisite.
+    /// </summary>
+    class ConfigurationNodeToImageSourceConverter : IValueConverter
+    {
+        #region IValueConverter Members
+
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (value is CodeRequisite || value is NameRequisite)
+            {
+                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/SpecialRequisite.png", UriKind.RelativeOrAbsolute));
+
+                return source;
+            }
+            else if (value is Requisite)
+            {
+                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Requisite.png", UriKind.RelativeOrAbsolute));
+
+                return source;
+            }
+            else if (value is CatalogGrouping)
+            {
+                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Grouping.png", UriKind.RelativeOrAbsolute));
+
+                return source;
+            }
+            // Any other node type gets no icon, so the bound image stays empty.
+            return null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // One-way binding only; icons are never mapped back to nodes.
+            throw new NotSupportedException();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Net;
+using System.Reflection;
+using System.IO;
+using System.Text;
+
+namespace Configurator.Utils
+{
+    /// <summary>
+    /// Posts a bug report as a form to a fixed address and reports the outcome through Success or
+    /// Error instead of return values or exceptions.
+    /// </summary>
+    internal class BugReporter
+    {
+        private static readonly string _bugReportUrl = "http://reports.example/confreport.php";
+
+        /// <summary>
+        /// Occurs when send is sucseed
+        /// </summary>
+        public event EventHandler<EventArgs> Success;
+
+        /// <summary>
+        /// Occurs when error occured
+        /// </summary>
+        public event EventHandler<ErrorEventArgs> Error;
+
+        /// <summary>
+        /// Raises Error event
+        /// </summary>
+        /// <param name="e">ErrorEventArgs</param>
+        protected virtual void OnError(ErrorEventArgs e)
+        {
+            if (Error != null)
+                Error(this, e);
+        }
+        /// <summary>
+        /// Raises Success event
+        /// </summary>
+        protected virtual void OnSuccess()
+        {
+            if (Success != null)
+                Success(this, EventArgs.Empty);
+        }
+
+        public void Send(string name, string email, string message, string errorData = null)
+        {
+            WebRequest req = WebRequest.Create(_bugReportUrl);
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded";
+
+            // Only '&' is escaped, so '=', '+' and '%' in the values are sent as they are; null
+            // name, email or message throws NullReferenceException before anything is sent.
+            byte[] args = Encoding.UTF8.GetBytes("name=" + name.Replace("&", "%26")
+                                    + "&email=" + email.Replace("&", "%26")
+                                    + "&msg=" + message.Replace("&", "%26")
+                                    + "&errorData=" + (("Configurator Version: " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "\r\n" + (!String.IsNullOrEmpty(errorData) ? errorData : ""))).Replace("&", "%26"));
+
+            // Must be the byte count of the UTF-8 body, not the string length.
+            req.ContentLength = args.Length;
+
+            try
+            {
+                Stream reqStream = req.GetRequestStream();
+
+                reqStream.Write(args, 0, args.Length);
+
+                reqStream.Close();
+            }
+            catch (Exception ex)
+            {
+                OnError(new ErrorEventArgs { ErrorText = "Exception while getting request stream", Exception = ex });
+                
+                return;
+            }
+
+
+            string response = null;
+
+            try
+            {
+                // The request is sent by GetResponse; HTTP error statuses throw and take the
+                // catch.
+                response = new StreamReader(req.GetResponse().GetResponseStream()).ReadToEnd();
+            }
+            catch (Exception ex)
+            {
+                OnError(new ErrorEventArgs { ErrorText = "Exception while processing responce", Exception = ex });
+
+                return;
+            }
+
+            // Success needs a body of exactly "OK"; any other text is passed as the error text,
+            // with no exception.
+            if (response == "OK")
+                OnSuccess();
+            else
+                OnError(new ErrorEventArgs { ErrorText = response });
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Configurator.Utils
+{
+	/// <summary>
+	/// How a form background is filled.
+	/// </summary>
+	public enum FormFillType
+	{
+		Color,
+		Picture,
+		Pattern
+	}
+}

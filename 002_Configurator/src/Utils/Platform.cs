@@ -1,0 +1,11 @@
+namespace Configurator.Utils
+{
+	/// <summary>
+	/// Target platforms for the built application.
+	/// </summary>
+	public enum Platform
+	{
+		WinMobile,
+		Android
+	}
+}

@@ -1,0 +1,7 @@
+namespace Configurator.Utils
+{
+	/// <summary>
+	/// Receives progress updates during a long operation.
+	/// </summary>
+	public delegate void ProgressCallbackMethod(OperationProgressState state);
+}

@@ -1,0 +1,11 @@
+namespace Configurator.Utils
+{
+	/// <summary>
+	/// The language for language keywords.
+	/// </summary>
+	public enum SyntaxLanguage
+	{
+		Russian,
+		English
+	}
+}
