@@ -103,7 +103,8 @@ namespace Compilation
             string paramString              = GetParamString(script.SourceFileName, script.BinFileName, paramsCompilation);
 
 
-            ProcessStartInfo startInfo  = new ProcessStartInfo(CompilerFileName, paramString);
+            // The file name goes over unquoted; only the arguments form a command line.
+            ProcessStartInfo startInfo  = new ProcessStartInfo(CommandLine.TrimQuotes(CompilerFileName), paramString);
             startInfo.UseShellExecute        = false;
             startInfo.RedirectStandardOutput = true;
             startInfo.CreateNoWindow         = true;

@@ -20,7 +20,7 @@ namespace L9Analysis
         {
             get
             {
-                // Every kind other than SingleOperator, including Slash and Enddo, reports
+                // Every kind other than SingleOperator, including Slash and Keyword (do ... enddo), reports
                 // ManyOperators.
                 if (_blockKind == CycleBlockKind.SingleOperator)
                     return OperatorsBlockLength.SingleOperator;
@@ -33,7 +33,7 @@ namespace L9Analysis
         {
             if (_blockKind == CycleBlockKind.Slash)
                 return construction is BackslashConstruction;
-            else if (_blockKind == CycleBlockKind.Enddo)
+            else if (_blockKind == CycleBlockKind.Keyword)
                 return construction is EndCycleConstruction;
             // A SingleOperator loop is not ended by any construction, so this returns false for
             // it.

@@ -10,6 +10,10 @@ namespace L9Analysis {
 		NoOperators,
 		SingleOperator,
 		ManyOperators,
+		/// <summary>
+		/// The block runs to the end of the document.
+		/// </summary>
+		AllDocument,
 	}
 
 	/// <summary>

@@ -4096,8 +4096,7 @@ public class L9Lexer : Lexer {
     {
     	this.dfa1 = new DFA1(this);
     	this.dfa44 = new DFA44(this);
-    	this.dfa53 = new DFA53(this);
-        this.dfa53.specialStateTransitionHandler = new DFA.SpecialStateTransitionHandler(DFA53_SpecialStateTransition);
+    	this.dfa53 = new DFA53(this, DFA53_SpecialStateTransition);
     }
 
     const string DFA1_eotS =
@@ -4133,7 +4132,7 @@ public class L9Lexer : Lexer {
     static readonly char[] DFA1_max = DFA.UnpackEncodedStringToUnsignedChars(DFA1_maxS);
     static readonly short[] DFA1_accept = DFA.UnpackEncodedString(DFA1_acceptS);
     static readonly short[] DFA1_special = DFA.UnpackEncodedString(DFA1_specialS);
-    static readonly short[][] DFA1_transition = DFA.UnpackEncodedStringArray(DFA1_transitionS);
+    static readonly short[][] DFA1_transition = System.Array.ConvertAll(DFA1_transitionS, DFA.UnpackEncodedString);
     
     protected class DFA1 : DFA
     {
@@ -4184,7 +4183,7 @@ public class L9Lexer : Lexer {
     static readonly char[] DFA44_max = DFA.UnpackEncodedStringToUnsignedChars(DFA44_maxS);
     static readonly short[] DFA44_accept = DFA.UnpackEncodedString(DFA44_acceptS);
     static readonly short[] DFA44_special = DFA.UnpackEncodedString(DFA44_specialS);
-    static readonly short[][] DFA44_transition = DFA.UnpackEncodedStringArray(DFA44_transitionS);
+    static readonly short[][] DFA44_transition = System.Array.ConvertAll(DFA44_transitionS, DFA.UnpackEncodedString);
     
     protected class DFA44 : DFA
     {
@@ -4671,11 +4670,12 @@ public class L9Lexer : Lexer {
     static readonly char[] DFA53_max = DFA.UnpackEncodedStringToUnsignedChars(DFA53_maxS);
     static readonly short[] DFA53_accept = DFA.UnpackEncodedString(DFA53_acceptS);
     static readonly short[] DFA53_special = DFA.UnpackEncodedString(DFA53_specialS);
-    static readonly short[][] DFA53_transition = DFA.UnpackEncodedStringArray(DFA53_transitionS);
+    static readonly short[][] DFA53_transition = System.Array.ConvertAll(DFA53_transitionS, DFA.UnpackEncodedString);
     
     protected class DFA53 : DFA
     {
-        public DFA53(BaseRecognizer recognizer)
+        public DFA53(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+            : base(specialStateTransition)
         {
             this.recognizer = recognizer;
             this.decisionNumber = 53;

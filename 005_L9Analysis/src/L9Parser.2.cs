@@ -19,7 +19,7 @@ namespace L9Analysis
 		{
 			NewObject c = null;
 
-			int newObject_StartIndex = input.Index();
+			int newObject_StartIndex = input.Index;
 
 			IList<IExpression> l = null;
 			IList<IExpression> e = null;
@@ -88,13 +88,13 @@ namespace L9Analysis
 							// Each PushFollow is paired with this decrement. The decrement runs
 							// before the failure check, so the follow stack stays balanced on
 							// early return too.
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							IToken char_literal13 =
 								(IToken)Match(input, 120, FOLLOW_120_in_newObject429); if (state.failed) return c;
 							PushFollow(FOLLOW_parameters_in_newObject431);
 							l = parameters();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							IToken char_literal14 =
 								(IToken)Match(input, 121, FOLLOW_121_in_newObject435); if (state.failed) return c;
@@ -118,7 +118,7 @@ namespace L9Analysis
 								(IToken)Match(input, 120, FOLLOW_120_in_newObject446); if (state.failed) return c;
 							PushFollow(FOLLOW_parameters_in_newObject448);
 							e = parameters();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							IToken char_literal17 =
 								(IToken)Match(input, 121, FOLLOW_121_in_newObject452); if (state.failed) return c;
@@ -138,7 +138,7 @@ namespace L9Analysis
 								(IToken)Match(input, KEYNEW, FOLLOW_KEYNEW_in_newObject459); if (state.failed) return c;
 							PushFollow(FOLLOW_memberAccess_in_newObject461);
 							f = memberAccess();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							if (state.backtracking == 0)
 							{
@@ -175,7 +175,7 @@ namespace L9Analysis
 		{
 			Constant c = null;
 
-			int constant_StartIndex = input.Index();
+			int constant_StartIndex = input.Index;
 
 			IToken s = null;
 
@@ -232,7 +232,7 @@ namespace L9Analysis
 		{
 			DictionaryConstant c = null;
 
-			int dictionaryConstant_StartIndex = input.Index();
+			int dictionaryConstant_StartIndex = input.Index;
 
 			IToken i = null;
 			IToken KEYDICT20 = null;
@@ -286,7 +286,7 @@ namespace L9Analysis
 		{
 			IToken c = null;
 
-			int unaryOperator_StartIndex = input.Index();
+			int unaryOperator_StartIndex = input.Index;
 
 			IToken u = null;
 
@@ -341,7 +341,7 @@ namespace L9Analysis
 		{
 			IToken c = null;
 
-			int binaryOperator_StartIndex = input.Index();
+			int binaryOperator_StartIndex = input.Index;
 
 			IToken o = null;
 
@@ -398,7 +398,7 @@ namespace L9Analysis
 		{
 			List<IExpression> c = null;
 
-			int parameters_StartIndex = input.Index();
+			int parameters_StartIndex = input.Index;
 
 			IList<IExpression> p = null;
 
@@ -425,12 +425,12 @@ namespace L9Analysis
 						{
 							PushFollow(FOLLOW_expression_in_parameters581);
 							e = expression();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							Match(input, 122, FOLLOW_122_in_parameters583); if (state.failed) return c;
 							PushFollow(FOLLOW_parameters_in_parameters587);
 							p = parameters();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							if (state.backtracking == 0)
 							{
@@ -451,7 +451,7 @@ namespace L9Analysis
 						{
 							PushFollow(FOLLOW_expression_in_parameters594);
 							ex = expression();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							if (state.backtracking == 0)
 							{
@@ -484,7 +484,7 @@ namespace L9Analysis
 		{
 			ConditionExpression c = null;
 
-			int conditionExpression_StartIndex = input.Index();
+			int conditionExpression_StartIndex = input.Index;
 
 			IToken char_literal21 = null;
 			IToken char_literal22 = null;
@@ -510,19 +510,19 @@ namespace L9Analysis
 					char_literal22 = (IToken)Match(input, 120, FOLLOW_120_in_conditionExpression615); if (state.failed) return c;
 					PushFollow(FOLLOW_expression_in_conditionExpression619);
 					condition = expression();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					// The two separating comma tokens are matched but not passed to the node. Only
 					// the keyword, the opening token and the closing token are kept.
 					char_literal23 = (IToken)Match(input, 122, FOLLOW_122_in_conditionExpression621); if (state.failed) return c;
 					PushFollow(FOLLOW_expression_in_conditionExpression625);
 					ifresult = expression();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					char_literal24 = (IToken)Match(input, 122, FOLLOW_122_in_conditionExpression627); if (state.failed) return c;
 					PushFollow(FOLLOW_expression_in_conditionExpression631);
 					elseresult = expression();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					char_literal25 = (IToken)Match(input, 121, FOLLOW_121_in_conditionExpression635); if (state.failed) return c;
 					if (state.backtracking == 0)
@@ -554,7 +554,7 @@ namespace L9Analysis
 		{
 			FieldAccessComponent c = null;
 
-			int memberNameAccess_StartIndex = input.Index();
+			int memberNameAccess_StartIndex = input.Index;
 
 			IToken s = null;
 			IToken e = null;
@@ -600,7 +600,7 @@ namespace L9Analysis
 							s = (IToken)Match(input, 124, FOLLOW_124_in_memberNameAccess654); if (state.failed) return c;
 							PushFollow(FOLLOW_expression_in_memberNameAccess656);
 							en = expression();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							e = (IToken)Match(input, 125, FOLLOW_125_in_memberNameAccess660); if (state.failed) return c;
 							if (state.backtracking == 0)
@@ -650,7 +650,7 @@ namespace L9Analysis
 		{
 			MethodCallComponent c = null;
 
-			int methodCallComponent_StartIndex = input.Index();
+			int methodCallComponent_StartIndex = input.Index;
 
 			IToken l = null;
 			IToken r = null;
@@ -716,7 +716,7 @@ namespace L9Analysis
 						{
 							PushFollow(FOLLOW_memberNameAccess_in_methodCallComponent686);
 							f = memberNameAccess();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							l = (IToken)Match(input, 120, FOLLOW_120_in_methodCallComponent690); if (state.failed) return c;
 							r = (IToken)Match(input, 121, FOLLOW_121_in_methodCallComponent694); if (state.failed) return c;
@@ -734,12 +734,12 @@ namespace L9Analysis
 						{
 							PushFollow(FOLLOW_memberNameAccess_in_methodCallComponent701);
 							ns = memberNameAccess();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							l = (IToken)Match(input, 120, FOLLOW_120_in_methodCallComponent705); if (state.failed) return c;
 							PushFollow(FOLLOW_parameters_in_methodCallComponent707);
 							p = parameters();
-							state.followingStackPointer--;
+							state._fsp--;
 							if (state.failed) return c;
 							r = (IToken)Match(input, 121, FOLLOW_121_in_methodCallComponent711); if (state.failed) return c;
 							if (state.backtracking == 0)
@@ -776,7 +776,7 @@ namespace L9Analysis
 	{
 		MethodCallComponent c = null;
 
-		int methodCall_StartIndex = input.Index();
+		int methodCall_StartIndex = input.Index;
 
 		IToken l = null;
 		IToken r = null;
@@ -865,7 +865,7 @@ namespace L9Analysis
 						l = (IToken)Match(input, 120, FOLLOW_120_in_methodCall745); if (state.failed) return c;
 						PushFollow(FOLLOW_parameters_in_methodCall747);
 						p = parameters();
-						state.followingStackPointer--;
+						state._fsp--;
 						if (state.failed) return c;
 						r = (IToken)Match(input, 121, FOLLOW_121_in_methodCall751); if (state.failed) return c;
 						if (state.backtracking == 0)
@@ -902,7 +902,7 @@ public List<IMemberAccessComponent> memberAccessList() // throws RecognitionExce
 {
 	List<IMemberAccessComponent> c = null;
 
-	int memberAccessList_StartIndex = input.Index();
+	int memberAccessList_StartIndex = input.Index;
 
 	IList<IMemberAccessComponent> l = null;
 
@@ -985,11 +985,11 @@ public List<IMemberAccessComponent> memberAccessList() // throws RecognitionExce
 				{
 					PushFollow(FOLLOW_methodCallComponent_in_memberAccessList766);
 					m = methodCallComponent();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					PushFollow(FOLLOW_memberAccessList_in_memberAccessList770);
 					l = memberAccessList();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					if (state.backtracking == 0)
 					{
@@ -1009,11 +1009,11 @@ public List<IMemberAccessComponent> memberAccessList() // throws RecognitionExce
 				{
 					PushFollow(FOLLOW_memberNameAccess_in_memberAccessList777);
 					n = memberNameAccess();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					PushFollow(FOLLOW_memberAccessList_in_memberAccessList781);
 					l = memberAccessList();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					if (state.backtracking == 0)
 					{
@@ -1030,7 +1030,7 @@ public List<IMemberAccessComponent> memberAccessList() // throws RecognitionExce
 				{
 					PushFollow(FOLLOW_methodCallComponent_in_memberAccessList788);
 					mo = methodCallComponent();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					if (state.backtracking == 0)
 					{
@@ -1046,7 +1046,7 @@ public List<IMemberAccessComponent> memberAccessList() // throws RecognitionExce
 				{
 					PushFollow(FOLLOW_memberNameAccess_in_memberAccessList795);
 					np = memberNameAccess();
-					state.followingStackPointer--;
+					state._fsp--;
 					if (state.failed) return c;
 					if (state.backtracking == 0)
 					{

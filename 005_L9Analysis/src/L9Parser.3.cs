@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Antlr.Runtime;
 using Hashtable = System.Collections.Hashtable;
-using Stack = Antlr.Runtime.Collections.StackList;
 
 namespace  L9Analysis 
 {
@@ -15,7 +14,7 @@ public partial class L9Parser : Parser
     {   
         TypeMemberAccess value = null;
 
-        int memberAccess_StartIndex = input.Index();
+        int memberAccess_StartIndex = input.Index;
         IToken ID336 = null;
         IToken ID338 = null;
         MethodCallComponent methodCall335 = null;
@@ -87,14 +86,14 @@ public partial class L9Parser : Parser
                     	// recovery using the wrong follow sets.
                     	PushFollow(FOLLOW_methodCall_in_memberAccess812);
                     	methodCall335 = methodCall();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	// Each step returns at once when a speculative sub-match fails. The value
                     	// returned then is still null, and callers must check state.failed rather
                     	// than the result.
                     	if (state.failed) return value;
                     	PushFollow(FOLLOW_memberAccessList_in_memberAccess814);
                     	memberAccessList337 = memberAccessList();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	// Nodes are built only when not backtracking. Speculative passes consume
                     	// tokens and build nothing.
@@ -111,7 +110,7 @@ public partial class L9Parser : Parser
                     	ID336 = (IToken)Match(input,ID,FOLLOW_ID_in_memberAccess821); if (state.failed) return value;
                     	PushFollow(FOLLOW_memberAccessList_in_memberAccess823);
                     	memberAccessList339 = memberAccessList();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -125,7 +124,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_methodCall_in_memberAccess830);
                     	methodCall340 = methodCall();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -175,7 +174,7 @@ public partial class L9Parser : Parser
     {   
         IBeginEndConstruction value = null;
 
-        int beginEndConstruction_StartIndex = input.Index();
+        int beginEndConstruction_StartIndex = input.Index;
         IToken BACKSLASH347 = null;
         TryConstruction tryConstruction341 = null;
 
@@ -278,7 +277,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_tryConstruction_in_beginEndConstruction853);
                     	tryConstruction341 = tryConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -292,7 +291,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_ifConstruction_in_beginEndConstruction860);
                     	ifConstruction342 = ifConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -306,7 +305,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_whileConstruction_in_beginEndConstruction867);
                     	whileConstruction343 = whileConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -320,7 +319,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_foreachConstruction_in_beginEndConstruction874);
                     	foreachConstruction344 = foreachConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -334,7 +333,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_forConstruction_in_beginEndConstruction881);
                     	forConstruction345 = forConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -348,7 +347,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_endCycleConstruction_in_beginEndConstruction888);
                     	endCycleConstruction346 = endCycleConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -395,7 +394,7 @@ public partial class L9Parser : Parser
     {   
         TryConstruction value = null;
 
-        int tryConstruction_StartIndex = input.Index();
+        int tryConstruction_StartIndex = input.Index;
         IToken KEYTRY348 = null;
         IToken KEYEXCEPT349 = null;
         IToken KEYENDTRY350 = null;
@@ -500,7 +499,7 @@ public partial class L9Parser : Parser
     {   
         IfConstruction value = null;
 
-        int ifConstruction_StartIndex = input.Index();
+        int ifConstruction_StartIndex = input.Index;
         IToken KEYIF352 = null;
         IToken KEYTHEN354 = null;
         IToken KEYIF355 = null;
@@ -552,7 +551,7 @@ public partial class L9Parser : Parser
                     	KEYIF352 = (IToken)Match(input,KEYIF,FOLLOW_KEYIF_in_ifConstruction945); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction947);
                     	expression353 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	KEYTHEN354 = (IToken)Match(input,KEYTHEN,FOLLOW_KEYTHEN_in_ifConstruction949); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -568,7 +567,7 @@ public partial class L9Parser : Parser
                     	KEYIF355 = (IToken)Match(input,KEYIF,FOLLOW_KEYIF_in_ifConstruction956); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction958);
                     	expression356 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	OPENSLASH357 = (IToken)Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_ifConstruction960); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -584,7 +583,7 @@ public partial class L9Parser : Parser
                     	KEYIF358 = (IToken)Match(input,KEYIF,FOLLOW_KEYIF_in_ifConstruction967); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction969);
                     	expression359 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -601,7 +600,7 @@ public partial class L9Parser : Parser
                     	KEYELSIF360 = (IToken)Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_ifConstruction976); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction978);
                     	expression361 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	KEYTHEN362 = (IToken)Match(input,KEYTHEN,FOLLOW_KEYTHEN_in_ifConstruction980); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -617,7 +616,7 @@ public partial class L9Parser : Parser
                     	KEYELSIF363 = (IToken)Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_ifConstruction987); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction989);
                     	expression364 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	OPENSLASH365 = (IToken)Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_ifConstruction991); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -633,7 +632,7 @@ public partial class L9Parser : Parser
                     	KEYELSIF366 = (IToken)Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_ifConstruction998); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_ifConstruction1000);
                     	expression367 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -706,7 +705,7 @@ public partial class L9Parser : Parser
     {   
         WhileConstruction value = null;
 
-        int whileConstruction_StartIndex = input.Index();
+        int whileConstruction_StartIndex = input.Index;
         IToken KEYWHILE373 = null;
         IToken KEYDO375 = null;
         IToken KEYWHILE376 = null;
@@ -767,7 +766,7 @@ public partial class L9Parser : Parser
                     	KEYWHILE373 = (IToken)Match(input,KEYWHILE,FOLLOW_KEYWHILE_in_whileConstruction1042); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_whileConstruction1044);
                     	expression374 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	// The DO keyword is matched but not stored; the node records only the
                     	// Keyword kind, and its last argument is null.
@@ -785,7 +784,7 @@ public partial class L9Parser : Parser
                     	KEYWHILE376 = (IToken)Match(input,KEYWHILE,FOLLOW_KEYWHILE_in_whileConstruction1060); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_whileConstruction1062);
                     	expression377 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	// L9.g:331:3: ( OPENSLASH )?
                     	int alt45 = 2;
@@ -822,7 +821,7 @@ public partial class L9Parser : Parser
                     	KEYWHILE379 = (IToken)Match(input,KEYWHILE,FOLLOW_KEYWHILE_in_whileConstruction1079); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_whileConstruction1081);
                     	expression380 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{
@@ -858,7 +857,7 @@ public partial class L9Parser : Parser
     {   
         ForeachConstruction value = null;
 
-        int foreachConstruction_StartIndex = input.Index();
+        int foreachConstruction_StartIndex = input.Index;
         IToken KEYFOR381 = null;
         IToken KEYEACH382 = null;
         IToken ID383 = null;
@@ -933,7 +932,7 @@ public partial class L9Parser : Parser
                     	KEYIN384 = (IToken)Match(input,KEYIN,FOLLOW_KEYIN_in_foreachConstruction1107); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_foreachConstruction1109);
                     	expression385 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	KEYDO386 = (IToken)Match(input,KEYDO,FOLLOW_KEYDO_in_foreachConstruction1114); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -954,7 +953,7 @@ public partial class L9Parser : Parser
                     	KEYIN390 = (IToken)Match(input,KEYIN,FOLLOW_KEYIN_in_foreachConstruction1131); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_foreachConstruction1133);
                     	expression391 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	OPENSLASH392 = (IToken)Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_foreachConstruction1138); if (state.failed) return value;
                     	if ( state.backtracking == 0 )
@@ -973,7 +972,7 @@ public partial class L9Parser : Parser
                     	KEYIN396 = (IToken)Match(input,KEYIN,FOLLOW_KEYIN_in_foreachConstruction1155); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_foreachConstruction1157);
                     	expression397 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 )
                     	{

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Antlr.Runtime;
-using Stack = Antlr.Runtime.Collections.StackList;
 using IList = System.Collections.IList;
 using ArrayList = System.Collections.ArrayList;
 using Map = System.Collections.IDictionary;
@@ -18,7 +17,7 @@ public partial class L9Parser : Parser
     public ForConstruction forConstruction() // throws RecognitionException [1]
     {   
         ForConstruction c = null;
-        int forConstruction_StartIndex = input.Index();
+        int forConstruction_StartIndex = input.Index;
         IToken keyfor = null;
         IToken KEYTO1 = null;
         IToken EQUALITY2 = null;
@@ -95,17 +94,17 @@ public partial class L9Parser : Parser
                    	keyfor=(IToken)Match(input,KEYFOR,FOLLOW_KEYFOR_in_forConstruction1177); if (state.failed) return c;
                    	PushFollow(FOLLOW_memberAccess_in_forConstruction1179);
                    	memberAccess5 = memberAccess();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	EQUALITY2=(IToken)Match(input,EQUALITY,FOLLOW_EQUALITY_in_forConstruction1181); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1185);
                    	e1 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	KEYTO1=(IToken)Match(input,KEYTO,FOLLOW_KEYTO_in_forConstruction1187); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1191);
                    	e2 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	Match(input,KEYDO,FOLLOW_KEYDO_in_forConstruction1196); if (state.failed) return c;
                    	// Tree nodes are built only on the real parse. Trial parses leave c null, so
@@ -126,17 +125,17 @@ public partial class L9Parser : Parser
                    	keyfor=(IToken)Match(input,KEYFOR,FOLLOW_KEYFOR_in_forConstruction1207); if (state.failed) return c;
                    	PushFollow(FOLLOW_memberAccess_in_forConstruction1209);
                    	memberAccess10 = memberAccess();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	EQUALITY7=(IToken)Match(input,EQUALITY,FOLLOW_EQUALITY_in_forConstruction1211); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1215);
                    	e1 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	KEYTO8=(IToken)Match(input,KEYTO,FOLLOW_KEYTO_in_forConstruction1217); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1221);
                    	e2 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_forConstruction1226); if (state.failed) return c;
                    	if ( state.backtracking == 0 ) 
@@ -154,17 +153,17 @@ public partial class L9Parser : Parser
                    	keyfor=(IToken)Match(input,KEYFOR,FOLLOW_KEYFOR_in_forConstruction1237); if (state.failed) return c;
                    	PushFollow(FOLLOW_memberAccess_in_forConstruction1239);
                    	memberAccess11 = memberAccess();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	EQUALITY9=(IToken)Match(input,EQUALITY,FOLLOW_EQUALITY_in_forConstruction1241); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1245);
                    	e1 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	KEYTO3=(IToken)Match(input,KEYTO,FOLLOW_KEYTO_in_forConstruction1247); if (state.failed) return c;
                    	PushFollow(FOLLOW_expression_in_forConstruction1251);
                    	e2 = expression();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	if ( state.backtracking == 0 ) 
                    	{
@@ -205,7 +204,7 @@ public partial class L9Parser : Parser
     public EndCycleConstruction endCycleConstruction() // throws RecognitionException [1]
     {   
         EndCycleConstruction c = null;
-        int endCycleConstruction_StartIndex = input.Index();
+        int endCycleConstruction_StartIndex = input.Index;
         IToken end = null;
         IToken ENDOPERATOR12 = null;
 
@@ -253,7 +252,7 @@ public partial class L9Parser : Parser
     public EndMethodConstruction endMethodConstruction() // throws RecognitionException [1]
     {   
         EndMethodConstruction c = null;
-        int endMethodConstruction_StartIndex = input.Index();
+        int endMethodConstruction_StartIndex = input.Index;
         IToken end = null;
         IToken ENDOPERATOR13 = null;
         IToken ENDOPERATOR14 = null;
@@ -340,7 +339,7 @@ public partial class L9Parser : Parser
     public List<IToken> namesList() // throws RecognitionException [1]
     {   
         List<IToken> c = null;
-        int namesList_StartIndex = input.Index();
+        int namesList_StartIndex = input.Index;
         IToken first = null;
         IToken old = null;
         List<IToken> tail = null;
@@ -398,7 +397,7 @@ public partial class L9Parser : Parser
                    	// Recursion depth grows by one for each name, so a very long declaration list
                    	// uses a stack frame per name.
                    	tail = namesList();
-                   	state.followingStackPointer--;
+                   	state._fsp--;
                    	if (state.failed) return c;
                    	// During a trial parse, tail is null and no list is built.
                    	if ( state.backtracking == 0 ) 
@@ -456,7 +455,7 @@ public partial class L9Parser : Parser
     public L9VariablesDefinition variablesDefinitionConstruction() // throws RecognitionException [1]
     {   
         L9VariablesDefinition c = null;
-        int variablesDefinitionConstruction_StartIndex = input.Index();
+        int variablesDefinitionConstruction_StartIndex = input.Index;
         IToken var = null;
         IToken ENDOPERATOR15 = null;
         List<IToken> namesList16 = null;
@@ -474,7 +473,7 @@ public partial class L9Parser : Parser
             	var=(IToken)Match(input,KEYVAR,FOLLOW_KEYVAR_in_variablesDefinitionConstruction1351); if (state.failed) return c;
             	PushFollow(FOLLOW_namesList_in_variablesDefinitionConstruction1353);
             	namesList16 = namesList();
-            	state.followingStackPointer--;
+            	state._fsp--;
             	if (state.failed) return c;
             	ENDOPERATOR15=(IToken)Match(input,7,FOLLOW_ENDOPERATOR_in_variablesDefinitionConstruction1355); if (state.failed) return c;
             	if ( state.backtracking == 0 ) 
@@ -512,7 +511,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_assignment_in_synpred7_L9196);
         	assignment();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -526,7 +525,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_memberAccess_in_synpred8_L9203);
         	memberAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -541,7 +540,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYRETURN,FOLLOW_KEYRETURN_in_synpred12_L9233); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred12_L9237);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -555,15 +554,15 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_simpleExpression_in_synpred15_L9327);
         	simpleExpression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	PushFollow(FOLLOW_binaryOperator_in_synpred15_L9329);
         	binaryOperator();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred15_L9333);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -577,7 +576,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_simpleExpression_in_synpred16_L9342);
         	simpleExpression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -592,12 +591,12 @@ public partial class L9Parser : Parser
         	Match(input,KEYNEW,FOLLOW_KEYNEW_in_synpred21_L9423); if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccess_in_synpred21_L9425);
         	memberAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,T__120,FOLLOW_120_in_synpred21_L9429); if (state.failed) return ;
         	PushFollow(FOLLOW_parameters_in_synpred21_L9431);
         	parameters();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,T__121,FOLLOW_121_in_synpred21_L9435); if (state.failed) return ;
 
@@ -614,7 +613,7 @@ public partial class L9Parser : Parser
         	Match(input,T__120,FOLLOW_120_in_synpred22_L9446); if (state.failed) return ;
         	PushFollow(FOLLOW_parameters_in_synpred22_L9448);
         	parameters();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,T__121,FOLLOW_121_in_synpred22_L9452); if (state.failed) return ;
 
@@ -629,12 +628,12 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_expression_in_synpred36_L9581);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,T__122,FOLLOW_122_in_synpred36_L9583); if (state.failed) return ;
         	PushFollow(FOLLOW_parameters_in_synpred36_L9587);
         	parameters();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -648,7 +647,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_memberNameAccess_in_synpred38_L9686);
         	memberNameAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,T__120,FOLLOW_120_in_synpred38_L9690); if (state.failed) return ;
         	Match(input,T__121,FOLLOW_121_in_synpred38_L9694); if (state.failed) return ;
@@ -664,11 +663,11 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_methodCallComponent_in_synpred40_L9766);
         	methodCallComponent();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccessList_in_synpred40_L9770);
         	memberAccessList();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -682,11 +681,11 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_memberNameAccess_in_synpred41_L9777);
         	memberNameAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccessList_in_synpred41_L9781);
         	memberAccessList();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -700,7 +699,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_methodCallComponent_in_synpred42_L9788);
         	methodCallComponent();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -714,11 +713,11 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_methodCall_in_synpred43_L9812);
         	methodCall();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccessList_in_synpred43_L9814);
         	memberAccessList();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -733,7 +732,7 @@ public partial class L9Parser : Parser
         	Match(input,ID,FOLLOW_ID_in_synpred44_L9821); if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccessList_in_synpred44_L9823);
         	memberAccessList();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -747,7 +746,7 @@ public partial class L9Parser : Parser
         {
         	PushFollow(FOLLOW_methodCall_in_synpred45_L9830);
         	methodCall();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -762,7 +761,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYIF,FOLLOW_KEYIF_in_synpred54_L9945); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred54_L9947);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYTHEN,FOLLOW_KEYTHEN_in_synpred54_L9949); if (state.failed) return ;
 
@@ -778,7 +777,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYIF,FOLLOW_KEYIF_in_synpred55_L9956); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred55_L9958);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_synpred55_L9960); if (state.failed) return ;
 
@@ -794,7 +793,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYIF,FOLLOW_KEYIF_in_synpred56_L9967); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred56_L9969);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -809,7 +808,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_synpred57_L9976); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred57_L9978);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYTHEN,FOLLOW_KEYTHEN_in_synpred57_L9980); if (state.failed) return ;
 
@@ -825,7 +824,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_synpred58_L9987); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred58_L9989);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_synpred58_L9991); if (state.failed) return ;
 
@@ -841,7 +840,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYELSIF,FOLLOW_KEYELSIF_in_synpred59_L9998); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred59_L91000);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
 
         }
@@ -879,7 +878,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYWHILE,FOLLOW_KEYWHILE_in_synpred62_L91042); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred62_L91044);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYDO,FOLLOW_KEYDO_in_synpred62_L91049); if (state.failed) return ;
 
@@ -895,7 +894,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYWHILE,FOLLOW_KEYWHILE_in_synpred65_L91060); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred65_L91062);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	// L9.g:280:24: ( OPENSLASH )?
         	int alt36 = 2;
@@ -935,7 +934,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYIN,FOLLOW_KEYIN_in_synpred66_L91107); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred66_L91109);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYDO,FOLLOW_KEYDO_in_synpred66_L91114); if (state.failed) return ;
 
@@ -954,7 +953,7 @@ public partial class L9Parser : Parser
         	Match(input,KEYIN,FOLLOW_KEYIN_in_synpred67_L91131); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred67_L91133);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_synpred67_L91138); if (state.failed) return ;
 
@@ -970,17 +969,17 @@ public partial class L9Parser : Parser
         	Match(input,KEYFOR,FOLLOW_KEYFOR_in_synpred68_L91177); if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccess_in_synpred68_L91179);
         	memberAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,EQUALITY,FOLLOW_EQUALITY_in_synpred68_L91181); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred68_L91185);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYTO,FOLLOW_KEYTO_in_synpred68_L91187); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred68_L91191);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYDO,FOLLOW_KEYDO_in_synpred68_L91196); if (state.failed) return ;
 
@@ -996,17 +995,17 @@ public partial class L9Parser : Parser
         	Match(input,KEYFOR,FOLLOW_KEYFOR_in_synpred69_L91207); if (state.failed) return ;
         	PushFollow(FOLLOW_memberAccess_in_synpred69_L91209);
         	memberAccess();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,EQUALITY,FOLLOW_EQUALITY_in_synpred69_L91211); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred69_L91215);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,KEYTO,FOLLOW_KEYTO_in_synpred69_L91217); if (state.failed) return ;
         	PushFollow(FOLLOW_expression_in_synpred69_L91221);
         	expression();
-        	state.followingStackPointer--;
+        	state._fsp--;
         	if (state.failed) return ;
         	Match(input,OPENSLASH,FOLLOW_OPENSLASH_in_synpred69_L91226); if (state.failed) return ;
 
@@ -1035,6 +1034,290 @@ public partial class L9Parser : Parser
         bool success = !state.failed;
         // Rewinding restores the input, so the trial consumes no tokens, whether it succeeded or
         // not. The failed flag is cleared afterwards, so that the real parse starts clean.
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+    public bool synpred21_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred21_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred22_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred22_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred38_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred38_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred40_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred40_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred41_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred41_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred42_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred42_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred43_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred43_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred44_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred44_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred45_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred45_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred62_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred62_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred65_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred65_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred66_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred66_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred67_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred67_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred68_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred68_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred69_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred69_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
         input.Rewind(start);
         state.backtracking--;
         state.failed = false;

@@ -31,7 +31,7 @@ public partial class L9Parser : Parser
     static readonly char[] DFA6_max = DFA.UnpackEncodedStringToUnsignedChars("");
     static readonly short[] DFA6_accept = DFA.UnpackEncodedString("");
     static readonly short[] DFA6_special = DFA.UnpackEncodedString("");
-	static readonly short[][] DFA6_transition = DFA.UnpackEncodedStringArray(DFA6_transitionS);
+	static readonly short[][] DFA6_transition = System.Array.ConvertAll(DFA6_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA8_transitionS = {
 			"",
@@ -52,7 +52,7 @@ public partial class L9Parser : Parser
     static readonly char[] DFA8_max = DFA.UnpackEncodedStringToUnsignedChars("");
     static readonly short[] DFA8_accept = DFA.UnpackEncodedString("");
     static readonly short[] DFA8_special = DFA.UnpackEncodedString("");
-	static readonly short[][] DFA8_transition = DFA.UnpackEncodedStringArray(DFA8_transitionS);
+	static readonly short[][] DFA8_transition = System.Array.ConvertAll(DFA8_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA11_transitionS = {
 			"",
@@ -73,7 +73,7 @@ public partial class L9Parser : Parser
     static readonly char[] DFA11_max = DFA.UnpackEncodedStringToUnsignedChars("");
     static readonly short[] DFA11_accept = DFA.UnpackEncodedString("");
     static readonly short[] DFA11_special = DFA.UnpackEncodedString("");
-	static readonly short[][] DFA11_transition = DFA.UnpackEncodedStringArray(DFA11_transitionS);
+	static readonly short[][] DFA11_transition = System.Array.ConvertAll(DFA11_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA19_transitionS = {
 			"",
@@ -97,7 +97,7 @@ public partial class L9Parser : Parser
     static readonly char[] DFA19_max = DFA.UnpackEncodedStringToUnsignedChars("");
     static readonly short[] DFA19_accept = DFA.UnpackEncodedString("");
     static readonly short[] DFA19_special = DFA.UnpackEncodedString("");
-	static readonly short[][] DFA19_transition = DFA.UnpackEncodedStringArray(DFA19_transitionS);
+	static readonly short[][] DFA19_transition = System.Array.ConvertAll(DFA19_transitionS, DFA.UnpackEncodedString);
 
     public static readonly BitSet FOLLOW_operatorConstruction_in_construction102 = new BitSet(new ulong[]{2UL});
     public static readonly BitSet FOLLOW_beginEndConstruction_in_construction109 = new BitSet(new ulong[]{2UL});

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Antlr.Runtime;
 using IList 		= System.Collections.IList;
 using ArrayList 	= System.Collections.ArrayList;
-using Stack 		= Antlr.Runtime.Collections.StackList;
 
 using IDictionary	= System.Collections.IDictionary;
 using Hashtable 	= System.Collections.Hashtable;
@@ -147,7 +146,7 @@ public partial class L9Parser : Parser
     public L9Parser(ITokenStream input, RecognizerSharedState state)
     	: base(input, state) {
         InitializeCyclicDFAs();
-		this.state.ruleMemo = new System.Collections.Hashtable[101+1];
+		this.state.ruleMemo = new System.Collections.Generic.IDictionary<int, int>[101+1];
 		 
 
     }
@@ -179,7 +178,7 @@ public partial class L9Parser : Parser
     {   
         IL9Construction value = null;
 
-        int construction_StartIndex = input.Index();
+        int construction_StartIndex = input.Index;
 
         OperatorConstruction operatorConstruction1 = null;
 
@@ -245,7 +244,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_operatorConstruction_in_construction102);
                     	operatorConstruction1 = operatorConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -258,7 +257,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_beginEndConstruction_in_construction109);
                     	blockConstruction2 = beginEndConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -271,7 +270,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_variablesDefinitionConstruction_in_construction116);
                     	variablesDefinitionConstruction3 = variablesDefinitionConstruction();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -303,7 +302,7 @@ public partial class L9Parser : Parser
     {   
         OperatorConstruction value = null;
 
-        int operatorConstruction_StartIndex = input.Index();
+        int operatorConstruction_StartIndex = input.Index;
 
         IToken ENDOPERATOR4 = null;
         IToken KEY_IF5 = null;
@@ -338,7 +337,7 @@ public partial class L9Parser : Parser
             	        {
             	        	PushFollow(FOLLOW_labels_in_operatorConstruction138);
             	        	labels6 = labels();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
             	        	if (state.failed) return value;
             	        }
             	        break;
@@ -360,7 +359,7 @@ public partial class L9Parser : Parser
             	        {
             	        	PushFollow(FOLLOW_simpleOperator_in_operatorConstruction143);
             	        	simpleOperator7 = simpleOperator();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
             	        	if (state.failed) return value;
             	        	// D:\\tmp\\L9.g:20:32: ( KEY_IF expression )?
             	        	int alt3 = 2;
@@ -378,7 +377,7 @@ public partial class L9Parser : Parser
             	        	        	KEY_IF5=(IToken)Match(input,KEY_IF,FOLLOW_KEY_IF_in_operatorConstruction146); if (state.failed) return value;
             	        	        	PushFollow(FOLLOW_expression_in_operatorConstruction148);
             	        	        	expression8 = expression();
-            	        	        	state.followingStackPointer--;
+            	        	        	state._fsp--;
             	        	        	if (state.failed) return value;
             	        	        }
             	        	        break;
@@ -421,7 +420,7 @@ public partial class L9Parser : Parser
     // unknownConstruction : ( ~ENDOPERATOR )* ;
     public void unknownConstruction() // throws RecognitionException [1]
     {   
-        int unknownConstruction_StartIndex = input.Index();
+        int unknownConstruction_StartIndex = input.Index;
 
         try 
     	{
@@ -476,7 +475,7 @@ public partial class L9Parser : Parser
     {   
         IOperator value = null;
 
-        int simpleOperator_StartIndex = input.Index();
+        int simpleOperator_StartIndex = input.Index;
 
         IToken k = null;
         IToken LABEL9 = null;
@@ -503,7 +502,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_assignment_in_simpleOperator196);
                     	assignment12 = assignment();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -516,7 +515,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_memberAccess_in_simpleOperator203);
                     	memberAccess13 = memberAccess();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -561,7 +560,7 @@ public partial class L9Parser : Parser
                     	k=(IToken)Match(input,KEYRETURN,FOLLOW_KEYRETURN_in_simpleOperator233); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_simpleOperator237);
                     	e = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -603,7 +602,7 @@ public partial class L9Parser : Parser
     {   
         List<Label> value = null;
 
-        int labels_StartIndex = input.Index();
+        int labels_StartIndex = input.Index;
 
         IToken l = null;
         IToken char_literal14 = null;
@@ -679,7 +678,7 @@ public partial class L9Parser : Parser
                     	char_literal14=(IToken)Match(input,T__119,FOLLOW_119_in_labels265); if (state.failed) return value;
                     	PushFollow(FOLLOW_labels_in_labels269);
                     	l1 = labels();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -722,7 +721,7 @@ public partial class L9Parser : Parser
     {   
         Assigning value = null;
 
-        int assignment_StartIndex = input.Index();
+        int assignment_StartIndex = input.Index;
 
         IToken ke = null;
         TypeMemberAccess m = null;
@@ -741,12 +740,12 @@ public partial class L9Parser : Parser
             {
             	PushFollow(FOLLOW_memberAccess_in_assignment295);
             	m = memberAccess();
-            	state.followingStackPointer--;
+            	state._fsp--;
             	if (state.failed) return value;
             	ke=(IToken)Match(input,EQUALITY,FOLLOW_EQUALITY_in_assignment297); if (state.failed) return value;
             	PushFollow(FOLLOW_expression_in_assignment299);
             	e = expression();
-            	state.followingStackPointer--;
+            	state._fsp--;
             	if (state.failed) return value;
             	if ( state.backtracking == 0 ) 
             	{
@@ -776,7 +775,7 @@ public partial class L9Parser : Parser
     {   
         IExpression value = null;
 
-        int expression_StartIndex = input.Index();
+        int expression_StartIndex = input.Index;
 
         IToken k = null;
         IToken char_literal15 = null;
@@ -813,11 +812,11 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_unaryOperator_in_expression316);
                     	unaryOperator16 = unaryOperator();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	PushFollow(FOLLOW_simpleExpression_in_expression318);
                     	simpleExpression17 = simpleExpression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -830,15 +829,15 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_simpleExpression_in_expression327);
                     	e2 = simpleExpression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	PushFollow(FOLLOW_binaryOperator_in_expression329);
                     	binaryOperator19 = binaryOperator();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_expression333);
                     	e3 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -851,7 +850,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_simpleExpression_in_expression342);
                     	simpleExpression18 = simpleExpression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -865,7 +864,7 @@ public partial class L9Parser : Parser
                     	k=(IToken)Match(input,T__120,FOLLOW_120_in_expression353); if (state.failed) return value;
                     	PushFollow(FOLLOW_expression_in_expression357);
                     	e4 = expression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	char_literal15=(IToken)Match(input,T__121,FOLLOW_121_in_expression361); if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
@@ -879,7 +878,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_newObject_in_expression370);
                     	newObject21 = newObject();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -911,7 +910,7 @@ public partial class L9Parser : Parser
     {   
         IExpression value = null;
 
-        int simpleExpression_StartIndex = input.Index();
+        int simpleExpression_StartIndex = input.Index;
 
         ConditionExpression conditionExpression22 = null;
 
@@ -972,7 +971,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_conditionExpression_in_simpleExpression386);
                     	conditionExpression22 = conditionExpression();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -985,7 +984,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_constant_in_simpleExpression393);
                     	constant23 = constant();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -998,7 +997,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_dictionaryConstant_in_simpleExpression400);
                     	dictionaryConstant24 = dictionaryConstant();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -1011,7 +1010,7 @@ public partial class L9Parser : Parser
                     {
                     	PushFollow(FOLLOW_memberAccess_in_simpleExpression407);
                     	memberAccess25 = memberAccess();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
                     	if (state.failed) return value;
                     	if ( state.backtracking == 0 ) 
                     	{
@@ -1043,6 +1042,14 @@ public partial class L9Parser : Parser
 	protected DFA8 dfa8;
 	protected DFA11 dfa11;
 	protected DFA19 dfa19;
+
+    private void InitializeCyclicDFAs()
+    {
+    	this.dfa6 = new DFA6(this);
+    	this.dfa8 = new DFA8(this);
+    	this.dfa11 = new DFA11(this);
+    	this.dfa19 = new DFA19(this);
+    }
 
     private const string DFA6_eotS =
         "\xa\uffff";

@@ -10,6 +10,8 @@ namespace Configurator.Configuration
         [Description("Prop_LocalArea")]
         Local,
         [Description("Prop_GlobalArea")]
-        Global
+        Global,
+        [Description("Prop_NoneArea")]
+        NONE
     }
 }

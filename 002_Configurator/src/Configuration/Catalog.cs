@@ -4,9 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 using Configurator.Configuration.Design;
-using Configurator.Forms;
-using Configurator.Interface;
-using Configurator.LuaAssembly;
 using Configurator.Utils;
 using System.Collections.Generic;
 using Configurator.UI.Utils;
@@ -152,7 +149,7 @@ namespace Configurator.Configuration
             xmlWriter.WriteAttributeString("GUID", GUID);
 
             // A view of any other type writes neither TEXT nor DICT.
-            if (View.Type == ViewType.Simple)
+            if (View.Type == ViewType.Text)
             {
                 xmlWriter.WriteAttributeString("TEXT", this.View.Value);
             }

@@ -97,7 +97,7 @@ namespace Configurator.Configuration
             {
                 // Id is chosen only once, on first ApplySettings, when the parent is known. Both
                 // IsDocumentNumber and the current syntax language affect it.
-                if (Settings.Current != null && Settings.Current.SyntaxLanguage == L9Analysis.Core.CodeAutoCompletion.AutoCompletionLanguage.Russian)
+                if (Settings.Current != null && Settings.Current.SyntaxLanguage == SyntaxLanguage.Russian)
                     Id = IsDocumentNumber ? DocumentNumberRussianId : RussianId;
                 else
                     Id = IsDocumentNumber ? DocumentNumberEnglishId : EnglishId;

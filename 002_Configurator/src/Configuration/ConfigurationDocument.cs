@@ -757,7 +757,7 @@ namespace Configurator.Configuration
         /// </summary>
         private void m_MainDictionary_OnContentChanged(object sender, LanguageContentChangedEventArgs e)
         {
-            if (e.ChangeType == LanguageChangeType.ElementEdited)
+            if (e.ChangeType == LanguageChangeType.ChangeCode)
             {
                 foreach (var node in NodeUtilities.GetNodes(this))
                 {
@@ -1878,7 +1878,7 @@ namespace Configurator.Configuration
         {
             // Folders are flattened by one level only; a folder nested inside a folder is written
             // as if it were a node.
-            nodes = nodes.SelectMany(node => (node is Folder) ? node.Nodes : new[] { node });
+            nodes = nodes.SelectMany(node => (node is Folder) ? (IEnumerable<INode>)node.Nodes : new[] { node });
 
             // The root ITEM is left open here and closed by the final WriteEndElement, while each
             // node's ITEM is closed inside the loop.
@@ -2106,11 +2106,11 @@ namespace Configurator.Configuration
                 // CompilationError or null, is always reported as Error.
                 if (e.Result is CompilationErrorList && (e.Result as CompilationErrorList).Count == 0)
                 {
-                    lastCompilationResult = CompilationResult.Success;
+                    lastCompilationResult = CompilationResult.OK;
                 }
                 else
                 {
-                    lastCompilationResult = CompilationResult.Error;
+                    lastCompilationResult = CompilationResult.CompilationError;
                 }
                 onEndCompilaton(e.Result);
             }
@@ -2801,7 +2801,7 @@ namespace Configurator.Configuration
                 Application.DoEvents();
             }
 
-            if (lastCompilationResult == CompilationResult.Success)
+            if (lastCompilationResult == CompilationResult.OK)
             {
                 if (!RunWorker.IsBusy)
                     RunWorker.RunWorkerAsync();
@@ -2880,7 +2880,7 @@ namespace Configurator.Configuration
                 Application.DoEvents();
             }
 
-            if (lastCompilationResult == CompilationResult.Success)
+            if (lastCompilationResult == CompilationResult.OK)
             {
                 InstallWorker.RunWorkerAsync(installerPath);
             }
@@ -2895,7 +2895,7 @@ namespace Configurator.Configuration
                 Application.DoEvents();
             }
 
-            if (lastCompilationResult == CompilationResult.Success)
+            if (lastCompilationResult == CompilationResult.OK)
             {
                 DeinstallWorker.RunWorkerAsync();
                 // This waits until the uninstall worker finishes, so the IsBusy check that follows

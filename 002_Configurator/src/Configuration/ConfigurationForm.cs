@@ -204,7 +204,7 @@ namespace Configurator.Configuration
 				if (FolderText.Type == ViewType.Text)
 					xmlWriter.WriteAttributeString("FOLDERTEXT", FolderText.ToString());
 				if (FolderText.Type == ViewType.Dictionary)
-					xmlWriter.WriteAttributeString("FOLDERDICT", FolderText.ToString());
+					xmlWriter.WriteAttributeString("FOLDERDICT", FolderText.Value);
 				xmlWriter.WriteAttributeString("FOLDERCOMMENT", FolderComment);
 			}
 

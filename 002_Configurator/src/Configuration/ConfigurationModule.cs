@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using Configurator.Compilation;
+using Compilation;
 using Configurator.Configuration.FormElements;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
 using Configurator.UI.Components.PropertyGridEx.Validators;

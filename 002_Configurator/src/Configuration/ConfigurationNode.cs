@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using Configurator.Configuration.Design;
-using Configurator.Forms;
 using Configurator.Utils;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.Validators;

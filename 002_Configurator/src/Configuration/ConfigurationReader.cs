@@ -170,8 +170,13 @@ namespace Configurator.Configuration
                     // A module whose SOURCE equals Settings.GlobalModuleL9 is skipped together
                     // with its subtree and never reaches the result. A MODULE element with no
                     // attributes is also ignored.
+                    // The reader stops on its end tag, so the next Read reaches the following MODULE.
                     if (xmldoc.GetAttribute("SOURCE") == Settings.GlobalModuleL9)
-                        xmldoc.Skip();
+                    {
+                        if (!xmldoc.IsEmptyElement)
+                            while (xmldoc.Read() && (xmldoc.Name != "MODULE" || xmldoc.NodeType != XmlNodeType.EndElement))
+                            { }
+                    }
                     else if (xmldoc.AttributeCount != 0)
                     {
                         string formPath = xmldoc.GetAttribute("CONFIGID");
@@ -1083,7 +1088,7 @@ namespace Configurator.Configuration
             {
                 tab = new FormTabControl(tabs.Id);
                 if (xmlReader.GetAttribute("STYLE") != null)
-                    tab.TabsStyle = (xmlReader.GetAttribute("STYLE") == "TABS") ? TabStyle.Tab : TabStyle.TabButtons;
+                    tab.TabsStyle = (xmlReader.GetAttribute("STYLE") == "TABS") ? TabStyle.Traditional : TabStyle.Swiping;
                 foreach (var handler in tab.ScriptEventHandlers)
                     handler.EventHandler = xmlReader.GetAttribute(handler.EventType.XMLAttribute);
 
@@ -1313,6 +1318,8 @@ namespace Configurator.Configuration
                     return ReadConfigurationImageList(xmlReader);
                 case "PRINTFORMS":
                     return ReadPrintForms(xmlReader);
+                case "PRINTFORM":
+                    return PrintForm.ReadPrintFormXml(xmlReader);
                 case "SIZES":
                     return ReadSizes(xmlReader);
                 case "DIALOGS":

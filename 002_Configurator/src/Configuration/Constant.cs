@@ -87,7 +87,7 @@ namespace Configurator.Configuration
 			Category = "Prop_Properties",
 			Description = "Prop_RegisterObjectTypeDescription",
 			TypeConverter = typeof(TypeNameConverter),
-			Editor = typeof(CustomTypeEditors.ConstantTypeEditor),
+			Editor = typeof(UI.Components.PropertyGridEx.CustomTypeEditors.ConstantTypeEditor),
 			Order = 30,
 			HelpTopicPath = "Type")]
 		public string Type

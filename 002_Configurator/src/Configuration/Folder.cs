@@ -96,7 +96,7 @@ namespace Configurator.Configuration
             }
             else if (View.Type == ViewType.Dictionary)
             {
-                xmlWriter.WriteAttributeString("DICT", View.ToString());
+                xmlWriter.WriteAttributeString("DICT", View.Value);
             }
 
             foreach (INode node in Nodes)

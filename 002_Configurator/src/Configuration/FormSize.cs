@@ -95,7 +95,7 @@ namespace Configurator.Configuration
     /// <summary>
     /// Ширина экрана
     /// </summary>
-    [Property(DisplayName = "Prop_Width", Description = "Prop_FormSizeWidthDescription", Category = "Prop_Properties", TypeConverter = typeof(CustomTypeConvertors.NumberTypeConverter), Required = true, EmptyValue = 0, Order = 20, InputFilter = @"^\d*$", InputFilterMessage = "FMsg_InvalidNumber", ValueValidator = typeof(Validators.NumberValueValidator), ValueValidatorParams = new object[] { 10, MAX_WIDTH }, HelpTopicPath = "Width")]
+    [Property(DisplayName = "Prop_Width", Description = "Prop_FormSizeWidthDescription", Category = "Prop_Properties", TypeConverter = typeof(UI.Components.PropertyGridEx.CustomTypeConvertors.NumberTypeConverter), Required = true, EmptyValue = 0, Order = 20, InputFilter = @"^\d*$", InputFilterMessage = "FMsg_InvalidNumber", ValueValidator = typeof(UI.Components.PropertyGridEx.Validators.NumberValueValidator), ValueValidatorParams = new object[] { 10, MAX_WIDTH }, HelpTopicPath = "Width")]
     public int Width
     {
       get { return m_Width; }
@@ -110,7 +110,7 @@ namespace Configurator.Configuration
     /// <summary>
     /// Высота экрана
     /// </summary>
-    [Property(DisplayName = "Prop_Height", Description = "Prop_FormSizeHeightDescription", Category = "Prop_Properties", TypeConverter = typeof(CustomTypeConvertors.NumberTypeConverter), Required = true, EmptyValue = 0, InputFilter = @"^\d*$", InputFilterMessage = "FMsg_InvalidNumber", Order = 30, ValueValidator = typeof(Validators.NumberValueValidator), ValueValidatorParams = new object[] { 60, MAX_HEIGHT }, HelpTopicPath = "Height")]
+    [Property(DisplayName = "Prop_Height", Description = "Prop_FormSizeHeightDescription", Category = "Prop_Properties", TypeConverter = typeof(UI.Components.PropertyGridEx.CustomTypeConvertors.NumberTypeConverter), Required = true, EmptyValue = 0, InputFilter = @"^\d*$", InputFilterMessage = "FMsg_InvalidNumber", Order = 30, ValueValidator = typeof(UI.Components.PropertyGridEx.Validators.NumberValueValidator), ValueValidatorParams = new object[] { 60, MAX_HEIGHT }, HelpTopicPath = "Height")]
     public int Height
     {
       get { return m_Height; }

@@ -1,4 +1,3 @@
-using Configurator.Forms;
 using Configurator.UI.Utils;
 
 namespace Configurator.Configuration

@@ -10,6 +10,7 @@ namespace Configurator.Configuration
         Images,
         Dictionaries,
         Icons,
-        Fonts
+        Fonts,
+        Resources
     }
 }

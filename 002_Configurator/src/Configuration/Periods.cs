@@ -14,6 +14,8 @@ namespace Configurator.Configuration
         [Description("Num_PeriodQuarter")]
         Quarter,
         [Description("Num_PeriodMonth")]
-        Month
+        Month,
+        [Description("Num_PeriodNone")]
+        NONE
     }
 }

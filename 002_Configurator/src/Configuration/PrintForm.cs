@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -73,7 +74,16 @@ namespace Configurator.Configuration
 		/// <param name="xmlWriter">Объект для записи</param>
 		public override void WriteXml(XmlWriter xmlWriter)
 		{
+			xmlWriter.WriteStartElement("PRINTFORM");
+			xmlWriter.WriteAttributeString("ID", Id);
+			xmlWriter.WriteAttributeString("FILE", File);
+			var noNamespaces = new XmlSerializerNamespaces();
+			noNamespaces.Add("", "");
+			MaketSerializer.Serialize(xmlWriter, Mak, noNamespaces);
+			xmlWriter.WriteEndElement();
 		}
+
+		private static readonly XmlSerializer MaketSerializer = new XmlSerializer(typeof(Configurator.Configuration.Components.PrintFormEditor.Maket));
 
 		/// <summary>
 		/// Функция читает печатную форму из xml
@@ -82,10 +92,31 @@ namespace Configurator.Configuration
 		/// <returns>Печатная форма</returns>
 		public static PrintForm ReadPrintFormXml(XmlReader xmlReader)
 		{
-			// Returns a new empty form with a fresh file name; nothing is read from the reader.
+			// A form written without FILE keeps the fresh file name. The reader is left on the
+			// PRINTFORM end tag, or on the element itself when it is empty.
 			PrintForm res = PrintForm.Create();
-			
+			res.Id = xmlReader.GetAttribute("ID");
+			string file = xmlReader.GetAttribute("FILE");
+			if (!string.IsNullOrEmpty(file))
+				res.File = file;
+			xmlReader.MoveToElement();
+			if (xmlReader.IsEmptyElement)
+				return res;
+			xmlReader.Read();
+			while (!xmlReader.EOF && !(xmlReader.NodeType == XmlNodeType.EndElement && xmlReader.Name == "PRINTFORM"))
+			{
+				if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "Maket")
+					res.Mak = (Configurator.Configuration.Components.PrintFormEditor.Maket)MaketSerializer.Deserialize(xmlReader);
+				else
+					xmlReader.Skip();
+			}
 			return res;
+		}
+
+		protected override FileSystemInfo[] GetDependentFSElements()
+		{
+			var file = new FileInfo(Path.Combine(NodeUtilities.FindParent<ConfigurationDocument>(this, false).ModulesFolder, File));
+			return file.Exists ? new[] { file } : null;
 		}
 
 		/// <summary>

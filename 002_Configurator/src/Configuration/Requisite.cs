@@ -3,8 +3,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Configurator.Configuration.Design;
-using Configurator.Forms;
-using Configurator.Interface;
 using Configurator.Utils;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
@@ -309,7 +307,7 @@ namespace Configurator.Configuration
                 xmlWriter.WriteAttributeString("LP", this.LPForDatetime.ToString());
             }
             xmlWriter.WriteAttributeString("SORT", Convert.ToInt32(this.EnabledFilter).ToString());
-            if (View.Type == ViewType.Simple)
+            if (View.Type == ViewType.Text)
             {
                 xmlWriter.WriteAttributeString("TEXT", this.View.Value);
             }

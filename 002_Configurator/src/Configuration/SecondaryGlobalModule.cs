@@ -66,7 +66,7 @@ namespace Configurator.Configuration
 						xmlWriter.WriteAttributeString("FOLDERTEXT", this.FolderText.ToString());
 						break;
 					case ViewType.Dictionary:
-						xmlWriter.WriteAttributeString("FOLDERDICT", this.FolderText.ToString());
+						xmlWriter.WriteAttributeString("FOLDERDICT", this.FolderText.Value);
 						break;
 				}
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Windows.Forms;
 using Configurator.Configuration.Design;
-using Configurator.Forms;
 using Configurator.Utils;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Web.UI;
-using System.Web.UI.WebControls;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using ICSharpCode.SharpZipLib.Zip;

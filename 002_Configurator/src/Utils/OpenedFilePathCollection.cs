@@ -1,6 +1,5 @@
 using System;
 using Configurator.Configuration;
-using Configurator.Language;
 
 namespace Configurator.Utils
 {

@@ -13,6 +13,10 @@ namespace Configurator.Utils
         public enum State
         {
             /// <summary>
+            /// Operation started, no progress yet.
+            /// </summary>
+            Initialized,
+            /// <summary>
             /// Process report.
             /// </summary>
             InProcess,

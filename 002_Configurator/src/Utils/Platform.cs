@@ -5,6 +5,7 @@ namespace Configurator.Utils
 	/// </summary>
 	public enum Platform
 	{
+		NONE,
 		WinMobile,
 		Android
 	}

@@ -11,11 +11,7 @@ using System.Timers;
 using System.Linq;
 using System.Linq.Expressions;
 using Configurator.Configuration;
-using Configurator.Language;
 using Configurator.UI;
-using Configurator.UI.GlobalMenu;
-using Configurator.UI.GlobalModule;
-using Configurator.UI.Designer;
 using Timer = System.Timers.Timer;
 
 namespace Configurator.Utils

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Configurator.Language;
 
 namespace Configurator.Utils
 {

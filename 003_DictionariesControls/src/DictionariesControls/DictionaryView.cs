@@ -1304,7 +1304,7 @@ namespace DictionariesControls
         private void Language_ContentChange(object sender, LanguageContentChangedEventArgs e)
         {
             m_bIsContentChanged = true;
-            if (e.ChangeType == LanguageChangeType.ChangingGroup)
+            if (e.ChangeType == LanguageChangeType.ChangeCode)
             {
                 if (LangSecondary != null && LangSecondary.IsExist(e.PreviousValue))
                 {

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace DictionariesControls
@@ -51,21 +52,41 @@ namespace DictionariesControls
             // Each non-null Tag must be a LangSortValue, or the cast throws.
             if( ((ListViewItem)x).Tag != null &&
                 ((ListViewItem)y).Tag != null){
-                
-                if(_col == 0){
-                    // Ordinal order follows UTF-16 code values, so case matters: "Z" (90) sorts
-                    // before "a" (97). A null field sorts before any string.
-                    result = string.CompareOrdinal(((LangSortValue)((ListViewItem)x).Tag).Code, ((LangSortValue)((ListViewItem)y).Tag).Code);
-                }
-                if(_col == 1){
-                    result = string.CompareOrdinal(((LangSortValue)((ListViewItem)x).Tag).Text, ((LangSortValue)((ListViewItem)y).Tag).Text);
-                }
-                if(_col == 2){
-                    result = string.CompareOrdinal(((LangSortValue)((ListViewItem)x).Tag).TextSubDict, ((LangSortValue)((ListViewItem)y).Tag).TextSubDict);
-                }
-                if (_col == 3) {
-                    result = string.CompareOrdinal(((LangSortValue)((ListViewItem)x).Tag).Comment, ((LangSortValue)((ListViewItem)y).Tag).Comment);
-                }
+                result = new LangItemComparer(_col).Compare((LangSortValue)((ListViewItem)x).Tag, (LangSortValue)((ListViewItem)y).Tag);
+            }
+            return result;
+        }
+    }
+
+    /// <summary>
+    /// Compares two dictionary rows by one field; Column picks it: 0 code, 1 name, 2 sub-dictionary
+    /// name, 3 comment.
+    /// </summary>
+    class LangItemComparer : IComparer<LangSortValue>
+    {
+        public int Column { get; set; }
+
+        public LangItemComparer(int column)
+        {
+            Column = column;
+        }
+
+        public int Compare(LangSortValue x, LangSortValue y)
+        {
+            int result = -1;
+            if(Column == 0){
+                // Ordinal order follows UTF-16 code values, so case matters: "Z" (90) sorts
+                // before "a" (97). A null field sorts before any string.
+                result = string.CompareOrdinal(x.Code, y.Code);
+            }
+            if(Column == 1){
+                result = string.CompareOrdinal(x.Text, y.Text);
+            }
+            if(Column == 2){
+                result = string.CompareOrdinal(x.TextSubDict, y.TextSubDict);
+            }
+            if (Column == 3) {
+                result = string.CompareOrdinal(x.Comment, y.Comment);
             }
             return result;
         }

@@ -161,7 +161,7 @@ namespace Configurator.Configuration.Design
         /// </summary>
         public int GetColumnWidth(int parentWidth)
         {
-            if (this.ColumnWidth.Type == WidthType.Pixel)
+            if (this.ColumnWidth.Type == WidthType.Absolute)
                 return this.ColumnWidth.Value;
             else if (this.ColumnWidth.Type == WidthType.Procent)
                 return (int)((((double)this.ColumnWidth.Value) / 100) * (double)parentWidth);

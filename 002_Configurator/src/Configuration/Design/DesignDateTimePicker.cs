@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using Configurator.Configuration.Components.PropertyTable;
 using Configurator.Configuration.FormElements.Resize;
 using Configurator.UI.Utils;
 

@@ -120,7 +120,7 @@ namespace Configurator.Configuration.Design
         /// </summary>
         public override DesignElement CopyTo()
         {
-            DesignElement GridTable = new DesignGridTable(base.Id);
+            DesignGridTable GridTable = new DesignGridTable(base.Id);
             GridTable.Height = Height;
             GridTable.Width = Width;
             GridTable.X = X;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Xml;
 using Configurator.Configuration.FormElements;
-using Configurator.Configuration.FormElements.Controls;
 using Configurator.UI.Utils;
 
 namespace Configurator.Configuration.Design
@@ -86,7 +85,7 @@ namespace Configurator.Configuration.Design
             xmlWriter.WriteAttributeString("DISABLED", ((bool) (CommonProperty["Enabled"])) ? "0" : "1");
             // Only PlainText and Dictionary views write text. Any other type writes neither TEXT
             // nor DICT.
-            if ((CommonProperty["View"] as View).Type == ViewType.PlainText)
+            if ((CommonProperty["View"] as View).Type == ViewType.Text)
                 xmlWriter.WriteAttributeString("TEXT", (CommonProperty["View"] as View).Value);
             else if ((CommonProperty["View"] as View).Type == ViewType.Dictionary)
                 xmlWriter.WriteAttributeString("DICT", (CommonProperty["View"] as View).Value);

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using Configurator.Configuration.FormElements;
-using Configurator.Configuration.FormElements.Controls;
 using Configurator.UI.Utils;
 
 namespace Configurator.Configuration.Design
@@ -96,7 +95,7 @@ namespace Configurator.Configuration.Design
             xmlWriter.WriteAttributeString("DISABLED", ((bool) (CommonProperty["Enabled"])) ? "0" : "1");
             xmlWriter.WriteAttributeString("BORDER", ((bool) CommonProperty["Border"]) ? "1" : "0");
             xmlWriter.WriteAttributeString("ORDER", CommonProperty["Order"].ToString());
-            if (((View) CommonProperty["View"]).Type == ViewType.PlainText)
+            if (((View) CommonProperty["View"]).Type == ViewType.Text)
                 xmlWriter.WriteAttributeString("TEXT", ((View) CommonProperty["View"]).Value);
             else
                 if (((View) CommonProperty["View"]).Type == ViewType.Dictionary)

@@ -1,5 +1,4 @@
 using Configurator.Configuration.Components.DesignEditor;
-using Configurator.Configuration.Events;
 using Configurator.Configuration.FormElements;
 using Configurator.Configuration.FormElements.Resize;
 using System;

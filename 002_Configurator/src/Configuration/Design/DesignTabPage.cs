@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using Configurator.Configuration.FormElements.Controls.TabControl;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeEditors;
@@ -202,7 +201,7 @@ namespace Configurator.Configuration.Design
             xmlWriter.WriteStartElement("TABONE");
             xmlWriter.WriteAttributeString("ID", Id);
             xmlWriter.WriteAttributeString("DISABLED", Disabled ? "1" : "0");
-            if (View.Type == ViewType.PlainText)
+            if (View.Type == ViewType.Text)
                 xmlWriter.WriteAttributeString("TEXT", View.Value);
             else if (View.Type == ViewType.Dictionary)
                 xmlWriter.WriteAttributeString("DICT", View.Value);

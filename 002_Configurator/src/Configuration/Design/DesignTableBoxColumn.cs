@@ -168,7 +168,7 @@ namespace Configurator.Configuration.Design {
             // Header text goes out only for non-translatable or dictionary views; any other view
             // type writes no header attribute at all.
             View view = CommonProperty["View"] as View;
-            if (view.Type == ViewType.NonTranslatable)
+            if (view.Type == ViewType.Text)
                 xmlWriter.WriteAttributeString("HEADERTEXT", view.Value);
             else if (view.Type == ViewType.Dictionary)
                 xmlWriter.WriteAttributeString("HEADERTEXTDICT", view.Value);

@@ -188,10 +188,10 @@ namespace Configurator.Configuration.Design
                                     ? Configurator.Properties.Resources.ReturnRussianName
                                     : Configurator.Properties.Resources.ReturnEnglishName;
 
-            // The stub body always returns 0. With C_CppBrackets the return goes between the
+            // The stub body always returns 0. With Slashes the return goes between the
             // bracket lines; with BeginEndOperators an end keyword is added after it. With any
             // other bracket type only the definition line is returned.
-            if (Settings.Current.FunctionBracketsType == FunctionBrackets.C_CppBrackets)
+            if (Settings.Current.FunctionBracketsType == FunctionBrackets.Slashes)
                 fnDescription += "\n/\n" + "\\" + "\t" + returnWord + " 0;";
             else if (Settings.Current.FunctionBracketsType == FunctionBrackets.BeginEndOperators)
                 fnDescription += "\n\t" + returnWord + " 0;" + "\n" + GetEndFunctionWord();

@@ -3,7 +3,6 @@ namespace Configurator.Configuration.FormElements
     using System.Xml;
     using System.Windows.Media;
     using System.ComponentModel;
-    using Configurator.UI.Controls.PropertyEditors.DictionaryEditor;
 
     /// <summary>
     /// Represent an item in the combo box list
@@ -42,7 +41,7 @@ namespace Configurator.Configuration.FormElements
         {
             xmlWriter.WriteStartElement("ITEM");
 
-            if (Text.Source == TextSourceType.Text)
+            if (Text.Source == TextSourceType.Value)
             {
                 xmlWriter.WriteAttributeString("TEXT", Text.Value);
             }

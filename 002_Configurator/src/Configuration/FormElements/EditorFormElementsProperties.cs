@@ -7,8 +7,6 @@ using Configurator.Configuration.FormElements;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeEditors;
-using Configurator.UI.Components.PropertyGridEx.CustomTypeEditors.FilePathBrowser;
-using Configurator.UI.Components.PropertyGridEx.Integration;
 using Configurator.UI.Utils;
 using DesignEditor = Configurator.Configuration.Components.DesignEditor;
 

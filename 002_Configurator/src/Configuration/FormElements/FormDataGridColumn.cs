@@ -91,7 +91,7 @@ namespace Configurator.Configuration.FormElements
         {
             xmlWriter.WriteStartElement("COLUMN");
             xmlWriter.WriteAttributeString("ID", Id);
-            if (View.Type == ViewType.Simple)
+            if (View.Type == ViewType.Text)
             {
                 xmlWriter.WriteAttributeString("TEXT", View.Value);
             }

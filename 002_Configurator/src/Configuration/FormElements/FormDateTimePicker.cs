@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using Configurator.Configuration.Components.DesignEditor;
 using Configurator.Configuration.Design;
-using Configurator.Configuration.Design.Actions;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeEditors;

@@ -7,7 +7,6 @@ using System.Collections;
 using Configurator.Configuration.Design;
 using Configurator.Configuration.Components.DesignEditor;
 using Configurator.UI.Utils;
-using Configurator.Configuration.Components.DesignEditor.Rollback;
 using Configurator.Utils;
 
 

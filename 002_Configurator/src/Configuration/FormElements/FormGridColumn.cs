@@ -67,7 +67,7 @@ namespace Configurator.Configuration.FormElements
 
 			// Only Simple and Dictionary views write text; for any other view type neither TEXT
 			// nor DICT is written.
-			if (View.Type == ViewType.Simple)
+			if (View.Type == ViewType.Text)
 				xmlWriter.WriteAttributeString("TEXT", View.Value);
 			else if (View.Type == ViewType.Dictionary)
 				xmlWriter.WriteAttributeString("DICT", View.Value);

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using Configurator.Configuration.Components.DesignEditor;
 using Configurator.Configuration.Design;
-using Configurator.Configuration.Design.Actions;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeEditors;
@@ -119,7 +118,7 @@ namespace Configurator.Configuration.FormElements
 
 			// Static text is written as TEXT for a Simple view or as DICT for a Dictionary view;
 			// any other view type writes neither.
-			if (View.Type == ViewType.Simple)
+			if (View.Type == ViewType.Text)
 				xmlWriter.WriteAttributeString("TEXT", View.Value);
 			else if (View.Type == ViewType.Dictionary)
 				xmlWriter.WriteAttributeString("DICT", View.Value);

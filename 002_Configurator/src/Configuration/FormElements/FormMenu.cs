@@ -11,7 +11,6 @@ using Configurator.Utils;
 using Configurator.UI.Utils;
 using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
-using Configurator.UI.Components.Repository.Checkers;
 using Configurator.Configuration;
 
 

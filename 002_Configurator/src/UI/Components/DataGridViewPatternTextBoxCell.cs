@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Drawing;
 using Configurator.UI.Components.PropertyGridEx;
-using Configurator.UI.Language;
 
 namespace Configurator.UI.Components
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Configurator.UI.Components.Documents;
 using Configurator.UI.Utils;
 using Configurator.UI.Utils.FindReplace;
 using Configurator.Utils;

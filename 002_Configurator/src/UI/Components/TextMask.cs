@@ -3,9 +3,6 @@ using System.Windows;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using System.Text;
-using L9.Controls.UI;
-using L9.Controls.PropertyGridEx;
-using Configurator.UI.Language;
 
 namespace Configurator.UI.Components
 {

@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Reflection;
 using Configurator.Configuration;
 using Configurator.Utils;
-using Configurator.Conversion;
 using Configurator.UI.Components;
 using Configurator.UI.Utils;
 using Configurator.UI.Utils.Editors;

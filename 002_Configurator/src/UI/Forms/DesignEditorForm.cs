@@ -8,7 +8,6 @@ namespace Configurator.UI.Forms
     using System.Reflection;
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
-    using Common;
     using Configurator.Configuration;
     using Configurator.Configuration.Components.DesignEditor;
     using Configurator.Configuration.Components.DesignEditor.UndoUtils;

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using Configurator.Configuration;
 using Configurator.UI.Utils;
-using Common;
 
 namespace Configurator.UI.Forms
 {

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Configurator.UI.Components.CodeEditor.Controls;
 using SolvoRia.Controls;
 using Configurator.Properties;
-using Configurator.UI.Components.CodeEditor.Controls.AutocompleteMenu;
 using Configurator.UI.Components.CodeEditor;
 
 namespace Configurator.UI.Forms

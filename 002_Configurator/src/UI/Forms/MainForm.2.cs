@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Linq;
 using Configurator.Utils.EmulationSdk;
-using Configurator.Utils.ApkBuilding;
 
 namespace Configurator.UI.Forms
 {

@@ -31,12 +31,9 @@ namespace Configurator.UI.Forms {
 	using Configurator.UI;
 	using Configurator.UI.Forms;
 	using Configurator.UI.Utils;
-	using Configurator.UI.Utils.Atools;
 	using Configurator.UI.Utils.Editors;
 	using Configurator.UI.Utils.FindReplace;
-	using Configurator.UI.Utils.IntelliSense;
 	using Configurator.Utils;
-	using Controls;
 	using Control = System.Windows.Forms.Control;
 	using MessageBox = System.Windows.Forms.MessageBox;
 	using Path = System.IO.Path;
@@ -554,7 +551,7 @@ namespace Configurator.UI.Forms {
             string newApkPath = string.Empty;
             Platform activePlatform = Settings.Current.ActivePlatform;
             // WinCE
-            if (activePlatform == Platform.WinCE) {
+            if (activePlatform == Platform.WinMobile) {
                 CreateApk(Settings.Current.NewCabPath,
                                           Settings.Current.InitialCabPath);
             } else if (activePlatform == Platform.Android) {
@@ -575,7 +572,7 @@ namespace Configurator.UI.Forms {
             bool isCreated = false;
             Platform activePlatform = Settings.Current.ActivePlatform;
             // WinCE
-            if (activePlatform == Platform.WinCE) {
+            if (activePlatform == Platform.WinMobile) {
                 isCreated = CreateApk(path,
                                           Settings.Current.InitialCabPath);
             } else if (activePlatform == Platform.Android) {
@@ -600,7 +597,7 @@ namespace Configurator.UI.Forms {
             Log.LogMessage(Log.Level.Info, "Apk creation started");
             Platform activePlatform = Settings.Current.ActivePlatform;
             // WinCE
-            if (activePlatform == Platform.WinCE) {
+            if (activePlatform == Platform.WinMobile) {
                 isCreated = CreateApk(path,
                                           Settings.Current.InitialCabPath);
 

@@ -7,8 +7,6 @@ using System.IO;
 using System.Reflection;
 using System.Media;
 using Configurator.UI;
-using Configurator.Forms;
-using Configurator.Controls;
 using Configurator.Utils;
 using Configurator.UI.Utils;
 using Configurator.UI.Utils.GlobalCommands;
@@ -367,6 +365,29 @@ namespace Configurator.UI.Forms
 			}
 
 			DesignEditorForm form = new DesignEditorForm(design);
+			AddMdiChildForm(form);
+			return form;
+		}
+
+		/// <summary>
+		/// Opens the print form designer, or activates the one already open for this print form.
+		/// </summary>
+		/// <param name="owner">The catalog or document that holds the print form.</param>
+		/// <param name="printForm">The print form.</param>
+		/// <returns>The new designer, or null when one was already open.</returns>
+		public PrintFormDesignerForm NewPrintFormDesigner(ConfigurationNode owner, PrintForm printForm)
+		{
+			foreach (Form frm in Application.OpenForms)
+			{
+				var designer = frm as PrintFormDesignerForm;
+				if (designer != null && designer.Module == printForm.File)
+				{
+					designer.Activate();
+					return null;
+				}
+			}
+
+			var form = new PrintFormDesignerForm(printForm);
 			AddMdiChildForm(form);
 			return form;
 		}

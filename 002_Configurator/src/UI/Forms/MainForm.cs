@@ -10,12 +10,10 @@ using Compilation;
 using Configurator.Configuration;
 using Configurator.UI.Utils;
 using WindowManager = Configurator.UI.Utils.WindowManager;
-using SettingsPanel = Configurator.UI.Utils.SettingsPanel;
 using Configurator.Utils;
 using Configurator.UI.Utils.Editors;
 using Message = System.Windows.Forms.Message;
 using CheckBox = System.Windows.Controls.CheckBox;
-using Configurator.UI.Utils.LocalParametersManager;
 
 namespace Configurator.UI.Forms {
 	/// <summary>

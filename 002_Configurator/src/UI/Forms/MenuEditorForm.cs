@@ -276,7 +276,7 @@ namespace Configurator.UI.Forms
             }
             else if (treeViewMenu.SelectedNode.Tag is PopupMenuItem)
             {
-                if ((treeViewMenu.SelectedNode.Tag as PopupMenuItem).Type == TypeMenuItem.Item)
+                if ((treeViewMenu.SelectedNode.Tag as PopupMenuItem).Type == TypeMenuItem.MenuItem)
                 {
                     questionText = Program.Language["MEF_QuestionDeleteMenuItem"];
                 }

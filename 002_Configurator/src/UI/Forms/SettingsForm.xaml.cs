@@ -15,7 +15,6 @@ using System.Drawing.Text;
 using System.Drawing;
 using Configurator.Configuration;
 using System.Windows.Interop;
-using Configurator.UI.Forms.ResourceEditor;
 
 namespace Configurator.UI.Forms
 {

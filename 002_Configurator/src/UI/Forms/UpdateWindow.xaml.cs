@@ -8,7 +8,6 @@ using Configurator.Utils;
 using Configurator.UI.Utils;
 using NotifyIcon = System.Windows.Forms.NotifyIcon;
 using System.Windows.Interop;
-using Configurator.UI.Controls;
 
 namespace Configurator.UI.Forms
 {

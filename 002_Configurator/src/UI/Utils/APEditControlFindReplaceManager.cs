@@ -120,7 +120,7 @@ namespace Configurator.UI.Utils
 			{
 				// Searches from the caret to the end and then wraps from the start to the caret,
 				// so results come in order from the current position.
-				case SearchOptions.SearchArea.All:
+				case SearchOptions.SearchArea.Current:
 					areas.Add(new TextFragment(control.SelectionStart, control.TextLength));
 					areas.Add(new TextFragment(0, control.SelectionStart));
 					break;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 
 using Configurator.Configuration;
-using Configurator.Controls;
 using System.Collections.Specialized;
 
 namespace Configurator.UI.Utils

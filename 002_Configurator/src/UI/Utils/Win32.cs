@@ -112,6 +112,9 @@ namespace Configurator.UI.Utils
         [DllImport("user32.dll")]
         public static extern int GetWindowLong(IntPtr hWnd, int nIndex);
 
+        public const int GWL_STYLE = -16;
+        public const int WS_VISIBLE = 0x10000000;
+
         /// <summary>
         /// A user32 entry point cannot be imported by exact name with CharSet Auto unless the name
         /// needs no A/W suffix; SetWindowPos has none.

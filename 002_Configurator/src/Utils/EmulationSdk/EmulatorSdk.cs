@@ -76,7 +76,7 @@ namespace Configurator.Utils.EmulationSdk
         /// </summary>
         private const string Android_SolvoRiaPackageName = @"ru.solvoria.agentp2";
 
-        private const string Android_EmulatorWindowClassName = "SDL_app";
+        internal const string Android_EmulatorWindowClassName = "SDL_app";
 
         /// <summary>
         /// Utility that allows to copy files from and to Android device or emulator
@@ -273,7 +273,7 @@ namespace Configurator.Utils.EmulationSdk
         /// </summary>
         /// <param name="windowClassName">name of window class</param>
         /// <returns>Is window brought to top</returns>
-        private static bool BringWindowToTop(string windowClassName)
+        internal static bool BringWindowToTop(string windowClassName)
         {
             // Only the class name is matched, so the first top-level window of that class is used.
             var window = FindWindow(windowClassName, null);
@@ -403,7 +403,7 @@ namespace Configurator.Utils.EmulationSdk
         /// <param name="process">Running process</param>
         /// <param name="waitForExit">Determines if needed to wait for process end</param>
         /// <returns>true if install was successful</returns>
-        private static bool AndroidInstall(string filePath, out Process process, bool waitForExit = true)
+        internal static bool AndroidInstall(string filePath, out Process process, bool waitForExit = true)
         {
             // An empty path is passed unquoted, so adb receives no file argument.
             var arguments = $"wait-for-device install {(string.IsNullOrEmpty(filePath) ? filePath : CommandLine.Enquote(filePath))}";
@@ -422,7 +422,7 @@ namespace Configurator.Utils.EmulationSdk
         /// <param name="proc">Running process</param>
         /// <param name="waitForExit">Determines if needed to wait for process end</param>
         /// <returns>true if uninstall was successful</returns>
-        private static bool AndroidUnistall(out Process proc, bool waitForExit = true)
+        internal static bool AndroidUnistall(out Process proc, bool waitForExit = true)
         {
             // Removes the app by package name; no apk path is needed.
             string arguments = $"wait-for-device uninstall {@Android_SolvoRiaPackageName}";

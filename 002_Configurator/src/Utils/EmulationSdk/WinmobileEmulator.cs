@@ -193,7 +193,7 @@ namespace Configurator.Utils.EmulationSdk
             after.Pack(
                 unpackFolderPath, 
                 true, 
-                CompressionLevel.None,
+                Microsoft.Deployment.Compression.CompressionLevel.None,
                 null);
             // The unpack folder is removed only after a successful pack; an exception leaves it
             // behind.

@@ -1,4 +1,4 @@
- namespace DictionaryView.Properties {
+ namespace DictionariesControls.Properties {
     
     
     /// <summary>

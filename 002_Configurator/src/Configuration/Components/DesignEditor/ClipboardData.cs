@@ -3,19 +3,10 @@ using System.Collections.Generic;
 
 using System.Linq;
 using System.Windows.Forms;
-using Configurator.Configuration.Logic;
-using Configurator.Attributes;
-using Configurator.Configuration.Base;
 using Configurator.Configuration.Design;
 using Configurator.Configuration.FormElements;
-using Configurator.Configuration.FormEditor;
-using Configurator.Configuration.Components.Dialogs;
 using Configurator.Configuration.Components.DesignEditor;
-using Configurator.Configuration.Components.DesignEditor.Tabs;
-using Configurator.Configuration.Variables;
 using Configurator.Configuration.Components;
-using Configurator.Configuration.Variables.VariableContainer;
-using Configurator.Configuration.Variables.VariableURI;
 
 namespace Configurator.Configuration.Components.DesignEditor
 {

@@ -9,6 +9,7 @@ using Configurator.UI.Components;
 using Configurator.UI.Utils;
 using LanguageUtilities;
 using System.Linq;
+using ItemChangedEventArgs = Configurator.Configuration.Design.ItemChangedEventArgs;
 
 namespace Configurator.Configuration.Components.DesignEditor
 {

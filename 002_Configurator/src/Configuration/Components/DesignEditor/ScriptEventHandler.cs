@@ -9,6 +9,11 @@ namespace Configurator.Configuration.Components.DesignEditor
     [Serializable]
     public class ScriptEventHandler
     {
+        public ScriptEventHandler(EventProcedureTemplate eventType)
+            : this(eventType, null)
+        {
+        }
+
         public ScriptEventHandler(EventProcedureTemplate eventType, string eventHandler)
         {
             EventType = eventType;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Configurator.UI.Components.CodeEditor;
 using Configurator.UI.Forms;
 using System.Drawing;
-using Configurator.UI.Forms.Wizard.Props;
 
 namespace Configurator.Configuration.Components.PrintFormEditor
 {
@@ -17,6 +16,8 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 		private readonly PrintForm curPrintForm;
 
 		private readonly APEditControl newEdit;
+
+		private readonly ReportDesigner RepDsg;
 
 		/// <summary>
 		/// The layout tab must be added first: the handlers test the selected tab's Name, and Maket
@@ -33,7 +34,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 			// ran, so pf.Id overwrites the localized caption.
 			Text = pf.Id;
 
-			var RepDsg = new ReportDesigner();
+			RepDsg = new ReportDesigner();
 			RepDsg.Dock = DockStyle.Fill;
 			RepDsg.BackColor = Color.White;
 			RepDsg.Name = "ReportDesigner";
@@ -91,8 +92,16 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 				Notification(sender, (UI.Components.NotifEventArgs)e);
 		}
 
+		/// <summary>
+		/// Puts the layout into the print form, which the configuration writes, and the module text
+		/// into its file.
+		/// </summary>
 		public void SaveAll()
 		{
+			var maket = new Maket();
+			RepDsg.SaveTable(maket);
+			curPrintForm.Mak = maket;
+			newEdit.SaveFile(ConfigurationDocument.Current.ModulesFolder + "\\" + curPrintForm.File);
 		}
 
 		private void PrintFormDesignerForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using Configurator.Configuration.Classes;
 
 namespace Configurator.Configuration.Components.PrintFormEditor
 {

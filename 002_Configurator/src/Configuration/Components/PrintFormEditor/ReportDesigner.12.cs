@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Configurator.UI.Components;
-using ScintillaNET;
 
 namespace Configurator.Configuration.Components.PrintFormEditor
 {

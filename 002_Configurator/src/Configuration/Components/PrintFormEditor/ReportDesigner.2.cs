@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Configurator.Utils;
-using Configurator.GlobalResources;
 
 namespace Configurator.Configuration.Components.PrintFormEditor {
     public partial class ReportDesigner : UserControl {

@@ -5,7 +5,6 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Configurator.Properties;
-using Configurator.Controllers.Files;
 
 namespace Configurator.Configuration.Components.PrintFormEditor
 {
@@ -239,11 +238,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 				// The header menu is shared by columns and rows, so its icons and size caption are
 				// set again on each right click to match the header that was clicked.
 				ContextMenuStrip = headContextMenu;
-				headContextMenu.Items[3].Image = Resources.PrintFormDesigner_colSect;
-				headContextMenu.Items[4].Image = Resources.PrintFormDesigner_colSectE;
-				headContextMenu.Items[0].Image = Resources.insCol;
-				headContextMenu.Items[1].Image = Resources.PrintFormDesigner_delCol;
-				headContextMenu.Items[6].Image = Resources.PrintFormDesigner_colSize;
+				headContextMenu.Items[3].Image = Configurator.Properties.Resources.PrintFormDesigner_colSect;
+				headContextMenu.Items[4].Image = Configurator.Properties.Resources.PrintFormDesigner_colSectE;
+				headContextMenu.Items[0].Image = Configurator.Properties.Resources.insCol;
+				headContextMenu.Items[1].Image = Configurator.Properties.Resources.PrintFormDesigner_delCol;
+				headContextMenu.Items[6].Image = Configurator.Properties.Resources.PrintFormDesigner_colSize;
 				headContextMenu.Items[6].Text = "Width";
 
 				Graphics g = this.CreateGraphics();
@@ -451,11 +450,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 				&& (((e.X >= defXOffset) && (e.X < (defXOffset + defRowHeaderWidth) )) && (this.Focused)))
 			{
 				ContextMenuStrip = headContextMenu;
-				headContextMenu.Items[3].Image = Resources.PrintFormDesigner_rowSect;
-				headContextMenu.Items[4].Image = Resources.PrintFormDesigner_rowSectE;
-				headContextMenu.Items[0].Image = Resources.insRow;
-				headContextMenu.Items[1].Image = Resources.PrintFormDesigner_delRow;
-				headContextMenu.Items[6].Image = Resources.PrintFormDesigner_rowSize;
+				headContextMenu.Items[3].Image = Configurator.Properties.Resources.PrintFormDesigner_rowSect;
+				headContextMenu.Items[4].Image = Configurator.Properties.Resources.PrintFormDesigner_rowSectE;
+				headContextMenu.Items[0].Image = Configurator.Properties.Resources.insRow;
+				headContextMenu.Items[1].Image = Configurator.Properties.Resources.PrintFormDesigner_delRow;
+				headContextMenu.Items[6].Image = Configurator.Properties.Resources.PrintFormDesigner_rowSize;
 				headContextMenu.Items[6].Text = "Height";
 
 				Graphics g = this.CreateGraphics();

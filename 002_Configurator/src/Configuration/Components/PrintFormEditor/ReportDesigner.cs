@@ -49,7 +49,9 @@ namespace Configurator.Configuration.Components.PrintFormEditor
             Cells,
             Row,
             Column,
-            All
+            All,
+            None,
+            Form
         }
         private SelectionMode selMode = SelectionMode.Cell;
         /// <summary>

@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 using Configurator.Configuration.Exceptions;
 using Configurator.UI;
 using Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors;
-using Configurator.UI.Data_Structures;
-using Configurator.Configuration.FormElements.Resize.Constraint;
 using System.Windows.Forms;
 
 namespace Configurator.Configuration.FormElements.Resize

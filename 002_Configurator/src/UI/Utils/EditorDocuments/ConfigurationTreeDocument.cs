@@ -93,7 +93,7 @@ namespace Configurator.UI.Utils.EditorDocuments
                 // descendants.
                 return GetSearch( GetTreeNodes( SelectedNode ).Skip( 1 ), options );
             }
-            if ( searchArea == DocumentArea.None )
+            if ( searchArea == DocumentArea.Empty )
                 return new FakeSearchReplace( options );
             IEnumerable<TreeNode> nodes = GetTreeNodes();
             // The area flags combine: without BeforeSelection, nodes before the selected one are

@@ -214,7 +214,7 @@ namespace Configurator.UI.Utils.FindReplace
 		}
 		private static void SearchProvider_DocumentSideReached(object sender, DocumentSideReachedEventArgs e)
 		{
-			MainForm.Current.SetSearchStatusText(e.DocumentSide == DocumentSide.Start ? Program.Language["MsgSearchStartDocumentReached"] : Program.Language["MsgSearchEndDocumentReached"]);
+			MainForm.Current.SetSearchStatusText(e.DocumentSide == DocumendSide.Start ? Program.Language["MsgSearchStartDocumentReached"] : Program.Language["MsgSearchEndDocumentReached"]);
 		}
 		private static bool ReplaceAction(string replaceString)
 		{
@@ -256,7 +256,7 @@ namespace Configurator.UI.Utils.FindReplace
 			var progressBarThread = new System.Threading.Thread(o => PrepareToReplaceAll(replaceString,
 					state => progress.Dispatcher.Invoke(new Action(() =>
 						{
-							if (state.StateType == OperationProgressState.Type.InProgress)
+							if (state.StateType == OperationProgressState.State.InProcess)
 								progress.SetProgress(state.ProgressValue);
 							else
 								progress.Close();

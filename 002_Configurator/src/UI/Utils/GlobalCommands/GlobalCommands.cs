@@ -1,5 +1,4 @@
 using Configurator.UI.Forms;
-using Configurator.UI.Properties;
 using Configurator.UI.Utils.Editors;
 using System;
 using System.Reflection;

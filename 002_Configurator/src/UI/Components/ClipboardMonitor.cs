@@ -1,0 +1,69 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Configurator.UI.Components
+{
+	public class ClipboardChangedEventArgs : EventArgs
+	{
+		public ClipboardChangedEventArgs(IDataObject dataObject)
+		{
+			DataObject = dataObject;
+		}
+
+		/// <summary>
+		/// The clipboard content after the change.
+		/// </summary>
+		public IDataObject DataObject { get; private set; }
+	}
+
+	/// <summary>
+	/// Raises ClipboardChanged whenever the system clipboard content changes, through a hidden
+	/// window registered as a clipboard format listener.
+	/// </summary>
+	public class ClipboardMonitor : NativeWindow, IDisposable
+	{
+		private const int WM_CLIPBOARDUPDATE = 0x031D;
+
+		[DllImport("user32.dll", SetLastError = true)]
+		private static extern bool AddClipboardFormatListener(IntPtr hwnd);
+
+		[DllImport("user32.dll", SetLastError = true)]
+		private static extern bool RemoveClipboardFormatListener(IntPtr hwnd);
+
+		private bool m_bListening;
+
+		public event EventHandler<ClipboardChangedEventArgs> ClipboardChanged;
+
+		public ClipboardMonitor()
+		{
+			CreateHandle(new CreateParams());
+			try
+			{
+				m_bListening = AddClipboardFormatListener(Handle);
+			}
+			catch (EntryPointNotFoundException)
+			{
+				// Systems without the listener API (Mono's user32) get no notifications.
+			}
+			catch (DllNotFoundException)
+			{
+			}
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == WM_CLIPBOARDUPDATE && ClipboardChanged != null)
+				ClipboardChanged(this, new ClipboardChangedEventArgs(Clipboard.GetDataObject()));
+			base.WndProc(ref m);
+		}
+
+		public void Dispose()
+		{
+			if (m_bListening)
+				RemoveClipboardFormatListener(Handle);
+			m_bListening = false;
+			DestroyHandle();
+		}
+	}
+}
