@@ -1323,5 +1323,251 @@ public partial class L9Parser : Parser
         state.failed = false;
         return success;
     }
+    public bool synpred7_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred7_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred8_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred8_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred12_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred12_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred16_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred16_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred36_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred36_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred54_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred54_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred55_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred55_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred56_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred56_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred57_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred57_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred58_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred58_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred59_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred59_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred60_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred60_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
+
+    public bool synpred61_L9() 
+    {
+        state.backtracking++;
+        int start = input.Mark();
+        try 
+        {
+            synpred61_L9_fragment(); // can never throw exception
+        }
+        catch (RecognitionException re)
+        {
+            Console.Error.WriteLine("impossible: "+re);
+        }
+        bool success = !state.failed;
+        input.Rewind(start);
+        state.backtracking--;
+        state.failed = false;
+        return success;
+    }
 }
 }

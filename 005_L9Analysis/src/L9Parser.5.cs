@@ -13,7 +13,7 @@ public partial class L9Parser : Parser
     };
 
     static readonly string[] DFA6_transitionS = {
-			"",
+			"\u0001\u0002\u0001\uFFFF\u0001\u0003\u0001\u0004\u0001\u0005\u0009\uFFFF\u0001\u0001",
 			"\u0001\uFFFF",
 			"",
 			"",
@@ -27,14 +27,14 @@ public partial class L9Parser : Parser
 
     static readonly short[] DFA6_eot = DFA.UnpackEncodedString("\n\uFFFF");
     static readonly short[] DFA6_eof = DFA.UnpackEncodedString("\n\uFFFF");
-    static readonly char[] DFA6_min = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly char[] DFA6_max = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly short[] DFA6_accept = DFA.UnpackEncodedString("");
-    static readonly short[] DFA6_special = DFA.UnpackEncodedString("");
+    static readonly char[] DFA6_min = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u0008\u0001\u0000\u0003\uFFFF\u0001\u0000\u0004\uFFFF");
+    static readonly char[] DFA6_max = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u0016\u0001\u0000\u0003\uFFFF\u0001\u0000\u0004\uFFFF");
+    static readonly short[] DFA6_accept = DFA.UnpackEncodedString("\u0002\uFFFF\u0001\u0003\u0001\u0004\u0001\u0005\u0001\uFFFF\u0001\u0001\u0001\u0002\u0001\u0006\u0001\u0007");
+    static readonly short[] DFA6_special = DFA.UnpackEncodedString("\u0001\uFFFF\u0001\u0000\u0003\uFFFF\u0001\u0001\u0004\uFFFF}>");
 	static readonly short[][] DFA6_transition = System.Array.ConvertAll(DFA6_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA8_transitionS = {
-			"",
+			"\u0001\u0007\u0006\u0003\u0001\u0004\u0001\u0005\u0002\u0001\u005F\uFFFF\u0001\u0006\u0002\uFFFF\u0001\u0002",
 			"",
 			"\u0001\uFFFF",
 			"\u0001\uFFFF",
@@ -48,14 +48,14 @@ public partial class L9Parser : Parser
 
     static readonly short[] DFA8_eot = DFA.UnpackEncodedString("\n\uFFFF");
     static readonly short[] DFA8_eof = DFA.UnpackEncodedString("\n\uFFFF");
-    static readonly char[] DFA8_min = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly char[] DFA8_max = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly short[] DFA8_accept = DFA.UnpackEncodedString("");
-    static readonly short[] DFA8_special = DFA.UnpackEncodedString("");
+    static readonly char[] DFA8_min = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u000E\u0001\uFFFF\u0004\u0000\u0004\uFFFF");
+    static readonly char[] DFA8_max = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u007B\u0001\uFFFF\u0004\u0000\u0004\uFFFF");
+    static readonly short[] DFA8_accept = DFA.UnpackEncodedString("\u0001\uFFFF\u0001\u0001\u0004\uFFFF\u0001\u0004\u0001\u0005\u0001\u0002\u0001\u0003");
+    static readonly short[] DFA8_special = DFA.UnpackEncodedString("\u0002\uFFFF\u0001\u0000\u0001\u0001\u0001\u0002\u0001\u0003\u0004\uFFFF}>");
 	static readonly short[][] DFA8_transition = System.Array.ConvertAll(DFA8_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA11_transitionS = {
-			"",
+			"\u0001\u0007\u0006\u0003\u0001\u0004\u0001\u0005\u0002\u0001\u005F\uFFFF\u0001\u0006\u0002\uFFFF\u0001\u0002",
 			"\u0001\uFFFF",
 			"\u0001\uFFFF",
 			"\u0001\uFFFF",
@@ -69,14 +69,14 @@ public partial class L9Parser : Parser
 
     static readonly short[] DFA11_eot = DFA.UnpackEncodedString("\n\uFFFF");
     static readonly short[] DFA11_eof = DFA.UnpackEncodedString("\n\uFFFF");
-    static readonly char[] DFA11_min = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly char[] DFA11_max = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly short[] DFA11_accept = DFA.UnpackEncodedString("");
-    static readonly short[] DFA11_special = DFA.UnpackEncodedString("");
+    static readonly char[] DFA11_min = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u000E\u0007\u0000\u0002\uFFFF");
+    static readonly char[] DFA11_max = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u007B\u0007\u0000\u0002\uFFFF");
+    static readonly short[] DFA11_accept = DFA.UnpackEncodedString("\u0008\uFFFF\u0001\u0001\u0001\u0002");
+    static readonly short[] DFA11_special = DFA.UnpackEncodedString("\u0001\uFFFF\u0001\u0000\u0001\u0001\u0001\u0002\u0001\u0003\u0001\u0004\u0001\u0005\u0001\u0006\u0002\uFFFF}>");
 	static readonly short[][] DFA11_transition = System.Array.ConvertAll(DFA11_transitionS, DFA.UnpackEncodedString);
 
     static readonly string[] DFA19_transitionS = {
-			"",
+			"\u0001\u0001\u0002\uFFFF\u0001\u0002\u0001\u0003\u0001\u0004",
 			"\u0001\uFFFF",
 			"\u0001\uFFFF",
 			"\u0001\uFFFF",
@@ -93,10 +93,10 @@ public partial class L9Parser : Parser
 
     static readonly short[] DFA19_eot = DFA.UnpackEncodedString("\r\uFFFF");
     static readonly short[] DFA19_eof = DFA.UnpackEncodedString("\r\uFFFF");
-    static readonly char[] DFA19_min = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly char[] DFA19_max = DFA.UnpackEncodedStringToUnsignedChars("");
-    static readonly short[] DFA19_accept = DFA.UnpackEncodedString("");
-    static readonly short[] DFA19_special = DFA.UnpackEncodedString("");
+    static readonly char[] DFA19_min = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u0021\u0003\u0000\u0009\uFFFF");
+    static readonly char[] DFA19_max = DFA.UnpackEncodedStringToUnsignedChars("\u0001\u0026\u0003\u0000\u0009\uFFFF");
+    static readonly short[] DFA19_accept = DFA.UnpackEncodedString("\u0004\uFFFF\u0001\u0009\u0001\u0001\u0001\u0002\u0001\u0003\u0001\u0004\u0001\u0005\u0001\u0006\u0001\u0007\u0001\u0008");
+    static readonly short[] DFA19_special = DFA.UnpackEncodedString("\u0001\uFFFF\u0001\u0000\u0001\u0001\u0001\u0002\u0009\uFFFF}>");
 	static readonly short[][] DFA19_transition = System.Array.ConvertAll(DFA19_transitionS, DFA.UnpackEncodedString);
 
     public static readonly BitSet FOLLOW_operatorConstruction_in_construction102 = new BitSet(new ulong[]{2UL});

@@ -1045,10 +1045,10 @@ public partial class L9Parser : Parser
 
     private void InitializeCyclicDFAs()
     {
-    	this.dfa6 = new DFA6(this);
-    	this.dfa8 = new DFA8(this);
-    	this.dfa11 = new DFA11(this);
-    	this.dfa19 = new DFA19(this);
+    	this.dfa6 = new DFA6(this, DFA6_SpecialStateTransition);
+    	this.dfa8 = new DFA8(this, DFA8_SpecialStateTransition);
+    	this.dfa11 = new DFA11(this, DFA11_SpecialStateTransition);
+    	this.dfa19 = new DFA19(this, DFA19_SpecialStateTransition);
     }
 
     private const string DFA6_eotS =

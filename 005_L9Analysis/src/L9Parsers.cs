@@ -12,7 +12,8 @@ namespace L9Analysis
 		/// appear in error reports when no alternative matches.
 		/// </summary>
 		protected class DFA6 : DFA {
-			public DFA6(BaseRecognizer recognizer) {
+			public DFA6(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+				: base(specialStateTransition) {
 				this.recognizer = recognizer;
 				this.decisionNumber = 6;
 				this.eot = DFA6_eot;
@@ -34,7 +35,8 @@ namespace L9Analysis
 		}
 		
 		protected class DFA8 : DFA {
-			public DFA8(BaseRecognizer recognizer) {
+			public DFA8(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+				: base(specialStateTransition) {
 				this.recognizer = recognizer;
 				this.decisionNumber = 8;
 				this.eot = DFA8_eot;
@@ -55,7 +57,8 @@ namespace L9Analysis
 			}
 		}
 		protected class DFA11 : DFA {
-			public DFA11(BaseRecognizer recognizer) {
+			public DFA11(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+				: base(specialStateTransition) {
 				this.recognizer = recognizer;
 				this.decisionNumber = 11;
 				this.eot = DFA11_eot;
@@ -77,7 +80,8 @@ namespace L9Analysis
 		}
 
 		protected class DFA19 : DFA {
-			public DFA19(BaseRecognizer recognizer) {
+			public DFA19(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+				: base(specialStateTransition) {
 				this.recognizer = recognizer;
 				this.decisionNumber = 19;
 				this.eot = DFA19_eot;
@@ -96,6 +100,160 @@ namespace L9Analysis
 					return "181:1: ifConstruction returns [IfConstruction result] : ( KEYIF expression KEYTHEN | KEYIF expression OPENSLASH | KEYIF expression | KEYELSIF expression KEYTHEN | KEYELSIF expression OPENSLASH | KEYELSIF expression | KEYELSE OPENSLASH | KEYELSE | KEYENDIF ENDOPERATOR );";
 				}
 			}
+		}
+
+		protected internal int DFA6_SpecialStateTransition(DFA dfa, int s, IIntStream _input) {
+			ITokenStream input = (ITokenStream)_input;
+			int _s = s;
+			s = -1;
+			int index6_1 = input.Index;
+			switch ( _s ) {
+				case 0 :
+					input.Rewind();
+					if ( (synpred7_L9()) ) { s = 6; }
+					else if ( (synpred8_L9()) ) { s = 7; }
+					input.Seek(index6_1);
+					break;
+				case 1 :
+					input.Rewind();
+					if ( (synpred12_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index6_1);
+					break;
+			}
+			if ( s >= 0 ) return s;
+			if ( state.backtracking > 0 ) { state.failed = true; return -1; }
+			NoViableAltException nvae = new NoViableAltException(dfa.Description, 6, _s, input);
+			dfa.Error(nvae);
+			throw nvae;
+		}
+
+		protected internal int DFA8_SpecialStateTransition(DFA dfa, int s, IIntStream _input) {
+			ITokenStream input = (ITokenStream)_input;
+			int _s = s;
+			s = -1;
+			int index8_1 = input.Index;
+			switch ( _s ) {
+				case 0 :
+					input.Rewind();
+					if ( (synpred15_L9()) ) { s = 8; }
+					else if ( (synpred16_L9()) ) { s = 9; }
+					input.Seek(index8_1);
+					break;
+				case 1 :
+					input.Rewind();
+					if ( (synpred15_L9()) ) { s = 8; }
+					else if ( (synpred16_L9()) ) { s = 9; }
+					input.Seek(index8_1);
+					break;
+				case 2 :
+					input.Rewind();
+					if ( (synpred15_L9()) ) { s = 8; }
+					else if ( (synpred16_L9()) ) { s = 9; }
+					input.Seek(index8_1);
+					break;
+				case 3 :
+					input.Rewind();
+					if ( (synpred15_L9()) ) { s = 8; }
+					else if ( (synpred16_L9()) ) { s = 9; }
+					input.Seek(index8_1);
+					break;
+			}
+			if ( s >= 0 ) return s;
+			if ( state.backtracking > 0 ) { state.failed = true; return -1; }
+			NoViableAltException nvae = new NoViableAltException(dfa.Description, 8, _s, input);
+			dfa.Error(nvae);
+			throw nvae;
+		}
+
+		protected internal int DFA11_SpecialStateTransition(DFA dfa, int s, IIntStream _input) {
+			ITokenStream input = (ITokenStream)_input;
+			int _s = s;
+			s = -1;
+			int index11_1 = input.Index;
+			switch ( _s ) {
+				case 0 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 1 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 2 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 3 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 4 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 5 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+				case 6 :
+					input.Rewind();
+					if ( (synpred36_L9()) ) { s = 8; }
+					else if ( (true) ) { s = 9; }
+					input.Seek(index11_1);
+					break;
+			}
+			if ( s >= 0 ) return s;
+			if ( state.backtracking > 0 ) { state.failed = true; return -1; }
+			NoViableAltException nvae = new NoViableAltException(dfa.Description, 11, _s, input);
+			dfa.Error(nvae);
+			throw nvae;
+		}
+
+		protected internal int DFA19_SpecialStateTransition(DFA dfa, int s, IIntStream _input) {
+			ITokenStream input = (ITokenStream)_input;
+			int _s = s;
+			s = -1;
+			int index19_1 = input.Index;
+			switch ( _s ) {
+				case 0 :
+					input.Rewind();
+					if ( (synpred54_L9()) ) { s = 5; }
+					else if ( (synpred55_L9()) ) { s = 6; }
+					else if ( (synpred56_L9()) ) { s = 7; }
+					input.Seek(index19_1);
+					break;
+				case 1 :
+					input.Rewind();
+					if ( (synpred57_L9()) ) { s = 8; }
+					else if ( (synpred58_L9()) ) { s = 9; }
+					else if ( (synpred59_L9()) ) { s = 10; }
+					input.Seek(index19_1);
+					break;
+				case 2 :
+					input.Rewind();
+					if ( (synpred60_L9()) ) { s = 11; }
+					else if ( (synpred61_L9()) ) { s = 12; }
+					input.Seek(index19_1);
+					break;
+			}
+			if ( s >= 0 ) return s;
+			if ( state.backtracking > 0 ) { state.failed = true; return -1; }
+			NoViableAltException nvae = new NoViableAltException(dfa.Description, 19, _s, input);
+			dfa.Error(nvae);
+			throw nvae;
 		}
 	}
 

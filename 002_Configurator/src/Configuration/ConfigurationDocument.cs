@@ -1958,6 +1958,7 @@ namespace Configurator.Configuration
             configurationDoc.m_Nodes.Add(new MainGroup(MainGroupType.GlobalModules));
             configurationDoc.m_Nodes["GlobalModules"].Nodes.Add(GlobalModule.Create(
                 configurationDoc.ModulesFolder + '\\' + configurationDoc.GlobalModuleFileName));
+            configurationDoc.m_Nodes["GlobalModules"].Nodes.Add(GlobalMenuModule.Create(configurationDoc.ModulesFolder));
             configurationDoc.m_Nodes.Add(new MainGroup(MainGroupType.Constants));
             configurationDoc.m_Nodes.Add(new MainGroup(MainGroupType.Tables));
             configurationDoc.m_Nodes.Add(new MainGroup(MainGroupType.Documents));

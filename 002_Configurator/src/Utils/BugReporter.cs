@@ -7,12 +7,12 @@ using System.Text;
 namespace Configurator.Utils
 {
     /// <summary>
-    /// Posts a bug report as a form to a fixed address and reports the outcome through Success or
+    /// Posts a bug report as a form to the address in Settings.BugReportUrl and reports the outcome through Success or
     /// Error instead of return values or exceptions.
     /// </summary>
     internal class BugReporter
     {
-        private static readonly string _bugReportUrl = "http://reports.example/confreport.php";
+        private static string _bugReportUrl { get { return Settings.Current.BugReportUrl; } }
 
         /// <summary>
         /// Occurs when send is sucseed

@@ -460,6 +460,16 @@ namespace Configurator.Utils
         /// <summary>
         /// Gets or sets the name of person that will be contacted in case of bug report.
         /// </summary>
+        /// <summary>
+        /// Address the update check asks for "version;download url".
+        /// </summary>
+        public string UpdateUrl { get; set; } = "http://updates.example/confupdate.php";
+
+        /// <summary>
+        /// Address bug reports are posted to.
+        /// </summary>
+        public string BugReportUrl { get; set; } = "http://reports.example/confreport.php";
+
         public string BugReportContactName { get; set; }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Configurator.Utils
 {
     class Updater
     {
-        private static readonly string _updateUrl = "http://updates.example/confupdate.php";
+        private static string _updateUrl { get { return Settings.Current.UpdateUrl; } }
         private static readonly string _updateFileName = "ConfiguratorUpdate.msi";
 
         public event EventHandler<VersionEventArgs> CheckCompleted;

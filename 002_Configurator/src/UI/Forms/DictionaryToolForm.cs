@@ -132,7 +132,7 @@ namespace Configurator.UI.Forms
 
         private IContainer components = null;
         private StatusStrip statusStrip1;
-        private DictionaryView dictionaryView;
+        private DictionariesControls.DictionaryView dictionaryView;
 
         protected override void Dispose(bool disposing)
         {
@@ -146,7 +146,7 @@ namespace Configurator.UI.Forms
             Language language = new Language();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DictionaryToolForm));
             statusStrip1 = new StatusStrip();
-            dictionaryView = new DictionaryView();
+            dictionaryView = new DictionariesControls.DictionaryView();
             SuspendLayout();
             // 
             // statusStrip1

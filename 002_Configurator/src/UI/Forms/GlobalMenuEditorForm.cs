@@ -342,10 +342,10 @@ namespace Configurator.UI.Forms
                 Images =
                 {
                     new Bitmap(16, 16),
-                    { "contextmenu", Resources.Control_ContextMenu },
-                    { "menu", Resources.Control_Menu },
-                    { "function", Resources.function_normal },
-                    { "function_disabled", Resources.function_disabled },
+                    { "contextmenu", Properties.Resources.Control_ContextMenu },
+                    { "menu", Properties.Resources.Control_Menu },
+                    { "function", Properties.Resources.function_normal },
+                    { "function_disabled", Properties.Resources.function_disabled },
                 }
             };
 

@@ -121,6 +121,7 @@ namespace Configurator.UI.Forms
 		public void DockWindow()
 		{
 			bool visible = Visible;
+			Owner = null;
 			TopLevel = false;
 			Dock = DockStyle.Bottom;
 			m_Parent.Controls.Add(this);

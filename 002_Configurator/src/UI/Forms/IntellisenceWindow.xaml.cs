@@ -194,7 +194,7 @@ namespace Configurator.UI.Forms
                 return;
             }
 
-            double descriptionHeight = popupDescription.Child.ActualHeight;
+            double descriptionHeight = ((FrameworkElement)popupDescription.Child).ActualHeight;
             double listWordsHeight = lstWords.ActualHeight;
 
             // When the checked item is scrolled out of view, the panel offset is compared with

@@ -36,8 +36,8 @@ namespace Configurator.UI.Forms
             SetLanguage();
 
             // The cursor images are read from resources once here and reused for every drag.
-            m_CopyCursor = new Cursor(new MemoryStream(Resources.copy));
-            m_MoveCursor = new Cursor(new MemoryStream(Resources.move));
+            m_CopyCursor = new Cursor(new MemoryStream(Properties.Resources.copy));
+            m_MoveCursor = new Cursor(new MemoryStream(Properties.Resources.move));
 
             m_Timer = new Timer();
             m_Timer.Tick += timer_Tick;
@@ -214,7 +214,7 @@ namespace Configurator.UI.Forms
             // The Id comes from the root menu's collection, so a new item starts with an Id that
             // is not already used in this menu.
             item.Id = (TreeMenu.Tag as IUniqItemCollection).GetNewItemId(item);
-            item.View = new View(ViewType.Text, item.Id);
+            item.View = new Configuration.View(ViewType.Text, item.Id);
 
             if (WindowManager.EditElementProperties(TreeMenu.Tag as Configurator.Configuration.INode, item, null))
             {

@@ -16,9 +16,17 @@ namespace Configurator.UI.Forms
 		[DllImport("user32.dll")]
 		private static extern Int32 SetWindowLong(IntPtr hWnd, Int32 nIndex, Int32 dwNewLong);
 
-		public OperationProgressForm() : this("", null)
+		public OperationProgressForm() : this("", (UIElement)null)
 		{
 
+		}
+
+		/// <summary>
+		/// Shows the message as wrapped text above the progress bar.
+		/// </summary>
+		public OperationProgressForm(string title, string message)
+			: this(title, new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, VerticalAlignment = VerticalAlignment.Center })
+		{
 		}
 
 		/// <summary>
@@ -90,7 +98,7 @@ namespace Configurator.UI.Forms
 
 		public void SetProgress(double value)
 		{
-			// The progress bar range is 0 to 100, so 50 shows half done.
+			// The progress bar range is 0 to 1, as in OperationProgressState, so 0.5 shows half done.
 			this.progress.Value = value;
 		}
 

@@ -137,7 +137,7 @@ namespace Configurator.UI.Utils
 			else
 				return;
 			// The owner of the forms is the nearest catalog grouping, else catalog, else document.
-			var formElementsOwner = (INode)node.FindParent<CatalogGrouping>() ?? (node.FindParent<Catalog>() ?? node.FindParent<Document>());
+			var formElementsOwner = (INode)node.FindParent<CatalogGrouping>() ?? ((INode)node.FindParent<Catalog>() ?? node.FindParent<Document>());
 			foreach (var formElement in formElementsOwner.GetNodes(n => n is ConfigurationForm).Cast<ConfigurationForm>().SelectMany(f => GetBindedFormElements(f, oldId, sourceType)))
 			{
 				formElement.DataSource = node.Id;
@@ -230,7 +230,7 @@ namespace Configurator.UI.Utils
 			}
 			else
 				return new IBindable[0];
-			var formElementsOwner = (INode)node.FindParent<CatalogGrouping>() ?? (node.FindParent<Catalog>() ?? node.FindParent<Document>());
+			var formElementsOwner = (INode)node.FindParent<CatalogGrouping>() ?? ((INode)node.FindParent<Catalog>() ?? node.FindParent<Document>());
 			return formElementsOwner.GetNodes(n => n is ConfigurationForm).Cast<ConfigurationForm>().SelectMany(f => GetBindedFormElements(f, node.Id, sourceType));
 		}
 

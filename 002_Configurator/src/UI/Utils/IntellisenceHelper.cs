@@ -71,7 +71,7 @@ namespace Configurator.UI.Utils
             {
                 string typeName = string.Empty;
 
-                Constant constant = newObject.TypeName as Constant;
+                L9Analysis.Constant constant = newObject.TypeName as L9Analysis.Constant;
 
                 // Only a quoted string literal of at least one character names a type; any other
                 // expression stays Undefined.

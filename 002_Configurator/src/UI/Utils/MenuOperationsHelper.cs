@@ -22,7 +22,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -72,7 +72,7 @@ namespace Configurator.UI.Utils
                 throw new ArgumentNullException();
             }
             // Unlike items, a separator may be added when the PopupMenu itself is the target.
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return true;
             }
@@ -97,7 +97,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -123,7 +123,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -136,7 +136,7 @@ namespace Configurator.UI.Utils
                 return false;
             }
             // Items directly under the PopupMenu are already at the top level.
-            return !(node.Parent is FormElements.PopupMenu);
+            return !(node.Parent is Configuration.FormElements.PopupMenu);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -178,7 +178,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -209,7 +209,7 @@ namespace Configurator.UI.Utils
             {
                 throw new ArgumentNullException();
             }
-            if (node is FormElements.PopupMenu)
+            if (node is Configuration.FormElements.PopupMenu)
             {
                 return false;
             }
@@ -237,7 +237,7 @@ namespace Configurator.UI.Utils
             }
             // Only PopupMenuItem carries IsSystem. Separators and all other nodes never count as
             // system.
-            return (node is FormElements.PopupMenuItem) && ((FormElements.PopupMenuItem)node).IsSystem;
+            return (node is Configuration.FormElements.PopupMenuItem) && ((Configuration.FormElements.PopupMenuItem)node).IsSystem;
         }
     }
 }

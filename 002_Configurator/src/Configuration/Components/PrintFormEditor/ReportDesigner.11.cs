@@ -664,6 +664,9 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                                                                                       inMaket.Rows[rowInd].Cells[i].FS, fs),
                                                                              Color.FromArgb(inMaket.Rows[rowInd].Cells[i].BC),
                                                                              Color.FromArgb(inMaket.Rows[rowInd].Cells[i].TC));
+                            pRowHead[rowInd].rowCellsHead[i].frmCol = Color.FromArgb(inMaket.Rows[rowInd].Cells[i].FC);
+                            // The type is built from the stored words alone, not on top of the new cell's String.
+                            pRowHead[rowInd].rowCellsHead[i].cellType = SCellProp.CellType.Active;
                             pRowHead[rowInd].rowCellsHead[i].iCol = inMaket.Rows[rowInd].Cells[i].i;
                             // endForm.X tracks the largest column index across all cells.
                             if (endForm.X < pRowHead[rowInd].rowCellsHead[i].iCol)
@@ -727,6 +730,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                             pRowHead[rowInd].rowCellsHead[i].cellData = (char[])inMaket.Rows[rowInd].Cells[i].CellData.ToCharArray().Clone();
                             pRowHead[rowInd].rowCellsHead[i].cellDec = inMaket.Rows[rowInd].Cells[i].CellDec;
                             pRowHead[rowInd].rowCellsHead[i].cellFormat = new StringFormat();
+                            // The wrap mode as SaveTable writes it.
+                            if (inMaket.Rows[rowInd].Cells[i].MD == "NoWrap")
+                                pRowHead[rowInd].rowCellsHead[i].cellFormat.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
+                            else if (inMaket.Rows[rowInd].Cells[i].MD == "Cut")
+                                pRowHead[rowInd].rowCellsHead[i].cellFormat.FormatFlags = StringFormatFlags.NoWrap;
                             // An unrecognised alignment name keeps the StringFormat default, which
                             // is Near.
                             switch (inMaket.Rows[rowInd].Cells[i].HA.ToLower())

@@ -16,6 +16,7 @@ namespace Configurator.UI.Components.CodeEditor
     using Compilation;
     using Configurator.Configuration;
     using Configurator.Properties;
+    using Resources = Configurator.Properties.Resources;
     using Configurator.UI.Forms;
     using Configurator.UI.Utils;
     using Configurator.UI.Utils.EditorDocuments;
@@ -264,12 +265,15 @@ namespace Configurator.UI.Components.CodeEditor
 
         private Dictionary<byte, StyleDescriptor> _stylesCache;
 
+        private readonly TextAdapter _textAdapter;
+
         private const int IntellisenceWaitingTimeout = 250;
 
         #endregion
 
         public APEditControl()
         {
+            _textAdapter = new TextAdapter(this);
             InitializeComponent();
 
             SetLanguage();
@@ -3228,7 +3232,7 @@ namespace Configurator.UI.Components.CodeEditor
                 return;
             }
 
-            var form = new Forms.RenameForm(_currentWordFull, _isFunc);
+            var form = new UI.Forms.RenameForm(_currentWordFull, _isFunc);
             var helper = new System.Windows.Interop.WindowInteropHelper(form);
             helper.Owner = MainForm.Current.Handle;
             form.ShowDialog();
@@ -3362,15 +3366,15 @@ namespace Configurator.UI.Components.CodeEditor
 
                 // A block whose body is a single statement is closed after the next construction
                 // that does not open a block.
-                if (beginEndConstruction == null || beginEndConstruction.BlockLength == OperatorsBlockLength.Zero)
+                if (beginEndConstruction == null || beginEndConstruction.BlockLength == OperatorsBlockLength.NoOperators)
                 {
-                    if (beginEndConstructions.Count > 0 && beginEndConstructions.Peek().BlockLength == OperatorsBlockLength.One)
+                    if (beginEndConstructions.Count > 0 && beginEndConstructions.Peek().BlockLength == OperatorsBlockLength.SingleOperator)
                     {
                         beginEndConstructions.Pop();
                         continue;
                     }
                 }
-                if (beginEndConstruction != null && beginEndConstruction.BlockLength != OperatorsBlockLength.Zero)
+                if (beginEndConstruction != null && beginEndConstruction.BlockLength != OperatorsBlockLength.NoOperators)
                 {
                     beginEndConstructions.Push(beginEndConstruction);
                     ifCount++;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Configurator.UI.Forms;
-using ScintillaNET;
 
 namespace Configurator.UI.Components.CodeEditor
 {

@@ -155,7 +155,7 @@ namespace Configurator.UI.Utils.EditorDocuments
       string text = null;
       // The editor is read through EditorsManager.Invoke. When no editor is open the text comes
       // from LoadText instead.
-      EditorsManager.Invoke(delegate
+      EditorsManager.Invoke((Action)delegate
       {
         ITextEditor te = GetOpenedEditor();
         if (te != null)
@@ -306,7 +306,7 @@ namespace Configurator.UI.Utils.EditorDocuments
 
       int quoteCount = 0, apostropheCount = 0, i = 0;
       bool commentLine = false, commentSequence = false;
-      double step = 100.0 / text.Length;
+      double step = 1.0 / text.Length;
       double counter = 0;
       System.Text.StringBuilder str = new System.Text.StringBuilder(text);
 

@@ -82,7 +82,7 @@ namespace Configurator.UI.Utils.EditorDocuments {
             int resultsSeen = AlreadyFound.Count() - 1;
             var findResult = FindAll(endSearch);
             if (resultsSeen > 0) {
-                findResult = findResult.Skip(resultsSeen - 1).Concat(findResult.Take(resultsSeen - 1).Where(f => !_replaced.Contains(f)));
+                findResult = findResult.Skip(resultsSeen - 1).Concat(findResult.Take(resultsSeen - 1).Where(f => !_replaced.Contains(f))).ToList();
             }
             // Drops fragments invalidated by earlier edits.
             return findResult.Where(f => f.IsValid());

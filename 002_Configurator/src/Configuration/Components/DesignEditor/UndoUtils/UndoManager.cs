@@ -34,6 +34,8 @@ namespace Configurator.Configuration.Components.DesignEditor.UndoUtils
 
         public void AddUndoAction(ICommand cmd)
         {
+            // A new action makes the undone ones unreachable, so they can no longer be redone.
+            _StackRedo.Clear();
             _StackUndo.Push(cmd);
             FireUndoRedoEvents();
         }

@@ -1,0 +1,9 @@
+namespace Configurator.UI.Components.PropertyGridEx.CustomTypeConvertors
+{
+    /// <summary>
+    /// Command bar buttons.
+    /// </summary>
+    public class CommandBarButtonCollectionTypeConverter : CollectionTypeConverter
+    {
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Configurator.Configuration;
+using Configurator.Utils;
+using Configurator.Utils.EmulationSdk;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+
+namespace Tests.Run
+{
+    /// <summary>
+    /// Installer, install and run on Android through the adb and jarsigner stand-ins, with a folder that plays the device.
+    /// </summary>
+    [Collection("Run")]
+    public class AndroidEmulatorTests : IDisposable
+    {
+        private const string Configuration = "compiled configuration";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string _keystore = Path.Combine(Application.StartupPath, "ap.keystore");
+        private readonly bool _ownKeystore;
+
+        public AndroidEmulatorTests()
+        {
+            // The settings point at the stand-ins: <sdk>/platform-tools/adb.exe (device: <sdk>/device) and <jdk>/bin/jarsigner.exe.
+            string programFolder = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.Combine(_folder, "AndroidSdk", "platform-tools"));
+            Directory.CreateDirectory(Path.Combine(_folder, "JavaSdk", "bin"));
+            File.Copy(Path.Combine(programFolder, "adb.exe"), Path.Combine(_folder, "AndroidSdk", "platform-tools", "adb.exe"));
+            File.Copy(Path.Combine(programFolder, "jarsigner.exe"), Path.Combine(_folder, "JavaSdk", "bin", "jarsigner.exe"));
+            if (Settings.Current == null)
+                Settings.CreateSample();
+            Settings.Current.AndroidSDKPath = Path.Combine(_folder, "AndroidSdk");
+            Settings.Current.JavaSdkPath = Path.Combine(_folder, "JavaSdk");
+
+            // The signing key lies beside the running program; under the test host that is another folder.
+            _ownKeystore = !File.Exists(_keystore);
+            if (_ownKeystore)
+                File.Copy(Path.Combine(programFolder, "ap.keystore"), _keystore);
+
+            // The compiled configuration (config.apb) lies beside the saved one.
+            ConfigurationDocument.Current = new ConfigurationDocument { PathConfiguration = Path.Combine(_folder, "test.apc") };
+            File.WriteAllText(ConfigurationDocument.Current.ExecMachProjectFilePath, Configuration);
+        }
+
+        public void Dispose()
+        {
+            if (_ownKeystore)
+                File.Delete(_keystore);
+            Directory.Delete(_folder, true);
+        }
+
+        private string CreateInstaller()
+        {
+            string apk = Path.Combine(_folder, "agent.apk");
+            string error;
+            Assert.True(new AndroidEmulator().CreateInstaller(out error, apk, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "agentp2.apk"),
+                null, null, null, null, null), error);
+            return apk;
+        }
+
+        [Fact]
+        public void CreateInstallerPutsTheConfigurationIntoTheApkAndSignsIt()
+        {
+            using (var apk = new ZipFile(CreateInstaller()))
+            {
+                using (var config = new StreamReader(apk.GetInputStream(apk.GetEntry("res/raw/config_apb"))))
+                    Assert.Equal(Configuration, config.ReadToEnd());
+                Assert.Contains(apk.Cast<ZipEntry>(), entry => entry.Name.StartsWith("META-INF/") && entry.Name.EndsWith(".SF"));
+            }
+        }
+
+        [Fact]
+        public void RunCopiesTheConfigurationToTheDeviceAndStartsTheAgentOnce()
+        {
+            var emulator = new AndroidEmulator();
+            string error;
+            Process process;
+            Assert.True(emulator.Install(out error, CreateInstaller(), out process, true));
+
+            Assert.True(emulator.CopyAssembly(out error, ConfigurationDocument.Current.ExecMachProjectFilePath), error);
+            Assert.True(emulator.RunAgentPlus(out error));
+
+            string device = Path.Combine(_folder, "AndroidSdk", "device");
+            string agentFolder = Directory.GetDirectories(Path.Combine(device, "data", "data")).Single();
+            Assert.Equal(Configuration, File.ReadAllText(Path.Combine(agentFolder, "config.apb")));
+            string agentProcess = Directory.GetFiles(Path.Combine(device, "proc")).Single();
+            Assert.Equal(Path.GetFileName(agentFolder), File.ReadAllText(agentProcess));
+
+            // Running again ends the agent that runs and starts it anew.
+            Assert.True(emulator.RunAgentPlus(out error));
+            Assert.NotEqual(agentProcess, Directory.GetFiles(Path.Combine(device, "proc")).Single());
+        }
+    }
+}
