@@ -24,6 +24,14 @@ namespace Compilation
         /// <summary>
         /// Операция прервана
         /// </summary>
-        Cancelled           = 5
+        Cancelled           = 5,
+        /// <summary>
+        /// The name the program uses for OK
+        /// </summary>
+        Success             = OK,
+        /// <summary>
+        /// The name the program uses for CompilationError
+        /// </summary>
+        Error               = CompilationError
     };
 }

@@ -66,6 +66,7 @@ namespace Configurator
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += (s, e) => ReportCrash(e.Exception);
 
             LoadSettings();
             Language = LoadLanguage(Settings.Current.LanguageFilePath);
@@ -80,13 +81,42 @@ namespace Configurator
             }
             HelpStructure.Initialize();
             AutoSaveManager.ApplySettings();
+            UI.Utils.L9Structures.ModulesManager.Start();
 
             var mainForm = new MainForm();
             if (args.Length > 0)
                 mainForm.Shown += (s, e) => mainForm.Open(args[0]);
+            try
+            {
+                mainForm.Show();
+            }
+            catch (Exception e)
+            {
+                // Windows raises Shown from the message loop, which passes a failure to
+                // ThreadException; Mono raises it here, before the loop runs.
+                ReportCrash(e);
+            }
             Application.Run(mainForm);
+            UI.Utils.L9Structures.L9ConstructionsUpdater.Stop();
 
             Settings.Save();
+        }
+
+        /// <summary>
+        /// Logs an exception that no code handled and offers to send the crash report.
+        /// </summary>
+        private static void ReportCrash(Exception exception)
+        {
+            Log.LogError(Log.Level.Error, "Unhandled exception", exception);
+            try
+            {
+                SendCrushReport(exception.Message);
+            }
+            catch (Exception e)
+            {
+                // Without WPF (Mono) there is no report window; the log keeps the error.
+                Log.LogError(Log.Level.Error, "Crash report window could not be shown", e);
+            }
         }
 
         /// <summary>

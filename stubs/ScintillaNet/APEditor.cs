@@ -74,7 +74,7 @@ namespace ScintillaNet
                 case 2: return CopyRange(editor, ia, ib, c, d);
                 case 3: return CopyRange(editor, ib, ic, a, IntPtr.Zero);
                 case 4: return IsSelectionComment(editor) ? 1 : 0;
-                case 5: SetFont(editor, Marshal.PtrToStringAnsi(a), ib, ic != 0); return 1;
+                case 5: SetFont(editor, FontName(a), ib, ic != 0); return 1;
                 case 6: ScrollToLine(editor, ia, ib != 0); return 0;
                 case 7:
                     if (ia < 0 && ib < 0)
@@ -145,9 +145,31 @@ namespace ScintillaNet
         /// <summary>True when every non-blank line the selection touches starts with "//".</summary>
         private static bool IsSelectionComment(Scintilla editor)
         {
-            int first = editor.LineFromChar(editor.SelectionStart), last = editor.LineFromChar(editor.SelectionEnd);
+            int first = editor.LineFromChar(editor.SelectionMin), last = editor.LineFromChar(editor.SelectionMax);
             var lines = Enumerable.Range(first, last - first + 1).Select(line => editor.LineText(line).Trim()).Where(line => line.Length > 0).ToList();
             return lines.Count > 0 && lines.All(line => line.StartsWith("//"));
+        }
+
+        /// <summary>The font name arrives as a char array with no terminator of its own: the longest leading part that names an
+        /// installed family is taken, else the text up to the first control byte (at most 31 chars, the Win32 face name limit).</summary>
+        private static string FontName(IntPtr pointer)
+        {
+            var name = new System.Text.StringBuilder();
+            for (int i = 0; i < 31 && Marshal.ReadByte(pointer, i) >= 0x20; i++)
+            {
+                name.Append((char)Marshal.ReadByte(pointer, i));
+            }
+
+            var families = new HashSet<string>(FontFamily.Families.Select(family => family.Name), StringComparer.OrdinalIgnoreCase);
+            for (int length = name.Length; length > 0; length--)
+            {
+                if (families.Contains(name.ToString(0, length)))
+                {
+                    return name.ToString(0, length);
+                }
+            }
+
+            return name.ToString();
         }
 
         private static void SetFont(Scintilla editor, string name, int size, bool italic)

@@ -63,7 +63,8 @@ namespace Stubs.UpdateServer
                 }
                 string reports = Path.Combine(_folder, "reports");
                 Directory.CreateDirectory(reports);
-                File.WriteAllText(Path.Combine(reports, Guid.NewGuid().ToString("N") + ".txt"), body, Encoding.UTF8);
+                File.WriteAllLines(Path.Combine(reports, Guid.NewGuid().ToString("N") + ".txt"),
+                    new[] { form["name"], form["email"], form["msg"], form["errorData"] }, Encoding.UTF8);
                 Send(context.Response, 200, "OK");
             }
             else if (name == "confupdate.php")

@@ -12,7 +12,9 @@ namespace Adb
         /// <summary>Line ends of "adb shell" output, as the device's terminal gives them.</summary>
         private const string ShellNewLine = "\r\r\n";
 
-        private static readonly string Device = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "device"));
+        /// <summary>The device folder beside platform-tools; the program may name this tool as "platform-tools\adb.exe".</summary>
+        private static readonly string Device = Path.GetFullPath(Path.Combine(
+            Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/')), "..", "device"));
 
         private static int Main(string[] args)
         {
@@ -94,8 +96,10 @@ namespace Adb
 
         private static void StartProcess(string name)
         {
+            // Each process gets the next number; the last one given is kept in "last_pid".
             Directory.CreateDirectory(OnDevice("proc"));
-            int pid = Processes().Select(p => int.Parse(Path.GetFileName(p))).DefaultIfEmpty(1000).Max() + 1;
+            int pid = File.Exists(OnDevice("last_pid")) ? int.Parse(File.ReadAllText(OnDevice("last_pid"))) + 1 : 1001;
+            File.WriteAllText(OnDevice("last_pid"), pid.ToString());
             File.WriteAllText(OnDevice("proc/" + pid), name);
         }
 

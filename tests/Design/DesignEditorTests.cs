@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Configurator.Configuration.Components.DesignEditor;
 using Configurator.Configuration.Design;
+using Configurator.Configuration.FormElements;
 using Xunit;
 
 namespace Tests.Design
@@ -84,8 +86,7 @@ namespace Tests.Design
 
                 // As DesignEditorForm.CopyToClipBoard: copies of the selected elements, keyed by
                 // the "ClipBoardData" format.
-                var copied = new ClipBoardData(source.SelectedElements.Select(e => e.CopyTo()),
-                    new Configurator.Configuration.FormElements.FormElement[0], new System.Collections.Generic.Dictionary<string, string>());
+                var copied = new ClipBoardData(source.SelectedElements.Select(e => e.CopyTo()), new FormElement[0], new Dictionary<string, string>());
                 var dataObject = new DataObject("ClipBoardData", copied);
                 first.X = 200;
 

@@ -1,17 +1,19 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using System.Xml.Serialization;
+using Configurator;
 using Configurator.Configuration;
 using Configurator.Configuration.Components.PrintFormEditor;
+using Configurator.UI.Forms;
 using Xunit;
 
 namespace Tests.Design
 {
     public class PrintFormDesignerTests
     {
-        private static Maket.CellProp Cell(int column, string type, string text, int toColumn = 0, int toRow = 0, string wrap = "Wrap")
+        internal static Maket.CellProp Cell(int column, string type, string text, int toColumn = 0, int toRow = 0, string wrap = "Wrap")
         {
             return new Maket.CellProp
             {
@@ -25,14 +27,17 @@ namespace Tests.Design
         /// <summary>
         /// Columns 1-2 of rows 1-2 merged, three sized rows and columns, a header section over rows 1-2.
         /// </summary>
-        private static Maket Layout()
+        internal static Maket Layout()
         {
             return new Maket
             {
+                // The designer keeps a 25 pixel band left of the rows for row sections.
+                XOff = 25,
                 Rows = new[]
                 {
-                    new Maket.RowProp { i = 1, h = 35, Cells = new[] { Cell(1, "String", "Total sum", 2, 2), Cell(2, "Combined|String", ""), Cell(3, "Expression", "Price*Qty", wrap: "NoWrap") } },
-                    new Maket.RowProp { i = 2, h = 20, Cells = new[] { Cell(1, "Combined|String", ""), Cell(2, "Combined|String", ""), Cell(3, "String", "Subtotal", wrap: "Cut") } },
+                    // The anchor holds the merge's far corner; the covered cells point back to the anchor.
+                    new Maket.RowProp { i = 1, h = 35, Cells = new[] { Cell(1, "String", "Total sum", 2, 2), Cell(2, "Combined|String", "", 1, 1), Cell(3, "Expression", "Price*Qty", wrap: "NoWrap") } },
+                    new Maket.RowProp { i = 2, h = 20, Cells = new[] { Cell(1, "Combined|String", "", 1, 1), Cell(2, "Combined|String", "", 1, 1), Cell(3, "String", "Subtotal", wrap: "Cut") } },
                     new Maket.RowProp { i = 3, h = 25, Cells = new[] { Cell(1, "String", "total"), Cell(3, "Pattern", "grand total") } }
                 },
                 Cols = new[] { new Maket.ColProp { i = 1, w = 120 }, new Maket.ColProp { i = 2, w = 40 }, new Maket.ColProp { i = 3, w = 90 } },
@@ -40,7 +45,7 @@ namespace Tests.Design
             };
         }
 
-        private static string Xml(Maket maket)
+        internal static string Xml(Maket maket)
         {
             var writer = new StringWriter();
             new XmlSerializer(typeof(Maket)).Serialize(writer, maket);
@@ -48,7 +53,7 @@ namespace Tests.Design
         }
 
         /// <summary>As PrintFormDesignerForm: the designer loads the print form's layout, SaveAll puts it back.</summary>
-        private static Maket ThroughDesigner(Maket maket)
+        internal static Maket ThroughDesigner(Maket maket)
         {
             using (var designer = new ReportDesigner())
             {
@@ -57,46 +62,6 @@ namespace Tests.Design
                 designer.SaveTable(saved);
                 return saved;
             }
-        }
-
-        [Fact]
-        public void LayoutWithMergedCellsSizesAndSectionIsSavedWithTheConfigurationAndLoadedBackEqual()
-        {
-            var printForm = PrintForm.Create();
-            printForm.Id = "Invoice";
-            printForm.Mak = ThroughDesigner(Layout());
-            var group = new PrintFormGroup();
-            group.Nodes.Add(printForm);
-
-            var text = new StringWriter();
-            using (XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { Indent = true }))
-                group.WriteXml(writer);
-
-            PrintForm loaded;
-            using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString()), new XmlReaderSettings { IgnoreWhitespace = true }))
-            {
-                reader.ReadToFollowing("PRINTFORM");
-                loaded = PrintForm.ReadPrintFormXml(reader);
-                Assert.Equal(XmlNodeType.EndElement, reader.NodeType);
-                Assert.Equal("PRINTFORM", reader.Name);
-            }
-
-            Assert.Equal("Invoice", loaded.Id);
-            Assert.Equal(printForm.File, loaded.File);
-            Assert.Equal(Xml(printForm.Mak), Xml(loaded.Mak));
-            // Loaded into the designer again, nothing is lost: types, merges, sizes, wrap modes, frame colours.
-            Assert.Equal(Xml(printForm.Mak), Xml(ThroughDesigner(loaded.Mak)));
-
-            Maket.CellProp anchor = loaded.Mak.Rows[0].Cells[0];
-            Assert.Equal(new[] { 2, 2 }, new[] { anchor.XC, anchor.YC });
-            Assert.Equal("Combined|String", loaded.Mak.Rows[1].Cells[0].type);
-            Assert.Equal("Expression", loaded.Mak.Rows[0].Cells[2].type);
-            Assert.Equal("NoWrap", loaded.Mak.Rows[0].Cells[2].MD);
-            Assert.Equal("Cut", loaded.Mak.Rows[1].Cells[2].MD);
-            Assert.Equal(Color.Red.ToArgb(), anchor.FC);
-            Assert.Equal(new[] { 35, 20, 25 }, loaded.Mak.Rows.Select(r => r.h).ToArray());
-            Assert.Equal(new[] { 120, 40, 90 }, loaded.Mak.Cols.Select(c => c.w).ToArray());
-            Assert.Equal("Header", loaded.Mak.RowSecs.Single().name);
         }
 
         [Fact]
@@ -120,6 +85,78 @@ namespace Tests.Design
                 string[] hits = designer.FindInTable("total", false, true);
                 Assert.Equal(new[] { "1", "1", "1", "3", "3", "3" }, hits.Where((s, i) => i % 3 != 0).ToArray());
             }
+        }
+    }
+
+    /// <summary>
+    /// The print form designer's layout and module, saved with the configuration to an .apc and opened again.
+    /// </summary>
+    public class PrintFormSaveTests : IDisposable
+    {
+        private const string ModuleText = "function Bill_OnPrint()\r\n\treturn 0;\r\n";
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly MainForm _mainForm;
+
+        public PrintFormSaveTests()
+        {
+            Directory.CreateDirectory(_folder);
+            Program.LoadSettings();
+            Program.Language = Program.LoadLanguage(null);
+            // Saving writes main.xml and the bookmarks through the main window's thread.
+            _mainForm = new MainForm();
+            Assert.NotEqual(IntPtr.Zero, _mainForm.Handle);
+        }
+
+        public void Dispose()
+        {
+            ConfigurationDocument.Current = null;
+            _mainForm.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void LayoutWithMergedCellsSizesAndSectionIsSavedWithTheConfigurationAndLoadedBackEqual()
+        {
+            ConfigurationDocument shop = ConfigurationDocument.Create("Shop", "Shop", "Shop", "me", "me", "1.0", "English");
+            ConfigurationDocument.Current = shop;
+            Document invoice = Document.Create(++shop.DocumentNumber);
+            invoice.Id = "Invoice";
+            invoice.View = new View(ViewType.Text, "Invoice");
+            shop.Documents.Nodes.Add(invoice);
+            invoice.ApplySettingsChanges();
+            PrintForm bill = PrintForm.Create();
+            bill.Id = "Bill";
+            // As PrintFormDesignerForm.SaveAll, whose form Mono can't create (its code editor names WPF types):
+            // the designer's layout into the print form, the module text into its file.
+            bill.Mak = PrintFormDesignerTests.ThroughDesigner(PrintFormDesignerTests.Layout());
+            invoice.Nodes.OfType<PrintFormGroup>().Single().Nodes.Add(bill);
+            File.WriteAllText(Path.Combine(shop.ModulesFolder, bill.File), ModuleText);
+            string apc = Path.Combine(_folder, "shop.apc");
+
+            Assert.True(ConfigurationDocument.SaveConfiguration(apc, shop));
+            shop.RemoveFolders();
+
+            bool hasValidationErrors;
+            ConfigurationDocument loaded = ConfigurationDocument.Load(apc, out hasValidationErrors);
+            ConfigurationDocument.Current = loaded;
+            PrintForm back = loaded.Documents.Nodes["Invoice"].Nodes.OfType<PrintFormGroup>().Single().Nodes.Cast<PrintForm>().Single();
+
+            Assert.False(hasValidationErrors);
+            Assert.Equal("Bill", back.Id);
+            Assert.Equal(ModuleText, File.ReadAllText(Path.Combine(loaded.ModulesFolder, back.File)));
+            Assert.Equal(PrintFormDesignerTests.Xml(bill.Mak), PrintFormDesignerTests.Xml(back.Mak));
+            // Loaded into the designer again, nothing is lost: types, merges, sizes, wrap modes, frame colours.
+            Assert.Equal(PrintFormDesignerTests.Xml(bill.Mak), PrintFormDesignerTests.Xml(PrintFormDesignerTests.ThroughDesigner(back.Mak)));
+            Maket.CellProp anchor = back.Mak.Rows[0].Cells[0];
+            Assert.Equal(new[] { 2, 2 }, new[] { anchor.XC, anchor.YC });
+            Assert.Equal("Combined|String", back.Mak.Rows[1].Cells[0].type);
+            Assert.Equal("Expression", back.Mak.Rows[0].Cells[2].type);
+            Assert.Equal(new[] { "NoWrap", "Cut" }, new[] { back.Mak.Rows[0].Cells[2].MD, back.Mak.Rows[1].Cells[2].MD });
+            Assert.Equal(Color.Red.ToArgb(), anchor.FC);
+            Assert.Equal(new[] { 35, 20, 25 }, back.Mak.Rows.Select(r => r.h).ToArray());
+            Assert.Equal(new[] { 120, 40, 90 }, back.Mak.Cols.Select(c => c.w).ToArray());
+            Assert.Equal("Header", back.Mak.RowSecs.Single().name);
+            loaded.RemoveFolders();
         }
     }
 }

@@ -22,6 +22,7 @@ namespace Tests.Run
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private readonly string _keystore = Path.Combine(Application.StartupPath, "ap.keystore");
         private readonly bool _ownKeystore;
+        private readonly ConfigurationDocument _previousDocument = ConfigurationDocument.Current;
 
         public AndroidEmulatorTests()
         {
@@ -48,6 +49,7 @@ namespace Tests.Run
 
         public void Dispose()
         {
+            ConfigurationDocument.Current = _previousDocument;
             if (_ownKeystore)
                 File.Delete(_keystore);
             Directory.Delete(_folder, true);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using Configurator.Utils;
+using ErrorEventArgs = Configurator.Utils.ErrorEventArgs;
 using Xunit;
 
 namespace Tests.Updates

@@ -489,36 +489,34 @@ namespace Configurator.Configuration
         }
 
         /// <summary>
-        /// Builds a secondary global module from the menu module's attributes. Its command bars and
-        /// popup menus are read past and not kept.
+        /// Builds the global menu module from its MODULE element: its popup menus (each with its
+        /// menu element) and then its command bar, whose buttons refer to those menus.
         /// </summary>
         static ConfigurationNode ReadGlobalMenuModule(XmlReader xmlReader)
         {
             string[] pathparts = xmlReader.GetAttribute("CONFIGID").Split('_');
             
-            var module = new SecondaryGlobalModule();
+            var module = new GlobalMenuModule(pathparts[pathparts.Length - 1]);
 
             module.Module = xmlReader.GetAttribute("SOURCE");
-            module.Id = pathparts[pathparts.Length - 1];
 
             while (xmlReader.Read() && (xmlReader.Name != "MODULE" || xmlReader.NodeType != XmlNodeType.EndElement))
             {
-                if (xmlReader.Name == "COMMANDBAR")
+                if (xmlReader.Name == "COMMANDBAR" && xmlReader.NodeType == XmlNodeType.Element)
                 {
-                    // Unlike the branch below, this one does not check for an empty element. A
-                    // self-closing COMMANDBAR would make the skip run on to the next COMMANDBAR
-                    // end tag.
-                    SkipCommandBar(xmlReader, module);
+                    ReadCommandBar(xmlReader, module);
                 }
                 else if (xmlReader.Name == "POPUPMENU" && xmlReader.NodeType == XmlNodeType.Element)
                 {
-                    xmlReader.MoveToElement();
-                    if (!xmlReader.IsEmptyElement)
-                    {
-                        while (xmlReader.Read() && (xmlReader.Name != "POPUPMENU" || xmlReader.NodeType != XmlNodeType.EndElement))
-                        {
-                        }
-                    }
+                    PopupMenu popupMenu = new PopupMenu(ConfigurationReaderHelper.GetId(xmlReader));
+                    popupMenu.Module = module.Module;
+                    module.Menus.Add(popupMenu);
+                    int popupMenuOrder = ConfigurationReaderHelper.GetOrder(xmlReader);
+                    ReadNodes(popupMenu, xmlReader);
+
+                    var formMenu = new FormMenu(popupMenu.Id, popupMenu.MenuEvents) { Order = popupMenuOrder };
+                    module.Elements.Add(formMenu);
+                    popupMenu.FormMenu = formMenu;
                 }
             }
             return module;

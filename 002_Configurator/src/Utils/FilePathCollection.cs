@@ -132,7 +132,8 @@ namespace Configurator.Utils
         /// Gets enumerator for this collection
         /// </summary>
         /// <returns></returns>
-        IEnumerator<string> IEnumerable<string>.GetEnumerator()
+        // Public, so that the XML serializer finds it from the derived collection too.
+        public IEnumerator<string> GetEnumerator()
         {
             // Oldest first, the reverse of the indexer.
             return _filePaths.AsEnumerable<string>().Reverse().GetEnumerator();

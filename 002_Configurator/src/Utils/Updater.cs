@@ -5,7 +5,6 @@ using System.Net;
 using System.Reflection;
 using System.Threading;
 using Configurator.Configuration;
-using Configurator.Language;
 using Configurator.UI;
 using Microsoft.Win32;
 using Timer = System.Timers.Timer;

@@ -21,26 +21,21 @@ namespace Configurator.UI.Components
 	/// Raises ClipboardChanged whenever the system clipboard content changes, through a hidden
 	/// window registered as a clipboard format listener.
 	/// </summary>
-	public class ClipboardMonitor : NativeWindow, IDisposable
+	public class ClipboardMonitor : NativeWindow
 	{
 		private const int WM_CLIPBOARDUPDATE = 0x031D;
 
 		[DllImport("user32.dll", SetLastError = true)]
 		private static extern bool AddClipboardFormatListener(IntPtr hwnd);
 
-		[DllImport("user32.dll", SetLastError = true)]
-		private static extern bool RemoveClipboardFormatListener(IntPtr hwnd);
-
-		private bool m_bListening;
-
 		public event EventHandler<ClipboardChangedEventArgs> ClipboardChanged;
 
 		public ClipboardMonitor()
 		{
-			CreateHandle(new CreateParams());
+			CreateHandle(new CreateParams { Caption = string.Empty });
 			try
 			{
-				m_bListening = AddClipboardFormatListener(Handle);
+				AddClipboardFormatListener(Handle);
 			}
 			catch (EntryPointNotFoundException)
 			{
@@ -56,14 +51,6 @@ namespace Configurator.UI.Components
 			if (m.Msg == WM_CLIPBOARDUPDATE && ClipboardChanged != null)
 				ClipboardChanged(this, new ClipboardChangedEventArgs(Clipboard.GetDataObject()));
 			base.WndProc(ref m);
-		}
-
-		public void Dispose()
-		{
-			if (m_bListening)
-				RemoveClipboardFormatListener(Handle);
-			m_bListening = false;
-			DestroyHandle();
 		}
 	}
 }

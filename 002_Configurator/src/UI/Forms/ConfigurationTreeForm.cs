@@ -14,6 +14,7 @@ using Configurator.UI.Utils.Editors;
 using System.Windows.Interop;
 using Group = Configurator.Configuration.Group;
 using View = Configurator.Configuration.View;
+using PropertyGridEx = Configurator.UI.Components.PropertyGridEx;
 
 namespace Configurator.UI.Forms
 {

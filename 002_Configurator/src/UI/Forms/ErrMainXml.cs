@@ -37,6 +37,7 @@ namespace Configurator.UI.Forms
 
             var rename = new Button
             {
+                Name = "btnRename",
                 Text = Program.Language["ErrMainXml_Rename"],
                 DialogResult = DialogResult.OK,
                 Location = new Point(252, 220),
@@ -44,6 +45,7 @@ namespace Configurator.UI.Forms
             };
             var cancel = new Button
             {
+                Name = "btnCancel",
                 Text = Program.Language["btnCancel"],
                 DialogResult = DialogResult.Cancel,
                 Location = new Point(333, 220),

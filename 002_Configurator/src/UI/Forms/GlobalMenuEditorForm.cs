@@ -661,8 +661,8 @@ namespace Configurator.UI.Forms
                 // ApplyMenuChangeInTree replaces the selected node, which only works because the
                 // clicked node is also the selected one.
                 treeViewMenuEvents.Nodes[oldId].Name = menuId;
-                treeViewMenuEvents.Nodes[oldId].Text = menuId.LimitWithElipses(256);
-                treeNode.Text = menuId.LimitWithElipses(256);
+                treeViewMenuEvents.Nodes[oldId].Text = StringUtils.LimitWithElipses(menuId, 256);
+                treeNode.Text = StringUtils.LimitWithElipses(menuId, 256);
                 
                 // This rebuilds the node and then rewrites handler headers in the module text to
                 // the new Id, so the element's Id must already hold menuId at this point.

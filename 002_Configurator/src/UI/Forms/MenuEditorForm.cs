@@ -338,8 +338,8 @@ namespace Configurator.UI.Forms
                 {
                     // The tree text is rebuilt as "[Id] view text" and shortened with an ellipsis,
                     // so it matches the format produced by GetTreeNode.
-                    treeNode.Text = string.Format("[{0}] {1}", configurationNode.Id,
-                        ((PopupMenuItem)configurationNode).View.ToString(ConfigurationDocument.Current.MainDictionaryRU, true)).LimitWithElipses();
+                    treeNode.Text = StringUtils.LimitWithElipses(string.Format("[{0}] {1}", configurationNode.Id,
+                        ((PopupMenuItem)configurationNode).View.ToString(ConfigurationDocument.Current.MainDictionaryRU, true)), 256);
                 }
             }
             else if (configurationNode is PopupMenu)
@@ -1036,8 +1036,8 @@ namespace Configurator.UI.Forms
 
             if (configurationNode is PopupMenuItem)
             {
-                e.Node.Text = string.Format("[{0}] {1}", configurationNode.Id,
-                    ((PopupMenuItem)configurationNode).View.ToString(ConfigurationDocument.Current.MainDictionaryRU, true)).LimitWithElipses();
+                e.Node.Text = StringUtils.LimitWithElipses(string.Format("[{0}] {1}", configurationNode.Id,
+                    ((PopupMenuItem)configurationNode).View.ToString(ConfigurationDocument.Current.MainDictionaryRU, true)), 256);
             }
             else if (configurationNode is PopupMenu)
             {

@@ -25,7 +25,7 @@ namespace Configurator.UI.Forms
 		/// Shows the message as wrapped text above the progress bar.
 		/// </summary>
 		public OperationProgressForm(string title, string message)
-			: this(title, new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, VerticalAlignment = VerticalAlignment.Center })
+			: this(title, new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, VerticalAlignment = System.Windows.VerticalAlignment.Center })
 		{
 		}
 

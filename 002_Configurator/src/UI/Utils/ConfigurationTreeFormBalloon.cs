@@ -184,9 +184,9 @@ namespace Configurator.UI.Utils
                         this.m_NodeBalloon.AddProperty(Program.Language["Prop_Name"], font.Id);
                         this.m_NodeBalloon.AddProperty(Program.Language["Prop_Comment"], font.Comment);
                     }
-                    else if (this.m_currentNode.Tag is FormElements.PopupMenu)
+                    else if (this.m_currentNode.Tag is Configuration.FormElements.PopupMenu)
                     {
-                        FormElements.PopupMenu popupMenu = this.m_currentNode.Tag as FormElements.PopupMenu;
+                        Configuration.FormElements.PopupMenu popupMenu = this.m_currentNode.Tag as Configuration.FormElements.PopupMenu;
                         this.m_NodeBalloon.AddProperty(Program.Language["Prop_Comment"], popupMenu.Comment);
                     }
                     else if (this.m_currentNode.Tag is Folder)

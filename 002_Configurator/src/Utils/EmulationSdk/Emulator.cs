@@ -42,12 +42,12 @@ namespace Configurator.Utils.EmulationSdk
         public abstract bool CopyAssembly(out string errorMsg, string pathToAssembly);
 
         /// <summary>
-        /// Runs Agent+ on the device
+        /// Runs the agent on the device
         /// </summary>
         public abstract bool RunSolvoRia(out string errorMsg);
 
         /// <summary>
-        /// Runs Agent+ on the device
+        /// Runs the agent on the device (the name IEmulator and ConfigurationDocument use)
         /// </summary>
         public bool RunAgentPlus(out string errorMsg)
         {
@@ -82,7 +82,7 @@ namespace Configurator.Utils.EmulationSdk
         public abstract bool Install(out string errorMsg, string filePath, out Process process, bool waitForExit);
 
         /// <summary>
-        /// Uninstalls Agent+ from the device; with waitForExit false, process is returned unstarted (or null)
+        /// Uninstalls the agent from the device; with waitForExit false, process is returned unstarted (or null)
         /// </summary>
         public abstract bool Uninstall(out string errorMsg, out Process process, bool waitForExit);
     }

@@ -735,8 +735,10 @@ namespace Configurator.Configuration.Components.DesignEditor
 			}
 			changeControl.Controls.Add(control);
 			// The control is placed at the same child index as the element's position in the
-			// element list, so z-order follows list order. Index 0 is the front.
-			changeControl.Controls.SetChildIndex(control, index);
+			// element list, so z-order follows list order. Index 0 is the front. An element added at
+			// the end (index -1) stays last, where Controls.Add put it.
+			if (index >= 0)
+				changeControl.Controls.SetChildIndex(control, index);
 			// The element's bounds are then copied back from the created control. A control that
 			// picks its own size (for example, by font) makes the document match what is on
 			// screen.

@@ -315,7 +315,9 @@ namespace Configurator.UI.Components.PropertyGridEx
                 var attributes = new List<Attribute>
                 {
                     spec.Attribute,
-                    new ReadOnlyAttribute(spec.Attribute.ReadOnly || spec.Info.GetSetMethod() == null),
+                    // A property without a setter stays editable through its editor (a collection
+                    // changed in place).
+                    new ReadOnlyAttribute(spec.Attribute.ReadOnly || (spec.Info.GetSetMethod() == null && spec.Attribute.Editor == null)),
                     // Other properties may be shown or hidden by this one's value.
                     RefreshPropertiesAttribute.All
                 };

@@ -254,13 +254,13 @@ namespace Configurator.UI.Utils.FindReplace
 			// Preparation runs on a worker thread and reports through Dispatcher.Invoke. Any state
 			// other than InProgress closes the dialog, which ends ShowDialog below.
 			var progressBarThread = new System.Threading.Thread(o => PrepareToReplaceAll(replaceString,
-					state => progress.Dispatcher.Invoke(new Action(() =>
+					new ProgressCallbackMethod(state => progress.Dispatcher.Invoke(new Action(() =>
 						{
 							if (state.StateType == OperationProgressState.State.InProcess)
 								progress.SetProgress(state.ProgressValue);
 							else
 								progress.Close();
-						}))));
+						})))));
 			bool cancel = false;
 			progress.CancelButtonVisible = true;
 			progress.CancelButtonPressed += (s, e) =>

@@ -6,8 +6,6 @@ using System.Windows.Forms.Design;
 using System.Windows.Input;
 using Compilation;
 using Configurator.Configuration;
-using DataSource = Configurator.Configuration.DataSource;
-using ItemCollection = Compilation.ItemCollection;
 
 namespace Configurator.UI.Components.PropertyGridEx.Components
 {

@@ -124,7 +124,7 @@ namespace Configurator.UI.Components.PropertyGridEx.Components
             {
                 // The parser accepts either keyword set, so switching languages keeps stored
                 // formats readable.
-                bool isRussian = Utils.Settings.Current.SyntaxLanguage == Utils.SyntaxLanguage.Russian;
+                bool isRussian = Configurator.Utils.Settings.Current.SyntaxLanguage == Configurator.Utils.SyntaxLanguage.Russian;
                 var sb = new StringBuilder("");
                 string formatTerm;
                 if (!String.IsNullOrEmpty(Nd.Text)) {
