@@ -102,15 +102,15 @@ namespace Tests.Design
             Directory.CreateDirectory(_folder);
             Program.LoadSettings();
             Program.Language = Program.LoadLanguage(null);
-            // Saving writes main.xml and the bookmarks through the main window's thread.
-            _mainForm = new MainForm();
+            // Saving writes main.xml and the bookmarks through the main window's thread. The main window
+            // stays subscribed to the configuration's static events, so it is kept, not disposed.
+            _mainForm = MainForm.Current == null || MainForm.Current.IsDisposed ? new MainForm() : MainForm.Current;
             Assert.NotEqual(IntPtr.Zero, _mainForm.Handle);
         }
 
         public void Dispose()
         {
             ConfigurationDocument.Current = null;
-            _mainForm.Dispose();
             Directory.Delete(_folder, true);
         }
 

@@ -213,6 +213,24 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void RenamingAMainDictionaryCodeRenamesItInTheViewsThatShowIt()
+        {
+            ConfigurationDocument shop = CreateShop();
+            shop.MainDictionaryRU.AddIntoGroup("Vat", "НДС", "Common");
+            var vat = shop.GetNodes<Constant>().Single();
+            vat.View = new View(ViewType.Dictionary, "Vat");
+            var label = shop.GetNodes<ConfigurationElementForm>().Single(f => f.Id == "Form1").Elements.OfType<FormLabel>().Single();
+            label.View = new View(ViewType.Dictionary, "Vat");
+
+            Assert.True(shop.MainDictionaryRU.ChangeStrCode("Vat", "Tax"));
+
+            Assert.Equal("Tax", vat.View.Value);
+            Assert.Equal("Tax", label.View.Value);
+            Assert.Equal("Common", shop.GetNodes<Folder>().First().View.Value);
+            shop.RemoveFolders();
+        }
+
+        [Fact]
         public void HandWrittenApcLoads()
         {
             string source = Path.Combine(_folder, "demo");
