@@ -24,14 +24,6 @@ namespace Compilation
         /// <summary>
         /// Операция прервана
         /// </summary>
-        Cancelled           = 5,
-        /// <summary>
-        /// The name the program uses for OK
-        /// </summary>
-        Success             = OK,
-        /// <summary>
-        /// The name the program uses for CompilationError
-        /// </summary>
-        Error               = CompilationError
+        Cancelled           = 5
     };
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Configurator;
 using Configurator.Configuration;
 using Configurator.Utils;
 using Configurator.Utils.EmulationSdk;
@@ -23,6 +24,7 @@ namespace Tests.Run
         private readonly string _keystore = Path.Combine(Application.StartupPath, "ap.keystore");
         private readonly bool _ownKeystore;
         private readonly ConfigurationDocument _previousDocument = ConfigurationDocument.Current;
+        private readonly ConfigurationDocument _document;
 
         public AndroidEmulatorTests()
         {
@@ -32,24 +34,27 @@ namespace Tests.Run
             Directory.CreateDirectory(Path.Combine(_folder, "JavaSdk", "bin"));
             File.Copy(Path.Combine(programFolder, "adb.exe"), Path.Combine(_folder, "AndroidSdk", "platform-tools", "adb.exe"));
             File.Copy(Path.Combine(programFolder, "jarsigner.exe"), Path.Combine(_folder, "JavaSdk", "bin", "jarsigner.exe"));
-            if (Settings.Current == null)
-                Settings.CreateSample();
+            Program.LoadSettings();
+            Program.Language = Program.LoadLanguage(null);
             Settings.Current.AndroidSDKPath = Path.Combine(_folder, "AndroidSdk");
             Settings.Current.JavaSdkPath = Path.Combine(_folder, "JavaSdk");
+
+            // The compiled configuration (config.apb) lies beside the saved one.
+            _document = ConfigurationDocument.Create("Run", "Run", "Run", "me", "me", "1.0", "English");
+            _document.PathConfiguration = Path.Combine(_folder, "run.apc");
+            ConfigurationDocument.Current = _document;
+            File.WriteAllText(_document.ExecMachProjectFilePath, Configuration);
 
             // The signing key lies beside the running program; under the test host that is another folder.
             _ownKeystore = !File.Exists(_keystore);
             if (_ownKeystore)
                 File.Copy(Path.Combine(programFolder, "ap.keystore"), _keystore);
-
-            // The compiled configuration (config.apb) lies beside the saved one.
-            ConfigurationDocument.Current = new ConfigurationDocument { PathConfiguration = Path.Combine(_folder, "test.apc") };
-            File.WriteAllText(ConfigurationDocument.Current.ExecMachProjectFilePath, Configuration);
         }
 
         public void Dispose()
         {
             ConfigurationDocument.Current = _previousDocument;
+            _document.RemoveFolders();
             if (_ownKeystore)
                 File.Delete(_keystore);
             Directory.Delete(_folder, true);
@@ -81,6 +86,9 @@ namespace Tests.Run
             var emulator = new AndroidEmulator();
             string error;
             Process process;
+            // Without the agent on the device nothing is copied.
+            Assert.False(emulator.CopyAssembly(out error, ConfigurationDocument.Current.ExecMachProjectFilePath));
+            Assert.Equal(Program.Language["MsgAplusNotInstalled"], error);
             Assert.True(emulator.Install(out error, CreateInstaller(), out process, true));
 
             Assert.True(emulator.CopyAssembly(out error, ConfigurationDocument.Current.ExecMachProjectFilePath), error);

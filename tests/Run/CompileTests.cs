@@ -12,6 +12,14 @@ using Xunit;
 namespace Tests.Run
 {
     /// <summary>
+    /// The run tests share the program's static state (compile flags, current configuration, settings), so they run alone.
+    /// </summary>
+    [CollectionDefinition("Run", DisableParallelization = true)]
+    public class RunCollection
+    {
+    }
+
+    /// <summary>
     /// Compiling through 001's CompilerManager with the compiler stand-in l9cl.exe that the build puts beside the program.
     /// </summary>
     [Collection("Run")]

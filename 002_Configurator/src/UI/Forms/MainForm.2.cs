@@ -517,7 +517,7 @@ namespace Configurator.UI.Forms
 
 				// The installer is built only from a successfully compiled configuration; any
 				// other result is reported as a compilation error and the method returns false.
-				if (ConfigurationDocument.lastCompilationResult == Compilation.CompilationResult.Success)
+				if (ConfigurationDocument.lastCompilationResult == Compilation.CompilationResult.OK)
 				{
 					Log.LogMessage(Log.Level.Info, "Configuration compiled.");
 					string error;

@@ -497,7 +497,7 @@ namespace Configurator.UI.Forms {
 				while (ConfigurationDocument.isCompilationState) {
 					System.Windows.Forms.Application.DoEvents();
 				}
-				if (ConfigurationDocument.lastCompilationResult == CompilationResult.Success) {
+				if (ConfigurationDocument.lastCompilationResult == CompilationResult.OK) {
 					if (!tmpFile) {
 						newApkPath = InstallerCreationWindow.tbNewFilePath.Text;
 					} else {
