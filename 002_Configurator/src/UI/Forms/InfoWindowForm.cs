@@ -125,11 +125,12 @@ namespace Configurator.UI.Forms
 			TopLevel = false;
 			Dock = DockStyle.Bottom;
 			m_Parent.Controls.Add(this);
-			// Docking runs from the last control to the first, so the window goes just after the
-			// MDI client area, which fills what is left.
-			MdiClient client = m_Parent.Controls.OfType<MdiClient>().FirstOrDefault();
-			if (client != null)
-				m_Parent.Controls.SetChildIndex(this, m_Parent.Controls.GetChildIndex(client) + 1);
+			// Docking runs from the last control to the first, so taking the place of the first
+			// bar docked at the bottom puts the window above the bars and below what fills the rest.
+			m_Parent.Controls.SetChildIndex(this, m_Parent.Controls.Cast<Control>()
+				.Where(c => c != this && c.Dock == DockStyle.Bottom)
+				.Select(c => m_Parent.Controls.GetChildIndex(c))
+				.DefaultIfEmpty(m_Parent.Controls.Count - 1).Min());
 			Visible = visible;
 			m_MenuDock.Checked = true;
 		}

@@ -251,6 +251,7 @@ namespace Configurator.UI.Forms {
 			m_InformationWindow.LocationChanged += InformationWindow_Changed;
 			m_InformationWindow.Closing += InformationWindow_Closing;
 			m_InformationWindow.Shown += InformationWindow_Changed;
+			m_InformationWindow.InfoGrid.CellDoubleClick += InfoGrid_CellDoubleClick;
             //if platform isn't set
             if(Settings.Current.ActivePlatform == Platform.NONE)
             {
@@ -310,6 +311,24 @@ namespace Configurator.UI.Forms {
 
 		public DataGridView InfoGrid {
 			get { return m_InformationWindow.InfoGrid; }
+		}
+
+		/// <summary>
+		/// Opens the module of a compilation error at the error's line.
+		/// </summary>
+		private void InfoGrid_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
+			var error = e.RowIndex >= 0 ? InfoGrid.Rows[e.RowIndex].Tag as CompilationError : null;
+			if (error == null || error.ErrorLine < 1 || ConfigurationDocument.Current == null)
+				return;
+			// The compiler names a module by the full path of its node, joined with "_".
+			ConfigurationModule module = ConfigurationDocument.Current.GetNodes<ConfigurationModule>()
+				.FirstOrDefault(m => m.GetFullPath("_") == error.ModuleId);
+			if (module is GlobalMenuModule)
+				JumpToGlobalMenu(error.ErrorLine);
+			else if (module is ConfigurationForm && module.Nodes.OfType<FormDesign>().Any())
+				JumpToDesignEditor(module.Nodes.OfType<FormDesign>().First(), error.ErrorLine);
+			else if (module != null && !(module is ConfigurationForm))
+				JumpToGlobalModuleEditor(module, error.ErrorLine);
 		}
 
 		#endregion
