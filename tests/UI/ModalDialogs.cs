@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Tests.UI
@@ -64,6 +65,18 @@ namespace Tests.UI
         public static void Click(Form form, string buttonName)
         {
             ((Button)form.Controls.Find(buttonName, true)[0]).PerformClick();
+        }
+
+        /// <summary>
+        /// Holds Shift down or lets it go, as Control.ModifierKeys reads it under Mono's X11
+        /// driver (which sets it from real key events only).
+        /// </summary>
+        public static void HoldShift(bool down)
+        {
+            object keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11")
+                .GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var keys = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+            keys[(int)Keys.ShiftKey] = down ? (byte)0x80 : (byte)0;
         }
 
         public void Dispose()
