@@ -174,6 +174,8 @@ namespace Tests.Model
             ConfigurationDocument shop = CreateShop();
             List<string> tree = Describe(shop);
             string moduleFile = shop.GetNodes<ConfigurationElementForm>().Single(f => f.Id == "Form1").Module;
+            // Where GlobalModuleEditorForm saves the main global module's text.
+            File.WriteAllText(Path.Combine(shop.ModulesFolder, shop.GlobalModuleFileName), "var Total;\r\n");
             string apc = Path.Combine(_folder, "shop.apc");
 
             Assert.True(ConfigurationDocument.SaveConfiguration(apc, shop));
@@ -187,6 +189,7 @@ namespace Tests.Model
             Assert.False(hasValidationErrors);
             Assert.Equal(tree, Describe(loaded));
             Assert.Equal(FormModuleText, File.ReadAllText(Path.Combine(loaded.ModulesFolder, moduleFile)));
+            Assert.Equal("var Total;\r\n", File.ReadAllText(Path.Combine(loaded.ModulesFolder, loaded.GlobalModuleFileName)));
             loaded.RemoveFolders();
         }
 

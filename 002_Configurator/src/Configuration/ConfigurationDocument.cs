@@ -91,11 +91,11 @@ namespace Configurator.Configuration
 
         /// <summary>
         /// Возвращает имя файла, в котором находится
-        /// глобальный модуль (например, "Main.apc")
+        /// глобальный модуль ("main.l9")
         /// </summary>
         public string GlobalModuleFileName
         {
-            get { return "Main" + Settings.ModuleExtension; }
+            get { return Settings.GlobalModuleL9; }
         }
 
         /// <summary>
@@ -500,7 +500,7 @@ namespace Configurator.Configuration
         /// </summary>
         public string CurrentDictionaryPath
         {
-            get { return Path.Combine(DictionariesFolder, CurrentDictionary + ".lng"); }
+            get { return Path.Combine(DictionariesFolder, (CurrentDictionary + Settings.LanguageExtension).ToLower()); }
         }
 
         [XmlIgnore]
@@ -1197,7 +1197,7 @@ namespace Configurator.Configuration
                     e.Severity, info.LineNumber, info.LinePosition, e.Message);
             };
 
-            // The GlobalModules group is added before the XML is read. When Main.apc is missing
+            // The GlobalModules group is added before the XML is read. When main.l9 is missing
             // from Modules, GlobalModule.Create makes the file; when it exists, an empty
             // GlobalModule node is added instead.
             using(XmlReader reader = XmlReader.Create(stream, settings))

@@ -102,11 +102,9 @@ namespace Configurator.Configuration
             {
                 n = 0;
                 while (File.Exists(Path.Combine(dictionariesFolder,
-                                                Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension)))
+                                                (Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension).ToLower())))
                     n++;
             }
-            // The existence probe uses the original case but the result is lowered, so lookups
-            // depend on the file system ignoring case.
             return (Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension).ToLower();
         }
 

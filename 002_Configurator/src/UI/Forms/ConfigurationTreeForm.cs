@@ -2298,7 +2298,7 @@ namespace Configurator.UI.Forms
 
 			if (WindowManager.EditElementProperties(confNodeCurrent, newDictionary))
 			{
-				LanguageUtilities.Language.CreateLanguage(Path.Combine(ConfigurationDocument.Current.DictionariesFolder, newDictionary.Id + ".lng"),
+				LanguageUtilities.Language.CreateLanguage(Path.Combine(ConfigurationDocument.Current.DictionariesFolder, newDictionary.FileName),
 					newDictionary.LangName, false);
 				confNodeCurrent.Nodes.Add(newDictionary);
 
@@ -2456,7 +2456,7 @@ namespace Configurator.UI.Forms
 							WindowManager.EditElementProperties(confNodeCurrent, dict))
 						{
 							lang.Main = false;
-							lang.SaveAs(Path.Combine(ConfigurationDocument.Current.DictionariesFolder, dict.Id + Settings.LanguageExtension));
+							lang.SaveAs(Path.Combine(ConfigurationDocument.Current.DictionariesFolder, dict.FileName));
 							confNodeCurrent.Nodes.Add(dict);
 
 							treeNodeCurrent.Nodes.AddSelected(dict.GetTreeNode(), true);
