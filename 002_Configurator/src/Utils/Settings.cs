@@ -460,6 +460,13 @@ namespace Configurator.Utils
         /// <summary>
         /// Gets or sets the name of person that will be contacted in case of bug report.
         /// </summary>
+        public string BugReportContactName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the email of person that will be contacted in case of bug report.
+        /// </summary>
+        public string BugReportContactEmail { get; set; }
+
         /// <summary>
         /// Address the update check asks for "version;download url".
         /// </summary>
@@ -469,13 +476,6 @@ namespace Configurator.Utils
         /// Address bug reports are posted to.
         /// </summary>
         public string BugReportUrl { get; set; } = "http://reports.example/confreport.php";
-
-        public string BugReportContactName { get; set; }
-
-        /// <summary>
-        /// Gets or sets the email of person that will be contacted in case of bug report.
-        /// </summary>
-        public string BugReportContactEmail { get; set; }
 
         /// <summary>
         /// Gets or sets the value that shows whether to check file associations or not.
