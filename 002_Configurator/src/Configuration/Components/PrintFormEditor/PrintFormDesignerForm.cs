@@ -45,8 +45,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 
             newEdit = new APEditControl();
             newEdit.Dock = DockStyle.Fill;
-            // The module file path is ModulesFolder joined with the print form's File name.
-            newEdit.OpenFile(ConfigurationDocument.Current.ModulesFolder + "\\" + curPrintForm.File);
+            PrintFormModule = new ConfigurationModule(pf.Id) { Module = pf.File };
 
 			var TP1 = new TabPage();
 			TP1.Text = @"Maket";
@@ -59,6 +58,9 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 			TP1.Name = "tabPageModule";
 			TP1.Controls.Add(newEdit);
 			printFormTabControl.TabPages.Add(TP1);
+			// Opened once the editor is inside this form, which it asks for its module.
+			// The module file path is ModulesFolder joined with the print form's File name.
+			newEdit.OpenFile(ConfigurationDocument.Current.ModulesFolder + "\\" + curPrintForm.File);
 
 			// Subscribed after the editor is placed, so opening the file does not update the
 			// status bar.
@@ -110,6 +112,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 		}
 
 		public string Module { get { return curPrintForm.File; } }
+
+		/// <summary>
+		/// The print form's module, whose structure the code editor keeps.
+		/// </summary>
+		public ConfigurationModule PrintFormModule { get; private set; }
 
 		private void printFormTabControl_SelectedIndexChanged(object sender, EventArgs e)
 		{

@@ -15,6 +15,7 @@ namespace Configurator.UI.Components.CodeEditor
     using System.Windows.Forms;
     using Compilation;
     using Configurator.Configuration;
+    using Configurator.Configuration.Components.PrintFormEditor;
     using Configurator.Properties;
     using Resources = Configurator.Properties.Resources;
     using Configurator.UI.Forms;
@@ -799,10 +800,14 @@ namespace Configurator.UI.Components.CodeEditor
                 {
                     module = (MdiChildBaseParent as GlobalMenuEditorForm).Module;
                 }
+                else if (MdiChildBaseParent is PrintFormDesignerForm)
+                {
+                    module = (MdiChildBaseParent as PrintFormDesignerForm).Module;
+                }
                 else
                 {
                     // Module and ConfigurationModule throw when the control is hosted by a form
-                    // other than the three editors.
+                    // other than the four editors.
                     throw new Exception("Unrecognized form containing APEditControl");
                 }
 
@@ -825,6 +830,10 @@ namespace Configurator.UI.Components.CodeEditor
                 if (MdiChildBaseParent is GlobalMenuEditorForm)
                 {
                     return (MdiChildBaseParent as GlobalMenuEditorForm).GlobalMenuModule;
+                }
+                if (MdiChildBaseParent is PrintFormDesignerForm)
+                {
+                    return (MdiChildBaseParent as PrintFormDesignerForm).PrintFormModule;
                 }
 
                 throw new Exception("Unrecognized form containing APEditControl");
@@ -1490,10 +1499,10 @@ namespace Configurator.UI.Components.CodeEditor
 
                 funcList.Add(functionName);
 
-                // The function history keeps at most 10 names.
+                // The function history keeps the 10 newest names.
                 while (funcList.Count > 10)
                 {
-                    funcList.RemoveAt(funcList.Count - 1);
+                    funcList.RemoveAt(0);
                 }
 
                 ((MainForm)Application.OpenForms[0]).m_FuncHistory = funcList;
