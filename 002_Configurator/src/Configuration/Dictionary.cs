@@ -102,9 +102,10 @@ namespace Configurator.Configuration
             {
                 n = 0;
                 while (File.Exists(Path.Combine(dictionariesFolder,
-                                                (Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension).ToLower())))
+                                                Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension)))
                     n++;
             }
+            // The existence probe uses the original case but the result is lowered.
             return (Id + ((n > 0) ? n.ToString() : "") + Settings.LanguageExtension).ToLower();
         }
 
