@@ -142,12 +142,18 @@ namespace Configurator
         }
 
         /// <summary>
-        /// Loads the language file, or the one shipped with the program when it is missing.
+        /// Loads the language file, or the default one when it is missing. The default language
+        /// file is copied from the one shipped with the program when the languages folder lacks it.
         /// </summary>
         public static Language LoadLanguage(string fileName)
         {
+            if (!File.Exists(Settings.DefaultLanguageFilePath))
+            {
+                Directory.CreateDirectory(Settings.LanguagesFolder);
+                File.Copy(ShippedLanguageFilePath, Settings.DefaultLanguageFilePath);
+            }
             if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
-                fileName = ShippedLanguageFilePath;
+                fileName = Settings.DefaultLanguageFilePath;
             return Language.Load(fileName);
         }
 

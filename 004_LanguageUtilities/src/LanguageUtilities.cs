@@ -1017,9 +1017,8 @@ namespace LanguageUtilities
                         }
                         else
                         {
-                            // The value is read through the indexer, so it is unescaped, and a
-                            // missing value arrives as "<Id: code>".
-                            this.AddGroup(groupCode, another[groupCode]);
+                            // The stored value is copied, still escaped as the file keeps it.
+                            this.AddGroup(groupCode, (string)another._Values[groupCode]);
                         }
 
                         success = true;
@@ -1033,11 +1032,11 @@ namespace LanguageUtilities
                 // для строкового кода также проверять есть ли такая строка в нашем языковом файле
                 if (!this.IsExist(itemCode))
                 {
-                    // The value is read through the indexer as well. Group codes of the other
+                    // The stored value is copied as well. Group codes of the other
                     // dictionary reach AddIntoGroup with "#group" as their group, which IsGroup
                     // rejects, so they come only from the first loop. The boolean result is not
                     // checked.
-                    this.AddIntoGroup(itemCode, another[itemCode], (string)another._Groups[itemCode]);
+                    this.AddIntoGroup(itemCode, (string)another._Values[itemCode], (string)another._Groups[itemCode]);
                     // Success means at least one attempt was made, not that every code was
                     // actually added.
                     success = true;

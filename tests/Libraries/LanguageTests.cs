@@ -34,10 +34,18 @@ namespace Tests.Libraries
                 Assert.False(again.IsExist("Temp"));
                 Assert.Equal("Messages", again.GetStrCodeGroup("Farewell"));
                 Assert.Contains("Common", again.GetGroups());
+
+                // Merged into another dictionary, as a configuration's dictionaries take the template's missing
+                // codes, the text keeps its line break through a save.
+                Language other = Language.CreateLanguage(path + ".lng", "Deutsch", false);
+                Assert.True(other.CombineWith(again));
+                other.Save();
+                Assert.Equal("Hello\nworld", Language.Load(path + ".lng")["Hello"]);
             }
             finally
             {
                 File.Delete(path);
+                File.Delete(path + ".lng");
             }
         }
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Compilation;
 using Configurator;
 using Configurator.UI.Forms;
@@ -36,13 +37,18 @@ namespace Tests.Start
         }
 
         [Fact]
-        public void MissingLanguageFileFallsBackToTheShippedOne()
+        public void MissingLanguageFileFallsBackToTheShippedOneCopiedToTheLanguagesFolder()
         {
             Program.LoadSettings();
+            // A fresh profile has no languages folder.
+            if (Directory.Exists(Settings.LanguagesFolder))
+                Directory.Delete(Settings.LanguagesFolder, true);
 
             Program.Language = Program.LoadLanguage(Path.Combine(Path.GetTempPath(), "missing.lng"));
 
-            Assert.Equal(Program.ShippedLanguageFilePath, Program.Language.Path);
+            Assert.Equal(Settings.DefaultLanguageFilePath, Program.Language.Path);
+            // Where the settings window lists the languages.
+            Assert.Contains(Settings.DefaultLanguageFileName, Directory.GetFiles(Settings.LanguagesFolder, "*.lng").Select(Path.GetFileName));
             Assert.Equal("Configurator", Program.Language["MainWindowText"]);
             Assert.Equal(Settings.DefaultLanguageFileName, Settings.Current.LanguageFileName);
         }

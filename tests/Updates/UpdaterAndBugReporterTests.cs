@@ -81,6 +81,17 @@ namespace Tests.Updates
             VersionEventArgs found = Check(out ErrorEventArgs error);
             Assert.Null(found);
             Assert.IsAssignableFrom<System.Net.WebException>(error.Exception);
+
+            // A download that fails is not completed, so UpdateWindow doesn't install it.
+            var updater = new Updater();
+            var failed = new ManualResetEvent(false);
+            bool completed = false;
+            updater.Error += (s, e) => failed.Set();
+            updater.DownloadCompleted += (s, e) => completed = true;
+            updater.DownloadUpdate(_server.BaseUrl + "missing.msi");
+            Assert.True(failed.WaitOne(10000));
+            Thread.Sleep(500);
+            Assert.False(completed);
         }
 
         [Fact]
@@ -92,14 +103,17 @@ namespace Tests.Updates
             reporter.Success += (s, e) => accepted = true;
             reporter.Error += (s, e) => refusal = e.ErrorText;
 
-            reporter.Send("Ann", "ann@localhost", "It & crashed", "stack");
+            reporter.Send("Ann", "ann@localhost", "It & 1+1 = 100%25 crashed", "stack");
             Assert.True(accepted);
-            Assert.Contains("It & crashed", File.ReadAllText(Directory.GetFiles(Path.Combine(_folder, "reports"))[0]));
+            Assert.Contains("It & 1+1 = 100%25 crashed", File.ReadAllText(Directory.GetFiles(Path.Combine(_folder, "reports"))[0]));
 
             accepted = false;
             reporter.Send("Ann", "ann@localhost", "");
             Assert.False(accepted);
             Assert.Equal("Missing field: msg", refusal);
+            // A third report in one session is answered too.
+            reporter.Send("Ann", "ann@localhost", "Again");
+            Assert.True(accepted);
         }
     }
 }

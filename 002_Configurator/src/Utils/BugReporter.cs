@@ -48,12 +48,11 @@ namespace Configurator.Utils
             req.Method = "POST";
             req.ContentType = "application/x-www-form-urlencoded";
 
-            // Only '&' is escaped, so '=', '+' and '%' in the values are sent as they are; null
-            // name, email or message throws NullReferenceException before anything is sent.
-            byte[] args = Encoding.UTF8.GetBytes("name=" + name.Replace("&", "%26")
-                                    + "&email=" + email.Replace("&", "%26")
-                                    + "&msg=" + message.Replace("&", "%26")
-                                    + "&errorData=" + (("Configurator Version: " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "\r\n" + (!String.IsNullOrEmpty(errorData) ? errorData : ""))).Replace("&", "%26"));
+            // The values are form-encoded; a null name, email or message is sent empty.
+            byte[] args = Encoding.UTF8.GetBytes("name=" + WebUtility.UrlEncode(name)
+                                    + "&email=" + WebUtility.UrlEncode(email)
+                                    + "&msg=" + WebUtility.UrlEncode(message)
+                                    + "&errorData=" + WebUtility.UrlEncode("Configurator Version: " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "\r\n" + (!String.IsNullOrEmpty(errorData) ? errorData : "")));
 
             // Must be the byte count of the UTF-8 body, not the string length.
             req.ContentLength = args.Length;
@@ -80,7 +79,8 @@ namespace Configurator.Utils
             {
                 // The request is sent by GetResponse; HTTP error statuses throw and take the
                 // catch.
-                response = new StreamReader(req.GetResponse().GetResponseStream()).ReadToEnd();
+                using (WebResponse webResponse = req.GetResponse())
+                    response = new StreamReader(webResponse.GetResponseStream()).ReadToEnd();
             }
             catch (Exception ex)
             {

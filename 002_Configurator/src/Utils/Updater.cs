@@ -107,6 +107,7 @@ namespace Configurator.Utils
             catch (Exception e)
             {
                 OnError(new ErrorEventArgs() { ErrorText = "Error while requesting update", Exception = e });
+                return;
             }
             FileStream fs = null;
             try
@@ -136,6 +137,7 @@ namespace Configurator.Utils
             catch (Exception e)
             {
                 OnError(new ErrorEventArgs() { ErrorText = "Error while downloading update", Exception = e });
+                return;
             }
             finally
             {
