@@ -85,7 +85,7 @@ namespace Compilation
             }
         }
         /// <summary>
-        /// Produces the key followed by the items glued together with no spaces or quotes.
+        /// Produces a leading space and the key followed by the items, each preceded by a space.
         /// </summary>
         private string getParamStr(string key, string[] param)
         {
@@ -94,10 +94,10 @@ namespace Compilation
                 return string.Empty;
             }
             string result = string.Empty;
-            result = key;
+            result = " " + key;
             for (int i = 0; i < param.Length; i++)
             {
-                result += param[i];
+                result += " " + param[i];
             }
             return result;
         }
