@@ -224,7 +224,8 @@ namespace Configurator.Configuration.Components.DesignEditor
 			{
 				// The old document's handlers are detached before the swap, so that document no
 				// longer drives this editor.
-				RemoveDocumentEventHandlers();
+				if (m_document != null)
+					RemoveDocumentEventHandlers();
 				m_document = value;
 				if (m_document != null)
 				{
@@ -903,12 +904,14 @@ namespace Configurator.Configuration.Components.DesignEditor
 
         public bool CanAddDesignElementToPoint(int x, int y)
         {
-			return GetContainerControlAtPoint(x, y) != null;
+			Point surfacePoint = m_controlContainer.PointToClient(PointToScreen(new Point(x, y)));
+			return GetContainerControlAtPoint(surfacePoint.X, surfacePoint.Y) != null;
         }
 
 		public void AddDesignElement(DesignElement elem, int x, int y)
 		{
-			Control container = GetContainerControlAtPoint(x, y);
+			Point surfacePoint = m_controlContainer.PointToClient(PointToScreen(new Point(x, y)));
+			Control container = GetContainerControlAtPoint(surfacePoint.X, surfacePoint.Y);
 			// Unlike the overload below, x and y here are in this control's client coordinates and
 			// are converted into the container's coordinates.
 			Point p = container.PointToClient(PointToScreen(new Point(x, y)));
