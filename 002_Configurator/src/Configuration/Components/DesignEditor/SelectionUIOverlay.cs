@@ -1294,7 +1294,7 @@ namespace Configurator.Configuration.Components.DesignEditor
             foreach (Control control in container.Controls)
             {
                 if (control.Bounds.Contains(p) &&
-                     !(not).Contains(container))
+                     !(not).Contains(control))
                 {
                     if (control is TabControl)
                     {
