@@ -335,7 +335,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 				if(!lt) stp.X = iCurColWidth[stCell.X - iStCol, 1];
 				else stp.X = iCurColWidth[stCell.X - iStCol, 1] + iCurColWidth[stCell.X - iStCol + 1, 0];
 			}
-			else if(stCell.X > iCurColWidth.Length / 2 + iStCol - 1)
+			else if(stCell.X > iCurColWidth.Length / 2 + iStCol - 2)
 			{
 				if(lt) stp.X = iCurColWidth[iCurColWidth.Length / 2 - 1, 1];
 				else return Rectangle.Empty;
@@ -347,7 +347,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 				if(tp) return Rectangle.Empty;
 				stp.Y = defYOffset + defColHeaderHeight;
 			}
-			else if(stCell.Y >= iStRow && stCell.Y < iCurRowHeight.Length / 2 + iStRow - 2)
+			else if(stCell.Y >= iStRow && stCell.Y <= iCurRowHeight.Length / 2 + iStRow - 2)
 			{
 				if(!tp) stp.Y = iCurRowHeight[stCell.Y - iStRow, 1];
 				else stp.Y = iCurRowHeight[stCell.Y - iStRow, 1] + iCurRowHeight[stCell.Y - iStRow + 1, 0];
@@ -364,7 +364,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 					if(!lt) return Rectangle.Empty;
 					edp.X = defXOffset + defRowHeaderWidth;
 				}
-				else if(edCell.X >= iStCol && edCell.X < iCurColWidth.Length / 2 + iStCol - 2)
+				else if(edCell.X >= iStCol && edCell.X <= iCurColWidth.Length / 2 + iStCol - 2)
 				{
 					if(lt) edp.X = iCurColWidth[edCell.X - iStCol, 1];
 					else edp.X = iCurColWidth[edCell.X - iStCol, 1] + iCurColWidth[edCell.X - iStCol + 1, 0];
@@ -381,7 +381,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 					if(!tp) return Rectangle.Empty;
 					edp.Y = defYOffset + defColHeaderHeight;
 				}
-				else if(edCell.Y >= iStRow && edCell.Y < iCurRowHeight.Length / 2 + iStRow - 2)
+				else if(edCell.Y >= iStRow && edCell.Y <= iCurRowHeight.Length / 2 + iStRow - 2)
 				{
 					if(tp) edp.Y = iCurRowHeight[edCell.Y - iStRow, 1];
 					else edp.Y = iCurRowHeight[edCell.Y - iStRow, 1] + iCurRowHeight[edCell.Y - iStRow + 1, 0];
@@ -424,12 +424,12 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 			{
 				rect = GetSelectionRectangle(selectedBlocks[i, 0], selectedBlocks[i, 1]);
 				// Blocks that cannot be seen are left out of the union; the fill depends on
-				// whether the last block was visible.
+				// whether any block was visible.
 				if(rect != Rectangle.Empty)
 					textur.Union(rect);
 			}
 
-			if(rect != Rectangle.Empty)
+			if(!textur.IsEmpty(g))
 			{
 				// определимся, что заливать
 				Image im;
