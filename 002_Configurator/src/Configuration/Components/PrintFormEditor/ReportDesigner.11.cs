@@ -494,7 +494,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                                 {
                                     pColHead[i].CopyFrom(pColHead[i + 1]);
                                 }
-                                Array.Resize(ref pColHead, pColHead.Length - 1);
+                                if (c < pColHead.Length) Array.Resize(ref pColHead, pColHead.Length - 1);
                                 if (pColHead.Length == 0)
                                 {
                                     pColHead = null;
@@ -552,7 +552,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                                 {
                                     pRowHead[i].CopyFrom(pRowHead[i + 1]);
                                 }
-                                Array.Resize(ref pRowHead, pRowHead.Length - 1);
+                                if (d < pRowHead.Length) Array.Resize(ref pRowHead, pRowHead.Length - 1);
                                 if (pRowHead.Length == 0)
                                 {
                                     pRowHead = null;
