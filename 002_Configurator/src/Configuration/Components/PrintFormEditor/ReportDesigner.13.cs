@@ -582,9 +582,9 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 					fStyle |= FontStyle.Strikeout;
 				}
 
-				// The size text is parsed as an integer, so the size box must hold a whole number
+				// The size text is parsed as a number, so the size box must hold a number
 				// when the preview paints.
-				Font newFont = new Font(fntFamily, int.Parse(fontSizeText.Text), fStyle);
+				Font newFont = new Font(fntFamily, float.Parse(fontSizeText.Text), fStyle);
 				testText.Font = newFont;
 
 				// A transparent background shows as white in the preview so the text stays

@@ -520,7 +520,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                                     if (propDlg.strikeF.Checked) currFontSt |= FontStyle.Strikeout;
 
                                     // A non-numeric size text makes int.Parse throw.
-                                    pRowHead[currInd.X].rowCellsHead[currInd.Y].cellFont = new Font((string)propDlg.fontList.SelectedItem, int.Parse(propDlg.fontSizeText.Text), currFontSt);
+                                    pRowHead[currInd.X].rowCellsHead[currInd.Y].cellFont = new Font((string)propDlg.fontList.SelectedItem, float.Parse(propDlg.fontSizeText.Text), currFontSt);
 
                                     bool isCombin = false;
                                     // The Combined flag is kept across a type change and is OR-ed
