@@ -334,6 +334,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
                         if (undoCells != null) undoCount = undoCells.Length; else undoCount = 0;
 
                         cInd = GetOrCreateCell(new Point(defDest.X + cCopy[s].defX, defDest.Y + cCopy[s].defY), false);
+                        if (undoCells == null || undoCount == undoCells.Length) SafeBuffer(pRowHead[cInd.X].rowCellsHead[cInd.Y], SafeType.Cell);
                         if (cCopy[s].comCol >= 0) {
                             // Re-bases the merge corner on the paste anchor. comCol < 0 means the
                             // copied cell was not a merge origin.
@@ -341,7 +342,6 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
                             pRowHead[cInd.X].rowCellsHead[cInd.Y].iRow2 = cCopy[s].comRow + defDest.Y;
                         }
 
-                        if (undoCells == null || undoCount == undoCells.Length) SafeBuffer(pRowHead[cInd.X].rowCellsHead[cInd.Y], SafeType.Cell);
                         Rectangle r = GetSelectionRectangle(new Point(defDest.X + cCopy[s].defX, defDest.Y + cCopy[s].defY), new Point(defDest.X + cCopy[s].defX, defDest.Y + cCopy[s].defY));
                         // Widens the redraw rectangle by a pixel to the left, right and bottom so
                         // the cell borders are repainted too.
@@ -433,6 +433,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
                                 }
                                 else {
                                     if (pColHead[cPlace].iWidth != cCopy[s].iWidth) {
+                                        SafeBuffer(pColHead[cPlace], SafeType.ColProp);
                                         pColHead[cPlace].iWidth = cCopy[s].iWidth;
                                         changed = true;
                                     }
