@@ -266,6 +266,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 											propDlg.SetProperties(cellPr);
 
 											notEx = true;
+											break;
 										}
 
 										// Проверка, одинаковые ли цвета ячееек
