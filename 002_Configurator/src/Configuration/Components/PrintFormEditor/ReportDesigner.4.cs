@@ -391,7 +391,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 			}
 			else return defRowHeight;
 
-			return 0;
+			return defRowHeight;
 		}
 
 		private int GetColWidth(int ind)
@@ -406,7 +406,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 			}
 			else return defColWidth;
 
-			return 0;
+			return defColWidth;
 		}
 
 		/// <summary>
@@ -460,6 +460,12 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 				dlg = new SizeDlg("width", iSize);
 			}
 
+
+			if(dlg == null)
+			{
+				MessageBox.Show("No rows or columns were selected\nfor resizing.", "Error",MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 
 			if(dlg.ShowDialog() == DialogResult.OK)
 			{
@@ -932,11 +938,14 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 					} 
 					else 
 					{
-						// The first overlapping section is widened to span the selection and the
-						// last overlapping section. For example, selecting 4..6 with sections 2..4
+						// The first overlapping section is widened to span the selection and
+						// every overlapping section. For example, selecting 4..6 with sections 2..4
 						// and 6..9 gives 2..9.
-						iSSelSt = Math.Min(iSSelSt, RowSect[aSel[0]].iStPos);
-						iSSelEnd = Math.Max(iSSelEnd, RowSect[aSel[aSel.Length - 1]].iEdPos);
+						for(int i = 0; i < aSel.Length; i ++)
+						{
+							iSSelSt = Math.Min(iSSelSt, RowSect[aSel[i]].iStPos);
+							iSSelEnd = Math.Max(iSSelEnd, RowSect[aSel[i]].iEdPos);
+						}
 
 						RowSect[aSel[0]].iStPos = iSSelSt;
 						RowSect[aSel[0]].iEdPos = iSSelEnd;
@@ -947,9 +956,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 
 						if(RowSect.Length > aSel.Length && aSel.Length > 1) 
 						{
-							for(int i=aSel[1]; i < RowSect.Length - 1; i++) 
+							int k = aSel[1];
+							for(int i=aSel[1]; i < RowSect.Length; i++) 
 							{
-								RowSect[i] = RowSect[i + newLength];
+								if(Array.IndexOf(aSel, i) > 0) continue;
+								RowSect[k++] = RowSect[i];
 							}
 						}
 
@@ -1029,8 +1040,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 					else 
 					{
 						// Column sections merge in the same way as row sections.
-						iSSelSt = Math.Min(iSSelSt, ColSect[aSel[0]].iStPos);
-						iSSelEnd = Math.Max(iSSelEnd, ColSect[aSel[aSel.Length - 1]].iEdPos);
+						for(int i = 0; i < aSel.Length; i ++)
+						{
+							iSSelSt = Math.Min(iSSelSt, ColSect[aSel[i]].iStPos);
+							iSSelEnd = Math.Max(iSSelEnd, ColSect[aSel[i]].iEdPos);
+						}
 
 						ColSect[aSel[0]].iStPos = iSSelSt;
 						ColSect[aSel[0]].iEdPos = iSSelEnd;
@@ -1039,9 +1053,11 @@ namespace Configurator.Configuration.Components.PrintFormEditor {
 
 						if(ColSect.Length > aSel.Length && aSel.Length > 1) 
 						{
-							for(int i=aSel[1]; i < ColSect.Length - 1; i++) 
+							int k = aSel[1];
+							for(int i=aSel[1]; i < ColSect.Length; i++) 
 							{
-								ColSect[i] = ColSect[i + newLength];
+								if(Array.IndexOf(aSel, i) > 0) continue;
+								ColSect[k++] = ColSect[i];
 							}
 						}
 
