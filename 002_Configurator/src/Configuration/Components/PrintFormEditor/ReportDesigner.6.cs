@@ -217,8 +217,9 @@ namespace Configurator.Configuration.Components.PrintFormEditor
 							new Point(iSelColTmp[i],iStRow+(iCurRowHeight.Length/2)-1));
 						R.Union(tmpRect);
 					}
+					SafeBuffer();
 					if(pColHead!=null)
-					{SafeBuffer();
+					{
 						for(int i=0;i<pColHead.Length;i++)
 						{
 							if(pColHead[i].index<iFrs)
