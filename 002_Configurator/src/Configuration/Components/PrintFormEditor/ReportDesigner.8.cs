@@ -646,6 +646,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                     {
                         Graphics g = CreateGraphics();
                         Rectangle fullReg = GetSelectionRectangle(selectedBlocks[selectedBlocks.Length / 2 - 1, 0], pPos);
+                        selectedBlocks[selectedBlocks.Length / 2 - 1, 1] = pPos;
                         selMode = SelectionMode.Cells;
                         DrawFullScreen(g, new Region(new Rectangle(fullReg.Left - 3, fullReg.Top - 3, fullReg.Width + 6, fullReg.Height + 6)), true);
                         g.Dispose();
