@@ -301,14 +301,14 @@ namespace Configurator.Configuration.Components.PrintFormEditor
             // sData is expected to be lower-cased already when bCase is false. FindInTable does
             // this before calling.
             check = str.Contains(sData);
+            string dec = null;
             if (curCell.cellDec != null)
             {
-                str = (!bCase) ? (curCell.cellDec.ToLower()) : (curCell.cellDec);
-                check = check || str.Contains(sData);
+                dec = (!bCase) ? (curCell.cellDec.ToLower()) : (curCell.cellDec);
             }
 
-            // After the decoding branch above, str holds the decoding rather than the cell text,
-            // so the whole-word position check runs against the decoding whenever one exists.
+            // The whole-word position check runs against the cell text here and against the
+            // decoding below, and a match in either one is enough.
             int found = str.IndexOf(sData);
             if (bWord && found >= 0)
             {
@@ -331,30 +331,32 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                            || str[found + sData.Length] == (char)'\n');
                 }
 
-                if (curCell.cellDec != null)
+            }
+
+            if (dec != null && dec.Contains(sData))
+            {
+                bool decCheck = true;
+                if (bWord)
                 {
-                    if (curCell.cellDec.Contains(sData))
+                    // This index is taken from the decoding in the same case as sData.
+                    found = dec.IndexOf(sData);
+                    if (found != 0)
                     {
-                        // This index is taken from the decoding as it was stored, not lower-cased,
-                        // while the boundary characters are read from str.
-                        found = curCell.cellDec.IndexOf(sData);
-                        if (found != 0)
-                        {
-                            check = check && (str[found - 1] == (char)' '
-                                || str[found - 1] == (char)'\t'
-                                || str[found - 1] == (char)'\r'
-                                || str[found - 1] == (char)'\n');
-                        }
-                        if (found != str.Length - sData.Length)
-                        {
-                            check = check
-                                && ((char)str[found + sData.Length] == (char)' '
-                                   || (char)str[found + sData.Length] == (char)'\t'
-                                   || (char)str[found + sData.Length] == (char)'\r'
-                                   || (char)str[found + sData.Length] == (char)'\n');
-                        }
+                        decCheck = decCheck && (dec[found - 1] == (char)' '
+                            || dec[found - 1] == (char)'\t'
+                            || dec[found - 1] == (char)'\r'
+                            || dec[found - 1] == (char)'\n');
+                    }
+                    if (found != dec.Length - sData.Length)
+                    {
+                        decCheck = decCheck
+                            && ((char)dec[found + sData.Length] == (char)' '
+                               || (char)dec[found + sData.Length] == (char)'\t'
+                               || (char)dec[found + sData.Length] == (char)'\r'
+                               || (char)dec[found + sData.Length] == (char)'\n');
                     }
                 }
+                check = check || decCheck;
             }
 
             if (check)
@@ -446,7 +448,7 @@ namespace Configurator.Configuration.Components.PrintFormEditor
                         {
                             for (int j = iSelRow.Length - 1; j >= 0; j--)
                             {
-                                for (int i = 0; i < endForm.X; i++)
+                                for (int i = 0; i <= endForm.X; i++)
                                 {
                                     sCell = SCellProp.GetCellProp(pRowHead,
                                             new Point(i, iSelRow[j]));
