@@ -1277,12 +1277,12 @@ namespace Configurator.Configuration
                 // callback the exception is rethrown; with one it is reported, and a half-built
                 // configuration is still returned.
                 configuration.RemoveFolders();
+                State = ConfigurationState.Working;
                 if (progressCallback == null)
                     throw;
                 progressCallback.SendError(ex);
             }
-            // State only returns to Working when no exception escapes. A rethrow from the catch
-            // block leaves State at Loading.
+            // State returns to Working here, or in the catch block before a rethrow.
             State = ConfigurationState.Working;
             return configuration;
         }
@@ -1302,13 +1302,18 @@ namespace Configurator.Configuration
             configuration.PathConfiguration = filePath;
             configuration.CreateLock();
             configuration.CreateInfoFile();
-            using (StreamReader txtReader = new StreamReader(configuration.ConfigurationFolder + '\\' + Settings.MainFile))
+            try
             {
-                Stream stream = txtReader.BaseStream;
-                Load(stream, configuration, out hasValidationErrors);
+                using (StreamReader txtReader = new StreamReader(configuration.ConfigurationFolder + '\\' + Settings.MainFile))
+                {
+                    Stream stream = txtReader.BaseStream;
+                    Load(stream, configuration, out hasValidationErrors);
+                }
             }
-
-            State = ConfigurationState.Working;
+            finally
+            {
+                State = ConfigurationState.Working;
+            }
             // A configuration opened from a folder has never been saved as an archive, so it
             // starts out marked as edited.
             configuration.Edited = true; // it's temporary, local configuration, not saved yet.
@@ -1601,13 +1606,14 @@ namespace Configurator.Configuration
             }
             catch (Exception ex)
             {
-                // A failure to write Main.xml is reported and logged, not rethrown, so
-                // SaveConfiguration goes on to archive whatever is on disk.
+                // A failure to write Main.xml is reported, logged and rethrown, so
+                // SaveConfiguration does not archive an incomplete file.
                 MainForm.Current.Invoke(new Action(() => MainForm.Current.AddMessage(InfoWindowForm.MessageType.SRError, ex, Program.Language["MsgCannotSaveConfigErr"])));
                 Log.LogError(Log.Level.Error, "Unable to save current configuration.", ex);
+                throw;
             }
 
-            // Bookmarks are saved on the main form's thread whether or not the XML save succeeded.
+            // Bookmarks are saved on the main form's thread after the XML save succeeded.
             MainForm.Current.Invoke(new Action(() => configuration.Bookmarks.Save(configuration.BookmarksFilePath)));
         }
 
@@ -2781,7 +2787,17 @@ namespace Configurator.Configuration
             // сохранение пути - чтобы компилировать глобальный модуль с учетом положения исходной конфигурации
             MainForm.Current.Save(ConfigurationDocument.Current.PathConfiguration);
             isCompilationState = true;
-            SaveConfigurationWithoutZip(Current);
+            try
+            {
+                SaveConfigurationWithoutZip(Current);
+            }
+            catch (Exception)
+            {
+                // Already reported and logged; a half-written main.xml is not compiled.
+                isCompilationState = false;
+                lastCompilationResult = CompilationResult.CompilationError;
+                return;
+            }
             progBar = compilationProgBar;
             // A compile request is silently ignored while a compile is already running, and so is
             // the rebuild flag passed with it.
