@@ -174,7 +174,7 @@ namespace Configurator.Configuration
 			Catalog catalog = NodeUtilities.FindParent<Catalog>(this, false);
 			// An id is taken if a catalog head requisite or an existing form element already uses
 			// it.
-			if (catalog != null && catalog["Head"].Nodes.Contains(Id))
+			if (catalog != null && catalog["Elements"]["Head"].Nodes.Contains(Id))
 				return true;
 			return Elements.Any(fe => fe.Id == Id);
 		}
