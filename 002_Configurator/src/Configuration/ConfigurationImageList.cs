@@ -246,11 +246,12 @@ namespace Configurator.Configuration
                 return null;
 
             Image image = null;
-            // The stream is closed right after decoding; GDI+ may need the stream for lazy reads
-            // of some formats.
+            // The decoded image is copied into a new bitmap, so the stream can be closed right
+            // after decoding.
             using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (Image decoded = Image.FromStream(fs))
             {
-                image = Image.FromStream(fs);
+                image = new Bitmap(decoded);
             }
 
             return image;
