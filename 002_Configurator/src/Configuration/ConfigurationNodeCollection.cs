@@ -34,10 +34,16 @@ namespace Configurator.Configuration
 			}
 			set
 			{
-				// The replaced node keeps its parent and subscription, and no collection event is
-				// raised.
+				// The replaced node is detached and a Replace collection event is raised.
+				INode oldNode = List[index];
+				if (oldNode == value)
+					return;
 				List[index] = value;
+				oldNode.Changed -= Node_Changed;
+				oldNode.Parent = null;
 				((INode)value).Parent = m_OwnerNode;
+				value.Changed += Node_Changed;
+				OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Replace, value, oldNode, index));
 			}
 		}
 
