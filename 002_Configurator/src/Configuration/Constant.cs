@@ -288,8 +288,8 @@ namespace Configurator.Configuration
 		}
 
 		/// <summary>
-		/// Copies Id, Type, GUID, Length, Precision, View and Comment only; the sign, date flags
-		/// and TipText keep their defaults in the copy. The string Clone calls throw if Id, Type or
+		/// Copies Id, Type, GUID, Length, Precision, the sign, the date flags, TipText, View and
+		/// Comment. The string Clone calls throw if Id, Type or
 		/// GUID is null.
 		/// </summary>
 		public object Clone()
@@ -304,6 +304,10 @@ namespace Configurator.Configuration
 			// built.
 			theClone.View = (View)(m_View.Clone());
 			theClone.m_Comment = m_Comment;
+			theClone.m_allowNegative = m_allowNegative;
+			theClone.m_fullYear = m_fullYear;
+			theClone.m_showTime = m_showTime;
+			theClone.TipText = TipText;
 			return theClone;
 		}
 
