@@ -29,14 +29,14 @@ namespace Configurator.Configuration.Design
         {
             // Both constructors set the same defaults, so a new column is visible, 70 px wide and
             // has an empty icon rather than null.
-            ColumnWidth = DefaultWidth;
+            ColumnWidth = new ColumnWidth(m_defaultWidth);
             Visible = true;
             Icon = null;
         }
         public DesignBaseColumn(string id)
             : base(id)
         {
-            ColumnWidth = DefaultWidth;
+            ColumnWidth = new ColumnWidth(m_defaultWidth);
             Visible = true;
             Icon = null;
         }
