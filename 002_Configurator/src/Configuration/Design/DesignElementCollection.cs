@@ -50,8 +50,11 @@ namespace Configurator.Configuration.Design
         {
             DesignElement element = m_designElements[index];
             m_designElements.RemoveAt(index);
-            element.Parent = null;
-            OnCollectionChanged(ChangeType.Remove, element, index);
+            if (element != null)
+            {
+                element.Parent = null;
+                OnCollectionChanged(ChangeType.Remove, element, index);
+            }
         }
 
         public DesignElement this[int index]
@@ -64,8 +67,11 @@ namespace Configurator.Configuration.Design
                 // The old item is detached and reported before the new one is attached.
                 // Subscribers see Remove and then Add at the same index. Setting null leaves a
                 // null slot.
-                oldItem.Parent = null;
-                OnCollectionChanged(ChangeType.Remove, oldItem, index);
+                if (oldItem != null)
+                {
+                    oldItem.Parent = null;
+                    OnCollectionChanged(ChangeType.Remove, oldItem, index);
+                }
                 if (value != null)
                 {
                     value.Parent = m_owner;
@@ -94,6 +100,8 @@ namespace Configurator.Configuration.Design
             //Реверс, чтобы вызывать обратную перерисовку
             foreach (DesignElement el in m_designElements.Reverse<DesignElement>())
             {
+                if (el == null)
+                    continue;
                 el.Parent = null;
                 OnCollectionChanged(ChangeType.Remove, el);
             }
