@@ -21,7 +21,7 @@ namespace Configurator.Configuration.Design
             doc.Tag = this;
             doc.Left = X;
             doc.Top = Y;
-            if (!(bool)this.CommonProperty["Border"])
+            if (this.CommonProperty != null && !(bool)this.CommonProperty["Border"])
             {
                 doc.BorderStyle = BorderStyle.None;
             }
@@ -47,8 +47,7 @@ namespace Configurator.Configuration.Design
             {
                 doc.Height = this.m_Height;
             }
-            // Enabled is applied only when CommonProperty is set, although the Border lookup above
-            // already reads it.
+            // Enabled is applied only when CommonProperty is set, as with the Border lookup above.
             if (this.CommonProperty != null)
             {
                 doc.Enabled = (bool)this.CommonProperty["Enabled"];

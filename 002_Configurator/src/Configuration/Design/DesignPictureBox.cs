@@ -18,7 +18,7 @@ namespace Configurator.Configuration.Design
             PictureBox pb = new PictureBox();
             pb.Paint += picture_Paint;
             pb.Name = this.Id;
-            pb.BorderStyle = (bool)(this.CommonProperty["Border"]) ? BorderStyle.FixedSingle : BorderStyle.None;
+            pb.BorderStyle = this.CommonProperty != null && (bool)(this.CommonProperty["Border"]) ? BorderStyle.FixedSingle : BorderStyle.None;
             pb.Tag = this;
             pb.Left = this.X;
             pb.Top = this.Y;
