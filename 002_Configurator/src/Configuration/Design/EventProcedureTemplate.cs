@@ -192,7 +192,7 @@ namespace Configurator.Configuration.Design
             // bracket lines; with BeginEndOperators an end keyword is added after it. With any
             // other bracket type only the definition line is returned.
             if (Settings.Current.FunctionBracketsType == FunctionBrackets.Slashes)
-                fnDescription += "\n/\n" + "\\" + "\t" + returnWord + " 0;";
+                fnDescription += "\n/\n" + "\t" + returnWord + " 0;" + "\n\\";
             else if (Settings.Current.FunctionBracketsType == FunctionBrackets.BeginEndOperators)
                 fnDescription += "\n\t" + returnWord + " 0;" + "\n" + GetEndFunctionWord();
 
