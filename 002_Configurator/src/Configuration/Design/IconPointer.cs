@@ -71,6 +71,9 @@ namespace Configurator.Configuration.Design {
             _imageListId = info.GetString("ImageListId");
             IconIndex = info.GetInt32("IconIndex");
 
+            if (!string.IsNullOrEmpty(_imageListId) && IconIndex >= 0)
+                ConfigurationDocument.CurrentConfigurationChanged += ConfigurationDocument_CurrentConfigurationChanged;
+
             // Инициализируем ImageList и Icon
             InitializeIcon();
         }
@@ -262,6 +265,7 @@ namespace Configurator.Configuration.Design {
         #region IDisposable
 
         public void Dispose() {
+            ConfigurationDocument.CurrentConfigurationChanged -= ConfigurationDocument_CurrentConfigurationChanged;
             UnsubscribeFromEvents();
         }
 
