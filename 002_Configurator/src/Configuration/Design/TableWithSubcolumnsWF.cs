@@ -406,8 +406,10 @@ namespace Configurator.Configuration.Design {
 
             graphics.FillRegion(new System.Drawing.SolidBrush(Color.White), e.Graphics.Clip);
 
-            if (_columns.Roots.Count == 0)
+            if (_columns.Roots.Count == 0) {
+                graphics.Dispose();
                 return;
+            }
 
             TreeNode current = _columns.Roots[0];
             int left = 0;
@@ -563,6 +565,8 @@ namespace Configurator.Configuration.Design {
             for (int i = (_columns.LevelsCount - 1) * ColumnHeight + ColumnHeight + 20; GridLines && i < ((TableWithSubcolumnsWF)sender).Height; i += 20) {
                 graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(255, 230, 230, 230), 0.2f), 0, i, ((TableWithSubcolumnsWF)sender).Width, i);
             }
+
+            graphics.Dispose();
         }
 
         /// <summary>
