@@ -256,10 +256,11 @@ namespace Configurator.Configuration.FormElements
 
         public override FormElement CopyTo()
         {
-            // SelectingLineLight, Order and event handlers are not copied; the new grid keeps its
+            // Order and event handlers are not copied; the new grid keeps its
             // constructor defaults for these.
             var grid = new FormGrid(Id, GridType);
             grid.Enabled = this.Enabled;
+            grid.SelectingLineLight = this.SelectingLineLight;
             grid.Border = this.Border;
             grid.GridLines = this.GridLines;
             grid.TextAlign = this.TextAlign;
