@@ -56,12 +56,12 @@ namespace Configurator.Configuration.FormElements
         }
 
         /// <summary>
-        /// The copy keeps only Id; TabsStyle, Enabled and handlers come back at their constructor
+        /// The copy keeps Id, TabsStyle and Enabled; handlers come back at their constructor
         /// defaults.
         /// </summary>
         public override FormElement CopyTo()
         {
-            return new FormTabControl(Id);
+            return new FormTabControl(Id) { Enabled = Enabled, TabsStyle = TabsStyle };
         }
 
         public override string TypeName
