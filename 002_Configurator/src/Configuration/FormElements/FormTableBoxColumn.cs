@@ -127,10 +127,11 @@ namespace Configurator.Configuration.FormElements
         /// <returns>Копия объекта FormTableBoxColumn текущего объекта</returns>
         public override FormElement CopyTo()
         {
-            // Format is not included in the copy, so a copied column starts with no format.
+            // Format is included in the copy, so a copied column keeps its format.
             return new FormTableBoxColumn(Id)
                        {
                            Type = Type,
+                           Format = Format,
                            View = View.Clone() as View,
                            Location = Location,
                            Multiline = Multiline,
