@@ -237,7 +237,7 @@ namespace Configurator.UI.Components.CodeEditor
 								var s2 = ((string)c.Value).ToLower();
 								// Cutting the name to the typed length turns the search into a
 								// case-insensitive prefix match.
-								s2 = s2.Substring(0, s1.Length);
+								s2 = s2.Substring(0, Math.Min(s1.Length, s2.Length));
 								if (s2.IndexOf(s1) >= 0)
 								{
 									funcList.CurrentCell = c;
@@ -261,6 +261,8 @@ namespace Configurator.UI.Components.CodeEditor
 				funcList_DoubleClick(funcList, null);
 			else if (e.KeyData == Keys.Down) //Как только поле активно стрелка вниз
 			{
+				if (funcList.CurrentCell == null)
+					return;
 				var curr = funcList.CurrentCell.RowIndex; //выбираем строку
 				if (curr != funcList.Rows.Count - 1) //Если не последняя то
 				{
@@ -276,6 +278,8 @@ namespace Configurator.UI.Components.CodeEditor
 			}
 			else if (e.KeyData == Keys.Up) //как только поле активно стрелка вверх
 			{
+				if (funcList.CurrentCell == null)
+					return;
 				var curr = funcList.CurrentCell.RowIndex; //выбираем строку
 				if (curr != 0) //Если не первая то
 				{
@@ -294,7 +298,9 @@ namespace Configurator.UI.Components.CodeEditor
 			else if (textBox1.Text == "")
 				//Если поле пустое, то снова выделяем первую строку (потому что она может быть выделена цветом истории)
 			{
-				// Throws if funcList has no rows.
+				// Does nothing if funcList has no rows.
+				if (funcList.Rows.Count == 0)
+					return;
 				foreach (DataGridViewCell dgc in funcList.Rows[0].Cells)
 				//берем ячейку первой строки
 				{
