@@ -53,7 +53,7 @@ namespace Configurator.UI.Components
             IsBalloon=true
         };
         string _BufferText = "";
-        string _Pattern="*";
+        string _Pattern="";
         int _BufferIndex = 0;
 
         /// <summary>
@@ -69,8 +69,7 @@ namespace Configurator.UI.Components
                     TextBox tb = sender as TextBox;
                     if (tb.Text.Length > 0)
                     {
-                        // An empty pattern string matches anything; with the default "*" the Regex
-                        // constructor throws, since a quantifier has nothing to repeat.
+                        // An empty pattern string, the default, matches anything.
                         if (Regex.IsMatch(tb.Text, _Pattern, 
                             RegexOptions.IgnoreCase)) //check against regex
                         {
