@@ -68,8 +68,9 @@ namespace Configurator.UI.Components
         {
             if (InnerTextBox != null)
             {
-                // Hooked on Loaded because the template part does not exist before then; every
-                // Loaded adds another subscription.
+                // Hooked on Loaded because the template part does not exist before then; any
+                // earlier subscription is removed first.
+                InnerTextBox.TextChanged -= InnerTextBox_TextChanged;
                 InnerTextBox.TextChanged += InnerTextBox_TextChanged;
 
                 if (InnerTextBoxTextChanged != null)
