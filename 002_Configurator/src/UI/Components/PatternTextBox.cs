@@ -10,7 +10,7 @@ namespace Configurator.UI.Components
 
 		private string _BufferText = "";
 		private int _BufferIndex;
-		private string _Pattern = "*";
+		private string _Pattern = ".*";
 
 		public string Pattern
 		{
