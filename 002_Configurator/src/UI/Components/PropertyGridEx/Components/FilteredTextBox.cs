@@ -174,10 +174,17 @@ namespace Configurator.UI.Components.PropertyGridEx.Components
                 // A valid edit dismisses an error tip unless it was shown with persist.
                 if (!_persistToolTip)
                     ((ToolTip) ToolTip).IsOpen = false;
-                // Record the accepted state as the new rollback point.
-                m_LastText = Text;
-                m_SelectionStart = SelectionStart;
-                m_SelectionLength = SelectionLength;
+                // Record the accepted state as the new rollback point, unless Required or the
+                // validator would reject it.
+                if (!(Required && string.IsNullOrEmpty(Text)) &&
+                    (ValueValidator == null ||
+                     ValueValidator.Validate(Text, CurrentObject).Category !=
+                     ValueValidationResult.ValidationResultCategory.InvalidValue))
+                {
+                    m_LastText = Text;
+                    m_SelectionStart = SelectionStart;
+                    m_SelectionLength = SelectionLength;
+                }
             }
         }
 
