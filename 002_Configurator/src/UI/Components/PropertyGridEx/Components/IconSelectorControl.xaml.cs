@@ -163,12 +163,13 @@ namespace Configurator.UI.Components.PropertyGridEx.Components
                 var items = new ArrayList(new[] { icon.Icon });
                 INode node = icon.ImageList;
                 // Climbs parents until reaching a node in the root ItemsSource; a chain that never
-                // reaches one does not end here.
-                while (!((ArrayList)this.treeView.ItemsSource).Contains(node))
+                // reaches one selects nothing.
+                while (node != null && !((ArrayList)this.treeView.ItemsSource).Contains(node))
                 {
                     items.Insert(0, node);
                     node = node.Parent;
                 }
+                if (node == null) return false;
                 // The path is root-first, for example [rootList, subList, icon].
                 items.Insert(0, node);
                 ItemsControl parent = this.treeView;
