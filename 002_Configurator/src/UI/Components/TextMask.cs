@@ -84,15 +84,18 @@ namespace Configurator.UI.Components
                         {
                             // Backspace with no selection removes the character before the caret,
                             // so the removal starts one position earlier.
-                            if (selLength == 0)
-                                position = position > 0 ? position - 1 : 0;
+                            if (selLength == 0 && position > 0)
+                            {
+                                position -= 1;
+                                selLength = 1;
+                            }
                             break;
                         }
                     case Key.Delete:
                         {
                             // Delete with no selection removes one character after the caret; at
-                            // the end of the text this runs past it, and Substring throws.
-                            if (selLength == 0)
+                            // the end of the text there is nothing to remove.
+                            if (selLength == 0 && position < textBox.Text.Length)
                                 selLength += 1;
                             break;
                         }
