@@ -70,12 +70,12 @@ namespace Configurator.UI.Forms
 			if (_sortField == sortField && _sortOrder == FormSizeViewCollection.SortOrder.Asc)
 			{
 				_sortOrder = FormSizeViewCollection.SortOrder.Desc;
-				_imgSource = new BitmapImage(new System.Uri("pack://application:,,/imagesforwpf/bullet_arrow_down.png"));
+				_imgSource = new BitmapImage(new System.Uri("pack://application:,,,/imagesforwpf/bullet_arrow_down.png"));
 			}
 			else
 			{
 				_sortOrder = FormSizeViewCollection.SortOrder.Asc;
-				_imgSource = new BitmapImage(new System.Uri("pack://application:,,/imagesforwpf/bullet_arrow_up.png"));
+				_imgSource = new BitmapImage(new System.Uri("pack://application:,,,/imagesforwpf/bullet_arrow_up.png"));
 			}
 			_sortField = sortField;
 			_viewCollection.Sort(_sortField, _sortOrder);
