@@ -1274,7 +1274,7 @@ namespace Configurator.UI.Forms
 			treeViewConf.Nodes.Clear();
 			treeViewConf.Nodes.Add(m_Config.TreeNode);
 
-			foreach (TreeNode node in treeViewConf.Nodes[0].Nodes)
+			foreach (TreeNode node in treeViewConf.Nodes[0].Nodes.Cast<TreeNode>().ToList())
 			{
 				if (node.Tag is MainGroup && ((MainGroup)node.Tag).MainGroupType == MainGroupType.Tables)
 				{
@@ -1282,7 +1282,7 @@ namespace Configurator.UI.Forms
 				}
 				else if (node.Tag is Configurator.Configuration.Forms)
 				{
-					foreach (TreeNode subNode in node.Nodes)
+					foreach (TreeNode subNode in node.Nodes.Cast<TreeNode>().ToList())
 					{
 						if (subNode.Tag is ReportFormGroup)
 						{
@@ -2042,7 +2042,7 @@ namespace Configurator.UI.Forms
 			{
 				confNode = parentNode.Parent;
 				NodeTreeCurrent = NodeTreeCurrent.Parent; //узел в дереве который будем выделять = родительская нода
-				confNodeParent = parentNode.Parent;
+				confNodeParent = parentNode.Parent is Folder ? parentNode.Parent.Parent : parentNode.Parent;
 			}
 
 			ConfigurationNode newModule = null;
@@ -2318,6 +2318,11 @@ namespace Configurator.UI.Forms
 			ConfigurationNode nodeTag = treeNodeCurrent.Tag as ConfigurationNode;
 			if ((nodeTag is Group && (nodeTag as Group).GroupType == GroupType.Fonts))
 				confNodeCurrent = nodeTag;
+			else if (nodeTag.Parent is Folder && nodeTag.Parent.Parent is Group && (nodeTag.Parent.Parent as Group).GroupType == GroupType.Fonts)
+			{
+				confNodeCurrent = (ConfigurationNode)nodeTag.Parent;
+				treeNodeCurrent = treeNodeCurrent.Parent;
+			}
 			else if ((nodeTag.Parent is Group && (nodeTag.Parent as Group).GroupType == GroupType.Fonts))
 			{
 				if (nodeTag is Folder)
@@ -2357,6 +2362,11 @@ namespace Configurator.UI.Forms
 			ConfigurationNode nodeTag = treeNodeCurrent.Tag as ConfigurationNode;
 			if ((nodeTag is Group && (nodeTag as Group).GroupType == GroupType.Images))
 				confNodeCurrent = nodeTag;
+			else if (nodeTag.Parent is Folder && nodeTag.Parent.Parent is Group && (nodeTag.Parent.Parent as Group).GroupType == GroupType.Images)
+			{
+				confNodeCurrent = (ConfigurationNode)nodeTag.Parent;
+				treeNodeCurrent = treeNodeCurrent.Parent;
+			}
 			else if ((nodeTag.Parent is Group && (nodeTag.Parent as Group).GroupType == GroupType.Images))
 			{
 				if (nodeTag is Folder) confNodeCurrent = nodeTag;
@@ -2679,13 +2689,21 @@ namespace Configurator.UI.Forms
 					if (indexNumbers.Count > 1)
 						s = "ах";
 					string indexes = "";
-					var oldIndexes = configNode.FindParent<INodeWithIndexes>(false).Indexes.ToList();
-					List<Index> newIndexes = new List<Index>(oldIndexes);
 					for (int i = 0; i < indexNumbers.Count; i++)
 					{
 						if (i > 0)
 							indexes += ", ";
 						indexes += indexNumbers[i].ToString();
+					}
+					if (!removeWithoutConfirmation && !WindowManager.ShowConfirmationMessage(String.Format(Program.Language["MsgConfirmDeleteRequisite"], s, indexes),
+						WindowManager.AdditionalInfoElementType.None))
+					{
+						return;
+					}
+					var oldIndexes = configNode.FindParent<INodeWithIndexes>(false).Indexes.ToList();
+					List<Index> newIndexes = new List<Index>(oldIndexes);
+					for (int i = 0; i < indexNumbers.Count; i++)
+					{
 						Index index = oldIndexes[indexNumbers[i] - 1];
 						if (index.Count == 1)
 						{
@@ -2705,11 +2723,6 @@ namespace Configurator.UI.Forms
 					}
 
 					configNode.FindParent<INodeWithIndexes>(false).Indexes = newIndexes;
-					if (!removeWithoutConfirmation && !WindowManager.ShowConfirmationMessage(String.Format(Program.Language["MsgConfirmDeleteRequisite"], s, indexes),
-						WindowManager.AdditionalInfoElementType.None))
-					{
-						return;
-					}
 				}
 				else if (!removeWithoutConfirmation && !WindowManager.ShowConfirmationMessage(Program.Language["MsgConfirmDeleteElement"],
 					WindowManager.AdditionalInfoElementType.None))
@@ -2783,7 +2796,7 @@ namespace Configurator.UI.Forms
 		private static bool IsImageListsFolderDeletingSuppressed(TreeNode selectedNode)
 		{
 			bool result = false;
-			foreach (ConfigurationNode node in (selectedNode.Tag as ConfigurationNode).Parent.Nodes)
+			foreach (ConfigurationNode node in (selectedNode.Tag as ConfigurationNode).Nodes)
 			{
 				if (node is ConfigurationImageList && (node as ConfigurationImageList).IsDeletingSuppressed())
 				{
