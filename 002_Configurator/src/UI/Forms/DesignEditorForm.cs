@@ -381,7 +381,9 @@ namespace Configurator.UI.Forms
                     else if (element is FormDrawingBox)
                         designElement = new DesignDrawingBox(element.Id);
                     // This links the new design element to the configuration element it shows. For
-                    // an element type not covered above, designElement is null at this point.
+                    // an element type not covered above, designElement is null and the drop is ignored.
+                    if (designElement == null)
+                        return;
                     designElement.CommonProperty = element;
                 }
             }
@@ -691,7 +693,8 @@ namespace Configurator.UI.Forms
                     designElement = new DesignSelectionBox(element.Id);
                 else if (element is FormDrawingBox)
                     designElement = new DesignDrawingBox(element.Id);
-                designElement.CommonProperty = element;
+                if (designElement != null)
+                    designElement.CommonProperty = element;
             }
 
             // The flag is set around the blocking DoDragDrop, so the design surface handlers can
@@ -1802,10 +1805,13 @@ namespace Configurator.UI.Forms
             button.MouseDown += item_MouseDown;
 
             FormSize size = ConfigurationDocument.Current.GetSize(design.Size);
-            // Dictionary.Add throws if two designs of this form use the same FormSize, so each
-            // size maps to at most one design here.
-            _sizes.Add(size, design);
-            size.Changed += size_Changed;
+            // Each size maps to at most one design here; a later design of this form with the
+            // same FormSize is not added to the map.
+            if (!_sizes.ContainsKey(size))
+            {
+                _sizes.Add(size, design);
+                size.Changed += size_Changed;
+            }
             return button;
         }
 
@@ -1966,11 +1972,14 @@ namespace Configurator.UI.Forms
                 design.TreeNode.Remove();
                 design.Remove();
 
-                // This finds the size entry for the deleted design by its size id, and stops
+                // This finds the size entry that maps to the deleted design, and stops
                 // listening for changes to it.
-                FormSize size = _sizes.Where(s => s.Key.Id == design.Size).Select(s => s.Key).FirstOrDefault();
-                _sizes.Remove(size);
-                size.Changed -= size_Changed;
+                FormSize size = _sizes.Where(s => s.Value == design).Select(s => s.Key).FirstOrDefault();
+                if (size != null)
+                {
+                    _sizes.Remove(size);
+                    size.Changed -= size_Changed;
+                }
                 panelDesignButtons.Controls.Remove(m_clickedDesignButton);
 
                 if (m_configurationForm.Nodes.Count == 0)
