@@ -729,9 +729,9 @@ namespace Configurator.UI.Forms
                     this.bsIcons.Clear();
                     this.duplicateIdPosition = this.conflictedIdPosition = -1;
                 }
-                // If no icons were chosen for sizes 16, 32 or 48, nothing is imported, even though
-                // a requested clear has already happened.
-                if (form.Icons16 == null && form.Icons32 == null && form.Icons48 == null)
+                // If no icons were chosen for any size, nothing is imported, even though a requested
+                // clear has already happened.
+                if (form.Icons16 == null && form.Icons32 == null && form.Icons48 == null && form.Icons72 == null && form.Icons96 == null && form.Icons144 == null)
                     return;
 
                 ((ConfigurationIconWrapperCollection)this.bsIcons.DataSource).Import(form.Icons16, form.Icons32,

@@ -59,6 +59,30 @@ namespace Configurator.UI.Forms
                         _icons48 = new Bitmap(image);
                     }
                 }
+
+                if (!string.IsNullOrEmpty(Icons72File))
+                {
+                    using (var image = Image.FromFile(Icons72File))
+                    {
+                        _icons72 = new Bitmap(image);
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(Icons96File))
+                {
+                    using (var image = Image.FromFile(Icons96File))
+                    {
+                        _icons96 = new Bitmap(image);
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(Icons144File))
+                {
+                    using (var image = Image.FromFile(Icons144File))
+                    {
+                        _icons144 = new Bitmap(image);
+                    }
+                }
                 DialogResult = true;
                 Close();
             }
@@ -274,6 +298,21 @@ namespace Configurator.UI.Forms
             if (CheckFileExistence(Icons48File))
             {
                 CheckMeasures(ref rows, ref columns, Icons48File, 48);
+                filesHaveBeenChosen = true;
+            }
+            if (CheckFileExistence(Icons72File))
+            {
+                CheckMeasures(ref rows, ref columns, Icons72File, 72);
+                filesHaveBeenChosen = true;
+            }
+            if (CheckFileExistence(Icons96File))
+            {
+                CheckMeasures(ref rows, ref columns, Icons96File, 96);
+                filesHaveBeenChosen = true;
+            }
+            if (CheckFileExistence(Icons144File))
+            {
+                CheckMeasures(ref rows, ref columns, Icons144File, 144);
                 filesHaveBeenChosen = true;
             }
 
