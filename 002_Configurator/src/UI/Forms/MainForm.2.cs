@@ -844,26 +844,26 @@ namespace Configurator.UI.Forms
 		#endregion
         #region Configuration Tree
 		/// <summary>
-		/// The cast yields null for windows other than the tree, so these buttons assume that the
+		/// The cast yields null for windows other than the tree, so these buttons act only when the
 		/// active child is the ConfigurationTreeForm.
 		/// </summary>
 		private void toolStripButtonAddObject_Click(object sender, EventArgs e)
 		{
-			if(this.ActiveMdiChild != null)
+			if(this.ActiveMdiChild is ConfigurationTreeForm)
 			{
 				((this.ActiveMdiChild as ConfigurationTreeForm)).Add();
 			}
 		}
 		private void toolStripButtonAddAttribute_Click(object sender, EventArgs e)
 		{
-			if(this.ActiveMdiChild != null)
+			if(this.ActiveMdiChild is ConfigurationTreeForm)
 			{
 				((this.ActiveMdiChild as ConfigurationTreeForm)).AddRequisite();
 			}
 		}
 		private void toolStripButtonDelete_Click(object sender, EventArgs e)
 		{
-			if(this.ActiveMdiChild != null)
+			if(this.ActiveMdiChild is ConfigurationTreeForm)
 			{
 				((this.ActiveMdiChild as ConfigurationTreeForm)).Delete();
 			}
