@@ -508,7 +508,8 @@ namespace Configurator.UI.Forms {
 																	   InstallerCreationWindow.InitPath, InstallerCreationWindow.tbDBPath.Text, InstallerCreationWindow.tbKeyPath.Text,
 																	   InstallerCreationWindow.tbKeyPath.Text, InstallerCreationWindow.tbKeyAlias.Text, InstallerCreationWindow.tbKeyPassphrase.Password);
 
-					if (!System.IO.File.Exists(InstallerCreationWindow.tbNewFilePath.Text) || !isCreated) {
+					if (!System.IO.File.Exists(newApkPath) || !isCreated) {
+						newApkPath = string.Empty;
 						AddMessage(InfoWindowForm.MessageType.SRError, null, string.Format("{0} : {1}.", Program.Language["MsgApkFileCreationError"], errorMessage));
 					} else {
 						AddMessage(InfoWindowForm.MessageType.Info, null, string.Format(Program.Language["MsgApkFileSaved"], InstallerCreationWindow.tbNewFilePath.Text));
@@ -518,6 +519,7 @@ namespace Configurator.UI.Forms {
 				}
 
 			} catch (Exception) {
+				newApkPath = string.Empty;
 				AddMessage(InfoWindowForm.MessageType.SRError, null, Program.Language["MsgApkFileCreationError"]);
 			}
 
