@@ -529,7 +529,6 @@ namespace Configurator.UI.Forms {
 				ResetProjectElementsState();
 				if (reinstallResult != null) {
 					AddMessage(InfoWindowForm.MessageType.SRError, null, (string)reinstallResult);
-					RunWithoutCopy();
 				}
 			});
 		}
