@@ -838,9 +838,8 @@ namespace Configurator.UI.Forms
         /// <param name="msg">[in,out] A <see cref="T:System.Windows.Forms.Message"/>, passed by reference, that represents the Win32 message to process.</param><param name="keyData">One of the <see cref="T:System.Windows.Forms.Keys"/> values that represents the key to process.</param>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // This assumes a node is always selected. With nothing selected the Tag lookup throws
-            // before any key is handled.
-            var node = treeViewMenu.SelectedNode.Tag as INode;
+            // With nothing selected, node is null and the move keys do nothing.
+            var node = treeViewMenu.SelectedNode != null ? treeViewMenu.SelectedNode.Tag as INode : null;
 
             switch (keyData)
             {
