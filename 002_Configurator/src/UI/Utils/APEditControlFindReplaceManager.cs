@@ -122,7 +122,7 @@ namespace Configurator.UI.Utils
 				// so results come in order from the current position.
 				case SearchOptions.SearchArea.Current:
 					areas.Add(new TextFragment(control.SelectionStart, control.TextLength));
-					areas.Add(new TextFragment(0, control.SelectionStart));
+					areas.Add(new TextFragment(0, Math.Min(control.TextLength, control.SelectionStart + Math.Max(options.FindString.Length - 1, 0))));
 					break;
 				case SearchOptions.SearchArea.Selection:
 					areas.Add(SelectedFragment);

@@ -206,6 +206,10 @@ namespace Configurator.UI.Utils.EditorDocuments
       {
         searchEndIndex = selectionStart;
       }
+      // The part that ends at the selection also takes an occurrence that starts before its end
+      // and runs past it.
+      if ((searchArea & (DocumentArea.BeforeSelection | DocumentArea.AfterSelection)) == DocumentArea.BeforeSelection && !options.UseRegularExpressions)
+        searchEndIndex = Math.Min(GetText().Length, searchEndIndex + Math.Max(options.FindString.Length - 1, 0));
 
       if (searchEndIndex < 0)
       {
