@@ -84,15 +84,16 @@ namespace Configurator.UI.Utils
 
                             var currentNode = (ConfigurationNode)configuration;
 
-                            while(path.Count > 0)
+                            while(path.Count > 0 && currentNode != null)
                             {
                                 currentNode = (ConfigurationNode)currentNode.Nodes.FirstOrDefault(n => string.Equals(n.Id, path[0], StringComparison.OrdinalIgnoreCase));
                                 path.RemoveAt(0);
                             }
 
                             // Add throws if a module appears twice. An unresolved path leaves
-                            // currentNode null, which then becomes a null key.
-                            _bookmarksDictionary.Add((ConfigurationModule)currentNode, modules);
+                            // currentNode null, and the line is skipped.
+                            if(currentNode != null)
+                                _bookmarksDictionary.Add((ConfigurationModule)currentNode, modules);
                         }
                     }
                 }
@@ -223,6 +224,8 @@ namespace Configurator.UI.Utils
             UpdateFromEditors();
 
             var editor = EditorsManager.ActiveEditor as ICodeEditor;
+            if(editor == null)
+                return;
 
             // Navigation stays inside the active editor first, and only moves to another module
             // when the editor reports no further bookmark there.
@@ -243,6 +246,8 @@ namespace Configurator.UI.Utils
                 // start. When the current document has no bookmarks its index is -1, so the search
                 // starts at the first document.
                 var doc = documents.Skip(currentIndex + 1).FirstOrDefault() ?? documents.Take(currentIndex + 1).FirstOrDefault();
+                if(doc == null)
+                    return;
                 // Lists are kept sorted, so First or Last is the nearest bookmark in the direction
                 // of travel.
                 var line = forward ? Current._bookmarksDictionary[doc.Module].First() : Current._bookmarksDictionary[doc.Module].Last();
