@@ -27,8 +27,8 @@ namespace Configurator.UI.Utils.EditorDocuments
 
         protected override ISelectableDocumentFragment GetNextResult()
         {
-            // FindIndex returns -1 when nothing further matches, which leaves the index negative;
-            // HasPlaceToSearch is then true again while GetNextResult keeps returning null.
+            // FindIndex returns -1 when nothing further matches; the index is then moved to the end
+            // so HasPlaceToSearch reports that no place is left to search.
             _index = _elements.FindIndex(_index, sct => SubstringMatch.Search(_getText( sct ), Options, 0).Success);
             if ( _index >= 0 )
             {
@@ -39,7 +39,10 @@ namespace Configurator.UI.Utils.EditorDocuments
                 return res;
             }
             else
+            {
+                _index = _elements.Count;
                 return null;
+            }
         }
 
         public override int CalculateSearchLength()
