@@ -110,7 +110,7 @@ namespace Configurator.UI.Utils.EditorDocuments
                 nodes = nodes.TakeWhile( n => n != SelectedNode );
                 // TakeWhile stops just before the selected node, so it is added back here when the
                 // selection itself is in the area.
-                if ( ( searchArea & DocumentArea.Selection ) != 0 )
+                if ( ( searchArea & DocumentArea.Selection ) != 0 && SelectedNode != null )
                     nodes = nodes.Concat( new List<TreeNode> { SelectedNode } );
             }
             // An empty area becomes the placeholder search, which ComplexSearch filters out.
