@@ -120,7 +120,7 @@ namespace Configurator.UI.Utils.EditorDocuments
     public override void Activate()
     {
       MdiChildBase window = OpenEditorWindow();
-      if (MainForm.Current.ActiveMdiChild != window)
+      if (window != null && MainForm.Current.ActiveMdiChild != window)
       {
         // Activate is called only when this window is not already the active MDI child.
         window.Activate();
