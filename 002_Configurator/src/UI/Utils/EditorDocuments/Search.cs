@@ -102,9 +102,8 @@ namespace Configurator.UI.Utils.EditorDocuments
 			{
 				lock(_syncObject)
 				{
-					// Results up to and including the current one; Take is lazy, so enumeration
-					// happens after the lock is released.
-					return _found.Take(_resultIndex + 1);
+					// Results up to and including the current one, copied while the lock is held.
+					return _found.Take(_resultIndex + 1).ToList();
 				}
 			}
 		}
