@@ -395,8 +395,8 @@ namespace Configurator.UI.Utils.EditorDocuments
 
                 str.Remove(i, j - i);
                 str.Insert(i, newVal);
-                // Skips past the new name plus one character.
-                i = i + newVal.Length + 1;
+                // Skips past the new name.
+                i = i + newVal.Length;
 
                 counter = counter + oldVal.Length * step;
 
