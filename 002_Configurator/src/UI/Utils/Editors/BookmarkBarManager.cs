@@ -40,7 +40,7 @@ namespace Configurator.UI.Utils.Editors {
 
         public void AddBookmark(int line) {
             // Image is loaded from a WPF pack resource; the z-order is always 0.
-            Bookmark bm = new Bookmark(line, new BitmapImage(new Uri("pack://application:,,/imagesforwpf/bookmark.png")), 0);
+            Bookmark bm = new Bookmark(line, new BitmapImage(new Uri("pack://application:,,,/imagesforwpf/bookmark.png")), 0);
             bm.BookmarkMouseUp += bookmark_BookmarkMouseUp;
             bookmarks.Add(bm);
         }
