@@ -131,9 +131,12 @@ namespace Configurator.UI.Utils
 
         public void Add()
         {
-            // First() throws when no unused node is left; callers are expected to check CanAddItem
-            // first.
-            IndexItemView newItem = new IndexItemView(this, GetUnusedItems().First());
+            // Groupings are offered only for item 0; when no allowed unused node is left, nothing
+            // is added.
+            ConfigurationNode value = GetUnusedItems().Intersect(GetAvailableItems(this.Count == 0)).FirstOrDefault();
+            if (value == null)
+                return;
+            IndexItemView newItem = new IndexItemView(this, value);
             base.Add(newItem);
         }
 
