@@ -56,7 +56,7 @@ namespace Configurator.UI.Utils.L9Structures
                     "endprocedure|конецпроцедуры|endfunction|конецфункции";
         
         private static readonly string _endOfFunctionByKeyword =
-            string.Format(@"\b{0}\b", _functionEndKeyword);
+            string.Format(@"\b(?:{0})\b", _functionEndKeyword);
 
         private static readonly Regex _endOfFunctionByKeywordRegex =
             new Regex(_endOfFunctionByKeyword, RegexOptions.IgnoreCase | RegexOptions.Compiled);
