@@ -20,9 +20,9 @@ namespace Configurator.UI.Utils.L9Structures
         private static readonly string _exportKeyword = "?<Export>(export|экспорт)";
         private static readonly string _slash = @"?<Slash>(/)";
         private static readonly string _valKeyword = @"val|знач";
-        private static readonly string _numericConstant = @"(\+|-)?[0-9]+(.[0-9]((e|е)(-)?[0-9]+)?)?";
+        private static readonly string _numericConstant = @"(\+|-)?[0-9]+(.[0-9]+((e|е)(-)?[0-9]+)?)?";
         private static readonly string _stringConstant = @"""[^""\r\n]*""";
-        private static readonly string _dateConstant = @"'[^'\r\n]'";        
+        private static readonly string _dateConstant = @"'[^'\r\n]*'";        
         private static readonly string _constant = string.Format("{0}|{1}|{2}|true|истина|false|ложь|undefined|неопределено", _numericConstant, _stringConstant, _dateConstant);
         private static readonly string _functionParameter = string.Format(@"(({1})\s+)?(?<FunctionParameter>{0})(\s*=\s*((\+|-)\s*)?({2}))?", _identifier, _valKeyword, _constant);
         private static readonly string _functionParameters = string.Format(@"(({0})(\s*,\s*({0}))*)?", _functionParameter);
@@ -306,7 +306,7 @@ namespace Configurator.UI.Utils.L9Structures
             _textLength = updatedText.Length;
 
             L9MethodDefinition updated = null;
-            var functionIndex = _functions.FindIndex(f => f.RelativeLocation.EndPosition > position);
+            var functionIndex = _functions.FindIndex(f => f.RelativeLocation.EndPosition >= position);
 
             if (functionIndex >= 0)
             {
