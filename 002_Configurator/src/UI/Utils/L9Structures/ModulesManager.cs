@@ -13,7 +13,6 @@ namespace Configurator.UI.Utils.L9Structures
     internal class ModulesManager
     {
         readonly AutoResetEvent _modulesAdded = new AutoResetEvent(false);
-        readonly AutoResetEvent _moduleProcessed = new AutoResetEvent(false);
         readonly object _modulesLock = new object();
         readonly Dictionary<ConfigurationModule, L9Module> _modulesDictionary = new Dictionary<ConfigurationModule, L9Module>();
         readonly HashSet<ConfigurationModule> _currentlyProcessing = new HashSet<ConfigurationModule>();
@@ -86,7 +85,7 @@ namespace Configurator.UI.Utils.L9Structures
             {
                 _currentlyProcessing.Remove(module);
                 _modulesDictionary[module] = l9Module;
-                _moduleProcessed.Set();
+                Monitor.PulseAll(_modulesLock);
             }
 
             return l9Module;
@@ -113,6 +112,10 @@ namespace Configurator.UI.Utils.L9Structures
 
                     if (currentModule == null)
                     {
+                        if (_stopped)
+                        {
+                            return;
+                        }
                         _modulesAdded.WaitOne();
                     }
                 }
@@ -151,7 +154,7 @@ namespace Configurator.UI.Utils.L9Structures
         }
 
         /// <summary>
-        /// The processed event is auto-reset and fires for any module, so the dictionary is checked
+        /// Every processed module wakes all waiters, so the dictionary is checked
         /// again after every wake-up.
         /// </summary>
         L9Module WaitForModule(ConfigurationModule module)
@@ -165,10 +168,10 @@ namespace Configurator.UI.Utils.L9Structures
                     {
                         result = _modulesDictionary[module];
                     }
-                }
-                if (result == null)
-                {
-                    _moduleProcessed.WaitOne();
+                    else
+                    {
+                        Monitor.Wait(_modulesLock);
+                    }
                 }
             }
 
@@ -212,7 +215,10 @@ namespace Configurator.UI.Utils.L9Structures
         public static void Stop()
         {
             ConfigurationDocument.CurrentConfigurationChanged -= ConfigurationDocument_CurrentConfigurationChanged;
-            _current.StopManager();
+            if (_current != null)
+            {
+                _current.StopManager();
+            }
         }
 
         public static L9Module GetModule(ConfigurationModule module)
