@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Configurator.Configuration;
 using Configurator.UI.Utils.L9Structures;
 
@@ -74,11 +75,13 @@ namespace Configurator.UI.Utils.ProgramElements
                 "#Константы",
                 configuration => configuration.Constants, MakeConstantVariable);
 
+        private static readonly ConditionalWeakTable<Enumeration, L9Type> EnumerationElementTypes = new ConditionalWeakTable<Enumeration, L9Type>();
+
         private static readonly L9Type EnumerationsType = new ConfigurationObjectsType<Enumeration>(
                 "Enumerations",
                 "Перечисления",
                 configuration => configuration.Enumerations,
-                enumeration => new L9Variable(enumeration.Id, enumeration.Id, new ConfigurationObjectsType<EnumerationElement>(enumeration)));
+                enumeration => new L9Variable(enumeration.Id, enumeration.Id, EnumerationElementTypes.GetValue(enumeration, e => new ConfigurationObjectsType<EnumerationElement>(e))));
 
         private static readonly L9Type DialogFormsType = new ConfigurationObjectsType<ConfigurationModule>(
                 "#DialogForms",
