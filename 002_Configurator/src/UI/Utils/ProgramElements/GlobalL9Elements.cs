@@ -157,9 +157,9 @@ namespace Configurator.UI.Utils.ProgramElements
                 // Keywords
                 foreach (XElement element in globalElements.Elements("KEYWORDS"))
                 {
-                    // The default purpose is read from the root element, not from the KEYWORDS
-                    // group.
-                    XAttribute elementDefaultPurposeAttrib = globalElements.Attribute("DEFAULTPURPOSE");
+                    // The default purpose is read from the KEYWORDS group, falling back to the
+                    // root element.
+                    XAttribute elementDefaultPurposeAttrib = element.Attribute("DEFAULTPURPOSE") ?? globalElements.Attribute("DEFAULTPURPOSE");
                     L9Keyword.PurposeType groupPurpose = elementDefaultPurposeAttrib == null ? L9Keyword.PurposeType.Other : KeywordPurposeFromString(elementDefaultPurposeAttrib.Value);
 
                     foreach (XElement keyword in element.Elements("KEYWORD"))
