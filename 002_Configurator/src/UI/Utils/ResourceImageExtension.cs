@@ -11,6 +11,7 @@ namespace Configurator.UI.Utils
 	using System.Windows.Interop;
 	using System.Windows;
 	using System.Windows.Media.Imaging;
+	using System.Runtime.InteropServices;
 
 	#endregion
 
@@ -20,8 +21,19 @@ namespace Configurator.UI.Utils
 		{
 			// Converts through a GDI bitmap handle; the returned image is a copy that no longer
 			// depends on the source bitmap.
-			return Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+			var hBitmap = image.GetHbitmap();
+			try
+			{
+				return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+			}
+			finally
+			{
+				DeleteObject(hBitmap);
+			}
 		}
+
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
 	}
 
 	[MarkupExtensionReturnType(typeof(ImageSource))]
@@ -38,8 +50,10 @@ namespace Configurator.UI.Utils
 			if (Image != null)
 			{
 				var manager = new ResourceManager(typeof (Resources));
-				var bitmap = (Bitmap) manager.GetObject(Image);
-				return WpfUtils.BitmapToImageSource(bitmap);
+				using (var bitmap = (Bitmap) manager.GetObject(Image))
+				{
+					return WpfUtils.BitmapToImageSource(bitmap);
+				}
 			}
 			return null;
 		}
