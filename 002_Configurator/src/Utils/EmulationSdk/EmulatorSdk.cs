@@ -507,10 +507,15 @@ namespace Configurator.Utils.EmulationSdk
         private static bool WinMobileRunSolvoRia()
         {
             var rapi = new RAPI();
+            try
+            {
+                rapi.Connect(true, 20);
+            }
+            catch { }
             var now = DateTime.Now;
             // Waits up to 30 seconds for the killer's marker file, pumping UI messages so the form
             // stays responsive.
-            while (!rapi.DeviceFileExists(WinMobile_TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
+            while (rapi.Connected && !rapi.DeviceFileExists(WinMobile_TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
                 Application.DoEvents();
             try
             {
@@ -519,6 +524,8 @@ namespace Configurator.Utils.EmulationSdk
                 rapi.DeleteDeviceFile(WinMobile_TmpFile);
             }
             catch { }
+            if (rapi.Connected)
+                rapi.Disconnect();
             return WinMobileRunApp(WinMobile_SolvoRiaStartUri);
         }
 
