@@ -275,13 +275,16 @@ namespace Configurator.Utils.EmulationSdk
             errorMsg = string.Empty;
             var rapi = new RAPI();
             var now = DateTime.Now;
-            while (!rapi.DeviceFileExists(TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
-                Application.DoEvents();
             try
             {
+                rapi.Connect(true, 20);
+                while (!rapi.DeviceFileExists(TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
+                    Application.DoEvents();
                 rapi.DeleteDeviceFile(TmpFile);
             }
             catch { }
+            if (rapi.Connected)
+                rapi.Disconnect();
             // RunApp swallows errors, so this always reports success.
             RunApp(SolvoRiaStartUri);
             return true;
