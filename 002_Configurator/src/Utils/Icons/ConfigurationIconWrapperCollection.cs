@@ -56,9 +56,13 @@ namespace Configurator.Utils.Icons
             // from.
             if (image16 == null)
             {
-                // This falls back to the 144 strip when the 32 strip is missing, so if both are
-                // null and only another size was given, this call receives a null base image.
-                image16 = image32 != null ? GetScaledImage(16, image32, 32) : GetScaledImage(16, image144, 144);
+                // This falls back to the 144 strip when the 32 strip is missing, and then to the
+                // 48, 72 and 96 strips in that order.
+                image16 = image32 != null ? GetScaledImage(16, image32, 32)
+                        : image144 != null ? GetScaledImage(16, image144, 144)
+                        : image48 != null ? GetScaledImage(16, image48, 48)
+                        : image72 != null ? GetScaledImage(16, image72, 72)
+                        : GetScaledImage(16, image96, 96);
             }
             if (image32 == null)
             {
