@@ -48,7 +48,8 @@ namespace Configurator.Utils.ImageProcessing
       {
          // Finalization of the block is suppressed while the page lives and re-enabled when the
          // page is finalized, which ties the block's cleanup to the page.
-         GC.ReRegisterForFinalize(_storage);
+         if (_storage != null)
+            GC.ReRegisterForFinalize(_storage);
       }
 
       private readonly List<ImagePointer> _images = new List<ImagePointer>();
