@@ -234,7 +234,7 @@ namespace DictionariesControls
             try
             {
                 #region Проверки
-                if (tbStringId.Text == "" || tbValue.Text == "" || tbValueEng.Text == "")
+                if (tbStringId.Text == "" || tbValue.Text == "" || (_langSecondary == null && tbValueEng.Text == ""))
                 {
                     if (_langSecondary != null)
                     {
