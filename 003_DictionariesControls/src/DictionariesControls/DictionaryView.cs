@@ -120,7 +120,10 @@ namespace DictionariesControls
                         tsmiSecondary.Enabled = true;
                     }
                     else
+                    {
                         _langSecondary = null;
+                        UnSetSecondaryLanguage();
+                    }
                 }
             }
             get { return _langSecondary; }
@@ -606,12 +609,13 @@ namespace DictionariesControls
         /// <param name="strId">Строковый идентификатор выбранной группы для удаления</param>
         private void ForDelete(ref Language _lang, int index, string strId)
         {
-            if (!_lang.IsEmptyGroup(DicView.SelectedItems[0].Text))
+            if (!_lang.IsEmptyGroup(strId))
             {
                 if (MessageBox.Show(m_lang["DictView9_warningDeleteGroup"], m_lang["DictView9_attention"],
                     MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    DicView.SelectedItems[0].StateImageIndex = 0;
+                    if (DicView.Items[strId] != null)
+                        DicView.Items[strId].StateImageIndex = 0;
                     if (_lang.DeleteGroup(strId))
                         FillNewAttempt();
                     if (DicView.Items.Count > 0)
@@ -628,7 +632,8 @@ namespace DictionariesControls
                 if (MessageBox.Show(m_lang["DictView9_warningDeleteEmptyGroup"], m_lang["DictView9_attention"],
                     MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    DicView.SelectedItems[0].StateImageIndex = 0;
+                    if (DicView.Items[strId] != null)
+                        DicView.Items[strId].StateImageIndex = 0;
                     _lang.DeleteGroup(strId);
                     FillNewAttempt();
                     if (DicView.Items.Count > 0)
@@ -737,7 +742,8 @@ namespace DictionariesControls
                     }
                     Addform.cbGroup.Enabled = false;
                     Addform.tbValue.Text = DicView.SelectedItems[0].SubItems[1].Text;
-                    Addform.tbValueEng.Text = DicView.SelectedItems[0].SubItems[2].Text;
+                    Addform.tbValueEng.Text = DicView.SelectedItems[0].SubItems.Count > 2 ?
+                        DicView.SelectedItems[0].SubItems[2].Text : string.Empty;
                     Addform.tbStringId.Text = DicView.SelectedItems[0].Name;
                     // Predefined codes keep their identifier: its box is disabled while the text
                     // can still be edited.
@@ -824,7 +830,8 @@ namespace DictionariesControls
             {
                 _strCode = DicView.SelectedItems[0].Name;             
                 SetTextDoubleClick(e);
-                editToolStripMenuItem_Click(null, null);
+                if (!ReadOnly)
+                    editToolStripMenuItem_Click(null, null);
             }
         }
 
@@ -1595,7 +1602,7 @@ namespace DictionariesControls
         {
             // With "only missing" checked, codes that already exist in the secondary dictionary
             // are hidden, whatever the filter text is.
-            if (tsmiCorrecting.Checked && _langSecondary.IsExist(item.Code))
+            if (tsmiCorrecting.Checked && _langSecondary != null && _langSecondary.IsExist(item.Code))
                 return false;
             // An empty filter matches everything, since IndexOf of an empty string returns 0. The
             // English text is searched only when one exists for the code.
