@@ -227,7 +227,7 @@ endMethodConstruction returns [EndMethodConstruction c]
 	;
 
 namesList returns [List<IToken> c]
-	:	first=ID ',' tail=namesList { $c = new List<IToken>($tail.c); $c.Insert(0, $first); }
+	:	first=ID ',' tail=namesList { $c = new List<IToken>($tail.c ?? new List<IToken>()); $c.Insert(0, $first); }
 	|	old=ID { $c = new List<IToken>() { $old }; }
 	;
 

@@ -408,7 +408,7 @@ public partial class L9Parser : Parser
                    	                  // innermost call yields [c], then [b, c], then [a, b, c].
                    	                  // Each level copies the whole tail, so the cost is quadratic
                    	                  // in the number of names.
-                   	                  c = new List < IToken > (tail);
+                   	                  c = new List < IToken > (tail ?? new List < IToken > ());
                    	                  c.Insert(0, first);
                    	              
                    	}
