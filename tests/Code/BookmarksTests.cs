@@ -20,7 +20,9 @@ namespace Tests.Code
             string first = Path.Combine(config.ConfigurationFolder, "first.bookmarks");
             string saved = Path.Combine(config.ConfigurationFolder, "saved.bookmarks");
             // One line a module: its node path (the configuration's own id first), then line numbers.
-            File.WriteAllText(first, global.GetFullPath("_") + " 12 3\r\n" + menu.GetFullPath("_").ToUpper() + "\t7\r\n");
+            // Lines of modules renamed or deleted since are skipped.
+            File.WriteAllText(first, global.GetFullPath("_") + " 12 3\r\n" + menu.GetFullPath("_").ToUpper() + "\t7\r\n"
+                + global.GetFullPath("_") + "_Gone 5\r\nX_NoGroup_NoModule 2\r\n");
             var changes = 0;
             config.Bookmarks.IsEmptyChanged += (s, e) => changes++;
 

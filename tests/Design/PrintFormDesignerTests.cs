@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Serialization;
 using Configurator;
 using Configurator.Configuration;
@@ -84,6 +85,66 @@ namespace Tests.Design
 
                 string[] hits = designer.FindInTable("total", false, true);
                 Assert.Equal(new[] { "1", "1", "1", "3", "3", "3" }, hits.Where((s, i) => i % 3 != 0).ToArray());
+            }
+        }
+
+        private static Maket.SectProp Section(string name, int from, int to)
+        {
+            return new Maket.SectProp { name = name, iS = from, iE = to };
+        }
+
+        private static string[] Sections(Maket.SectProp[] sections)
+        {
+            return sections.Select(x => x.name + " " + x.iS + "-" + x.iE).ToArray();
+        }
+
+        [Fact]
+        public void IncludingASelectionMergesEveryOverlappedSectionAndKeepsTheOthers()
+        {
+            Maket layout = Layout();
+            layout.RowSecs = new[] { Section("A", 1, 2), Section("B", 4, 5), Section("C", 7, 8), Section("D", 20, 21) };
+            // Column sections in the order they were made, not by position.
+            layout.ColSecs = new[] { Section("E", 4, 5), Section("F", 20, 21), Section("G", 1, 2) };
+            using (var designer = new ReportDesigner())
+            {
+                designer.LoadTable(layout);
+                const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                Type type = typeof(ReportDesigner);
+                MethodInfo include = type.GetMethod("OnIncludeToSection", flags);
+                // Selected rows and columns are kept from the last to the first.
+                type.GetField("selMode", flags).SetValue(designer, ReportDesigner.SelectionMode.Row);
+                type.GetField("iSelRow", flags).SetValue(designer, new[] { 7, 6, 5, 4, 3, 2 });
+                include.Invoke(designer, new object[] { null, EventArgs.Empty });
+                type.GetField("selMode", flags).SetValue(designer, ReportDesigner.SelectionMode.Column);
+                type.GetField("iSelCol", flags).SetValue(designer, new[] { 4, 3, 2 });
+                include.Invoke(designer, new object[] { null, EventArgs.Empty });
+
+                var saved = new Maket();
+                designer.SaveTable(saved);
+                Assert.Equal(new[] { "A 1-8", "D 20-21" }, Sections(saved.RowSecs));
+                Assert.Equal(new[] { "E 1-5", "F 20-21" }, Sections(saved.ColSecs));
+            }
+        }
+
+        [Fact]
+        public void UndoEntryForARowThatIsAlreadyGoneKeepsTheOtherRows()
+        {
+            using (var designer = new ReportDesigner())
+            {
+                designer.LoadTable(Layout());
+                // An undo step saying that row 7 did not exist, applied while it still doesn't.
+                Type rowType = typeof(ReportDesigner).GetNestedType("SRowProp", BindingFlags.NonPublic);
+                object gone = Activator.CreateInstance(rowType);
+                rowType.GetField("index").SetValue(gone, 7);
+                rowType.GetField("iHeight").SetValue(gone, -1);
+                Array rows = Array.CreateInstance(rowType, 1);
+                rows.SetValue(gone, 0);
+                typeof(ReportDesigner).GetMethod("RestoreSafeBuffer", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(designer, new object[] { null, rows, null, null, null, false });
+
+                var saved = new Maket();
+                designer.SaveTable(saved);
+                Assert.Equal(new[] { 1, 2, 3 }, saved.Rows.Select(r => r.i).ToArray());
             }
         }
     }

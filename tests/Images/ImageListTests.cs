@@ -127,5 +127,18 @@ namespace Tests.Images
             Assert.Equal(Color.Magenta.ToArgb(), icon.TransparentColor.ToArgb());
             Assert.Equal(Color.Green.ToArgb(), ((Bitmap)icon.Image16).GetPixel(8, 8).ToArgb());
         }
+
+        [Fact]
+        public void AStripOfOneLargerSizeAloneFillsEverySize()
+        {
+            // As the import window with only the 48 pixel strip chosen: two icons.
+            using (var strip = new Bitmap(96, 48))
+            {
+                var icons = new ConfigurationIconWrapperCollection(null, null, strip, null, null, null);
+                Assert.Equal(2, icons.Count);
+                Assert.Equal(new Size(16, 16), icons[0].Image16.Size);
+                Assert.Equal(new Size(144, 144), icons[0].Image144.Size);
+            }
+        }
     }
 }

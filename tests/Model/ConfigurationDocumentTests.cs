@@ -194,6 +194,16 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void AMainXmlThatCannotBeWrittenFailsTheSave()
+        {
+            ConfigurationDocument shop = CreateShop();
+            // A character XML can't hold, pasted into a comment.
+            shop.GetNodes<Constant>().Single().Comment = "rate\u0001";
+            Assert.ThrowsAny<Exception>(() => ConfigurationDocument.SaveConfigurationWithoutZip(shop));
+            shop.RemoveFolders();
+        }
+
+        [Fact]
         public void SavingACatalogWhoseTableNameLacksItsNumberAsksAndRenamesIt()
         {
             ConfigurationDocument shop = CreateShop();

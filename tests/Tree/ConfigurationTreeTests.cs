@@ -151,5 +151,22 @@ namespace Tests.Tree
             File.Delete(apc);
             Assert.Equal("Hello", greeting);
         }
+
+        [Fact]
+        public void FontsAddedInsideAFolderStayInIt()
+        {
+            ConfigurationTreeForm form = OpenNewTree("FontFolderTest");
+            ConfigurationDocument config = ConfigurationDocument.Current;
+            Group fonts = config.Resources.Fonts;
+            form.ConfigurationTree.SelectedNode = form.ConfigurationTree.Nodes[0].Nodes.Cast<TreeNode>()
+                .SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Tag == fonts);
+            // Each new node is selected, so the second font is added with the first selected.
+            AddNamed(form.AddFolder, "Latin");
+            AddNamed(form.AddNewFont, "Serif", "Sans");
+            MainForm.Current.ShowConfigurationTree = false;
+            ConfigurationDocument.Current = null;
+            config.RemoveFolders();
+            Assert.Equal(new[] { "Serif", "Sans" }, fonts.Nodes["Latin"].Nodes.Cast<INode>().Select(n => n.Id));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Configurator;
@@ -36,6 +37,11 @@ namespace Tests.UI
                 toolbar["btnUp"].PerformClick();
                 tree.SelectedNode = tree.Nodes[0].Nodes["First"];
                 toolbar["btnRight"].PerformClick();
+                // A key pressed while no item is selected, as with the focus on OK, moves nothing.
+                tree.SelectedNode = null;
+                var key = new Message();
+                Assert.True((bool)typeof(MenuEditorForm).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(editor, new object[] { key, Keys.Control | Keys.Up }));
             }
             config.SaveXMLCofiguration(config);
             ConfigurationDocument.Current = null;
