@@ -1,4 +1,4 @@
-// Stand-in for the outside library "Common": shallow and deep object copies used by 002's clonable model classes.
+// Stand-in for the outside library "Common": shallow and deep object copies used by Configurator's clonable model classes.
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -1,4 +1,4 @@
-// Stand-in for the outside library "Common": command-line argument quoting used by 001 and 002.
+// Stand-in for the outside library "Common": command-line argument quoting used by Compilation and Configurator.
 namespace Common
 {
     public static class CommandLine

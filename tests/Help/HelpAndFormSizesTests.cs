@@ -66,7 +66,7 @@ namespace Tests.Help
                 Assert.Equal("Tablet, Android HDPI 800x1204", picked.Id + " " + picked.Width + "x" + picked.Height);
                 // The window's columns (WPF): each binding path of its XAML taken on the view it lists.
                 string xaml = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                    "../../../../002_Configurator/src/UI/Forms/CheckFormSizesWindow.xaml"));
+                    "../../../../Configurator/src/UI/Forms/CheckFormSizesWindow.xaml"));
                 Assert.Equal(new[] { "Tablet", "(800x1204)", "(800x1280)" },
                     Regex.Matches(xaml, @"DisplayMemberBinding=""\{Binding ([\w.]+)\}""").Cast<Match>().Select(m => m.Groups[1].Value.Split('.')
                         .Aggregate((object)views[1], (item, name) => item.GetType().GetProperty(name).GetValue(item)).ToString()));

@@ -19,7 +19,7 @@ namespace Tests.L9Analysis
             Assert.Equal(line, location.FirstLine);
         }
 
-        // 002 hands the analyzer each method's body (L9ConstructionsUpdater), without its header.
+        // Configurator hands the analyzer each method's body (L9ConstructionsUpdater), without its header.
         [Fact]
         public void RussianProcedureBodyGivesKindsLocationsAndNesting()
         {

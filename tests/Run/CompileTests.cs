@@ -20,7 +20,7 @@ namespace Tests.Run
     }
 
     /// <summary>
-    /// Compiling through 001's CompilerManager with the compiler stand-in l9cl.exe that the build puts beside the program.
+    /// Compiling through Compilation's CompilerManager with the compiler stand-in l9cl.exe that the build puts beside the program.
     /// </summary>
     [Collection("Run")]
     public class CompileTests : IDisposable
