@@ -95,7 +95,7 @@ namespace Tests.Design
                 target.Document.BeginUndoAction();
                 foreach (DesignElement element in pasted.DesignElements)
                 {
-                    target.AddDesignElement(element, (Control)null);
+                    target.AddDesignElement(element, null);
                     target.AddToSelection(element);
                 }
                 target.Document.EndUndoAction();

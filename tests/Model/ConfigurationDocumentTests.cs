@@ -23,7 +23,7 @@ namespace Tests.Model
     {
         private const string FormModuleText = "function Form1_OnOpen(sender)\r\n/\r\n\\\treturn 0;\r\n";
 
-        // The sample of the gap map, with the main.l9 MODULE first: the one after it must not be lost.
+        // A hand-written configuration, with the main.l9 MODULE first: the one after it must not be lost.
         private const string DemoXml = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <CONFIGURATION ID=""Demo"" AUTHOR=""me"" AUTHOREN=""me"" VERSION=""1.0"" DESCRIPTION="""" DESCRIPTIONEN="""" CURRENTDICT=""Main"" ConfiguratorVersion=""1.0.0.0"" DBVERSION=""0"">
   <UNIQUEPARAMS DOCUMENTNUMBER=""2"" CATALOGNUMBER=""1"" TABLENUMBER=""2"" />

@@ -166,7 +166,7 @@ namespace Tests.Tree
             MainForm.Current.ShowConfigurationTree = false;
             ConfigurationDocument.Current = null;
             config.RemoveFolders();
-            Assert.Equal(new[] { "Serif", "Sans" }, fonts.Nodes["Latin"].Nodes.Cast<INode>().Select(n => n.Id));
+            Assert.Equal(new[] { "Serif", "Sans" }, fonts.Nodes["Latin"].Nodes.Select(n => n.Id));
         }
     }
 }

@@ -2375,7 +2375,7 @@ namespace Configurator.UI.Forms
                 }
                 else
                 {
-                    designEditorControl.AddDesignElement(newDesignElement, (Control)null);
+                    designEditorControl.AddDesignElement(newDesignElement, null);
                     // Only top-level pasted elements are selected; children stay inside their
                     // owner.
                     designEditorControl.AddToSelection(newDesignElement);
