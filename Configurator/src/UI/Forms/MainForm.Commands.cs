@@ -10,6 +10,7 @@ using Configurator.Utils;
 using NLog;
 using System.Xml.Serialization;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Linq;
 using Configurator.Utils.EmulationSdk;
 
