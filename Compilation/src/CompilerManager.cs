@@ -111,10 +111,9 @@ namespace Compilation
             IDictionaryEnumerator enumerator        = _fileName_IdScript.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                bool   fileNotExist                 = false;
+                bool   fileExists                   = false;
                 string scriptFileName               = enumerator.Key as string;
-                // The flag named fileNotExist is set when the file is found; only scripts missing
-                // from the input folder get a file created.
+                // Only scripts missing from the input folder get a file created.
                 foreach (FileInfo AllPathScriptFile in AllSrcFilepaths)
 	            {
                     // Names are compared case-sensitively, so a file that differs only in case is
@@ -122,12 +121,12 @@ namespace Compilation
                     // FileMode.CreateNew sees the existing file.
                     if (scriptFileName == AllPathScriptFile.Name)
 	                {
-                        fileNotExist                = true;
+                        fileExists                  = true;
 	                    break;
 	                }
 	            }
 
-                if (!fileNotExist)
+                if (!fileExists)
                 {
                     CreateEmptyFileIfItNotExist(Path.Combine(InputDir, scriptFileName));
                 }

@@ -42,12 +42,12 @@ namespace DictionariesControls
             {
                 if (m.Msg == WM_LBUTTONDOWN)
                 {
-                    // The low word holds x and the high word y. The swapped names are undone in
-                    // the MouseEventArgs call, so lParam 0x00280064 gives e.X 100 and e.Y 40.
+                    // The low word holds x and the high word y, so lParam 0x00280064 gives e.X 100
+                    // and e.Y 40.
                     int lParam = (int)m.LParam;
-                    int x = lParam >> 16;
-                    int y = lParam & 0xFFFF;
-                    MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, y, x, 0);
+                    int y = lParam >> 16;
+                    int x = lParam & 0xFFFF;
+                    MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
                     OnLButtonDown(e);
                 }
                 if (m.Msg == WM_ERASEBKGND)

@@ -45,7 +45,7 @@ namespace Configurator.UI.Forms
             cbFontName.IsEnabled = false;
             fontsLoadingProgress.Visibility = System.Windows.Visibility.Visible;
 
-            cbFontSize.ItemsSource = GetFormSizes();
+            cbFontSize.ItemsSource = GetFontSizes();
             cbFunctionBrackets.ItemsSource = GetFunctionBracketsTypes();
             cbSyntaxLanguage.ItemsSource = GetSyntaxLanguages();
             listViewLangs.ItemsSource = GetConfiguratorLanguages();
@@ -198,7 +198,7 @@ namespace Configurator.UI.Forms
                     string.Format(Program.Language["SettingsBracketTypeSigns"], lang.EndFunctionWord, lang.EndProcedureWord)
                 };
         }
-        private int[] GetFormSizes()
+        private int[] GetFontSizes()
         {
             List<int> sizes = new List<int>();
             // Offers font sizes 6 to 24 inclusive.

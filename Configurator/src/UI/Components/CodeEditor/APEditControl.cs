@@ -412,7 +412,7 @@ namespace Configurator.UI.Components.CodeEditor
                     textToInsert += ";";
                 }
 
-                int num1 = 0;
+                int selectionOffset = 0;
 
                 int lineBeforeInsertion = 0;
                 int initialLineIndentation = 0;
@@ -439,18 +439,18 @@ namespace Configurator.UI.Components.CodeEditor
                         // The selection offset inside the template is therefore moved by the lines
                         // passed times that count. For example, 2 lines down with 2 tabs moves it
                         // by 4 characters.
-                        num1 = (lineAfterInsertion - lineBeforeInsertion) * initialLineIndentation;
+                        selectionOffset = (lineAfterInsertion - lineBeforeInsertion) * initialLineIndentation;
                     }
                 }
                 else
                 {
                     // For plain items, the offsets are counted from the end of the inserted text,
                     // so the caret lands after the word.
-                    num1 = val.Text.Length;
+                    selectionOffset = val.Text.Length;
                 }
 
-                SelectionStart = startPosition + val.SelectionStartPosition + num1;
-                SelectionEnd = startPosition + val.SelectionEndPosition + num1;
+                SelectionStart = startPosition + val.SelectionStartPosition + selectionOffset;
+                SelectionEnd = startPosition + val.SelectionEndPosition + selectionOffset;
 
                 _intellisence.Hide();
             }
@@ -1785,12 +1785,12 @@ namespace Configurator.UI.Components.CodeEditor
             second = tempVal;
         }
 
-        private void ChangeSelectiionIndent(bool increase)
+        private void ChangeSelectionIndent(bool increase)
         {
             BeginUndoAction();
             int selectionStart;
             int selectionEnd;
-            int secletionStartLine = -1;
+            int selectionStartLine = -1;
             int selectionEndLine = -1;
             int addToBeginning = 0;
             int addToEnd = 0;
@@ -1805,10 +1805,10 @@ namespace Configurator.UI.Components.CodeEditor
                     ExchangeInts(ref selectionBeginning, ref selectionEnding);
                 }
 
-                secletionStartLine = this.LineFromCharacterPosition(selectionBeginning);
+                selectionStartLine = this.LineFromCharacterPosition(selectionBeginning);
                 selectionEndLine = this.LineFromCharacterPosition(selectionEnding);
 
-                selectionStart = _textAdapter.ByteToCharIndex(Math.Min(GetLineStartPosition(secletionStartLine), GetLineEndPosition(secletionStartLine)));
+                selectionStart = _textAdapter.ByteToCharIndex(Math.Min(GetLineStartPosition(selectionStartLine), GetLineEndPosition(selectionStartLine)));
                 selectionEnd = _textAdapter.ByteToCharIndex(Math.Max(GetLineEndPosition(selectionEndLine), GetLineStartPosition(selectionEndLine)));
 
                 // These record how far the original selection began after its first line's start
@@ -1891,7 +1891,7 @@ namespace Configurator.UI.Components.CodeEditor
             ReplaceText(selectionStart, selectionEnd, selectionText);
             _fireEvents = true;
 
-            SelectionStart = _textAdapter.ByteToCharIndex(Math.Min(GetLineStartPosition(secletionStartLine), GetLineEndPosition(secletionStartLine))) + addToBeginning;
+            SelectionStart = _textAdapter.ByteToCharIndex(Math.Min(GetLineStartPosition(selectionStartLine), GetLineEndPosition(selectionStartLine))) + addToBeginning;
             SelectionEnd = _textAdapter.ByteToCharIndex(Math.Max(GetLineEndPosition(selectionEndLine), GetLineStartPosition(selectionEndLine))) - addToEnd;
 
             EndUndoAction();
@@ -1945,12 +1945,12 @@ namespace Configurator.UI.Components.CodeEditor
 
         public void DecreaseSelectionIndent()
         {
-            ChangeSelectiionIndent(false);
+            ChangeSelectionIndent(false);
         }
 
         public void IncreaseSelectionIndent()
         {
-            ChangeSelectiionIndent(true);
+            ChangeSelectionIndent(true);
         }
         #endregion
 
@@ -2619,13 +2619,13 @@ namespace Configurator.UI.Components.CodeEditor
                 if (_identifierPositions.Count > 1)
                 {
                     // Выделяем найденные
-                    foreach (var highliightedPosition in _identifierPositions)
+                    foreach (var highlightedPosition in _identifierPositions)
                     {
                         // Style 14 marks matched identifiers. ResetIdentifiersStyle restores them
                         // to style 11, the style this class treats as an identifier. The byte
                         // length of the selection is used because positions are stored in
                         // characters.
-                        _owner.ApplyStyle(_owner._textAdapter.CharToByteIndex(highliightedPosition), _selectionLengthInBytes, 14);
+                        _owner.ApplyStyle(_owner._textAdapter.CharToByteIndex(highlightedPosition), _selectionLengthInBytes, 14);
                     }
 
                     // Сбрасываем на 0 стиль первого выделенного идентификатора в последующей строке
@@ -2645,9 +2645,9 @@ namespace Configurator.UI.Components.CodeEditor
 
             public void ResetIdentifiersStyle()
             {
-                foreach (var highliightedPosition in _identifierPositions)
+                foreach (var highlightedPosition in _identifierPositions)
                 {
-                    _owner.ApplyStyle(_owner._textAdapter.CharToByteIndex(highliightedPosition), _selectionLengthInBytes, 11);
+                    _owner.ApplyStyle(_owner._textAdapter.CharToByteIndex(highlightedPosition), _selectionLengthInBytes, 11);
                 }
             }
             public void SuspendInvalidate()

@@ -101,7 +101,7 @@ namespace Configurator.UI.Utils.Editors {
             if (replaceString == null) throw new ArgumentNullException("replaceString");
 
             // The current selection is kept so it can be restored after the replacement.
-            int selamectionStart = _control.SelectionStart;
+            int selectionStart = _control.SelectionStart;
             int selectionEnd = _control.SelectionEnd;
 
             _control.SelectionStart = start;
@@ -110,9 +110,9 @@ namespace Configurator.UI.Utils.Editors {
 
             // The selection is restored only if both ends still fall inside the text, which may
             // have become shorter.
-            if (selamectionStart < _control.TextLength && selectionEnd < _control.TextLength) {
+            if (selectionStart < _control.TextLength && selectionEnd < _control.TextLength) {
                 // restore selection interval
-                _control.SelectionStart = selamectionStart;
+                _control.SelectionStart = selectionStart;
                 _control.SelectionEnd = selectionEnd;
             }
         }

@@ -69,14 +69,14 @@ namespace Configurator.UI.Utils.L9Structures
         private void FindBody(string text)
         {
             // The text that follows the header.
-            string stringAfrterFunctionEnd = text.Substring(Header.GetAbsoluteLocation().Length);
-            int relLength = stringAfrterFunctionEnd.Length;
+            string stringAfterFunctionEnd = text.Substring(Header.GetAbsoluteLocation().Length);
+            int relLength = stringAfterFunctionEnd.Length;
 
             if (Header.Slash) // Function begins with //
             {
                 // Slash form: lines holding a lone "/", or a "/" not followed by a second "/",
                 // open a level. Lines starting with "\" close one. A "//" line does not count.
-                string[] strings = stringAfrterFunctionEnd.Split('\n');
+                string[] strings = stringAfterFunctionEnd.Split('\n');
                 // The routine's own header counts as the first open level, so the first unmatched
                 // "\" line ends it.
                 int sum = 1;
@@ -112,7 +112,7 @@ namespace Configurator.UI.Utils.L9Structures
             {
                 // Takes the first end keyword after the header, in any case, in English or
                 // Russian. The \b bounds keep it from matching inside a longer identifier.
-                Match match = _endOfFunctionByKeywordRegex.Match(stringAfrterFunctionEnd);
+                Match match = _endOfFunctionByKeywordRegex.Match(stringAfterFunctionEnd);
                 if (match != null && match.Success)
                 {
                     relLength = match.Index + match.Length;
