@@ -1751,9 +1751,8 @@ namespace Configurator.Configuration
 
         protected override FileSystemInfo[] GetDependentFSElements()
         {
-            FileSystemInfo[] elements = new FileInfo[] {new FileInfo(Path.Combine(ConfigurationFolder, Settings.MainFile)), 
-                                                        new FileInfo(BookmarksFilePath)};
-            return elements;
+            return new FileInfo[] {new FileInfo(Path.Combine(ConfigurationFolder, Settings.MainFile)), 
+                                   new FileInfo(BookmarksFilePath)};
         }
 
         public void WriteXml(XmlWriter xmlWriter, Action<double> progressCallBack = null)
@@ -1860,7 +1859,7 @@ namespace Configurator.Configuration
                 .Union(NodeUtilities.GetNodes(Documents, node => node is ConfigurationModule).Cast<ConfigurationModule>())
                 .Union(dialogFormModules).Union(reportModules).Union(globalModules))
             {
-                ((ConfigurationModule) module).WriteModuleXml(xmlWriter);
+                module.WriteModuleXml(xmlWriter);
             }
             xmlWriter.WriteEndElement();
         }

@@ -325,10 +325,9 @@ namespace Configurator.Configuration
 			}
 
 			Elements.Remove(element);
-			var fe = element as FormElement;
 			// A nested element is also taken out of its container's list.
-			if (fe != null && fe.Parent != null)
-				fe.Parent.Elements.Remove(fe);
+			if (element != null && element.Parent != null)
+				element.Parent.Elements.Remove(element);
 
 			OnChanged(false);
 		}

@@ -140,9 +140,7 @@ namespace Configurator.Configuration
 
 		public override TreeNode GetTreeNode()
 		{
-			TreeNode res = base.GetTreeNode();
-
-			return res;
+			return base.GetTreeNode();
 		}
 
 		/// <summary>
@@ -150,12 +148,10 @@ namespace Configurator.Configuration
 		/// </summary>
 		protected override FileSystemInfo[] GetDependentFSElements()
 		{
-			FileSystemInfo[] result = new FileSystemInfo[] 
+			return new FileSystemInfo[] 
 			{ 
 				new FileInfo(Path.Combine(ConfigurationDocument.Current.ImagesFolder, FileName)) 
 			};
-
-			return result;
 		}
 
 		public override void WriteXml(XmlWriter xmlWriter)

@@ -41,7 +41,7 @@ namespace Configurator.Configuration
 				List[index] = value;
 				oldNode.Changed -= Node_Changed;
 				oldNode.Parent = null;
-				((INode)value).Parent = m_OwnerNode;
+				value.Parent = m_OwnerNode;
 				value.Changed += Node_Changed;
 				OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Replace, value, oldNode, index));
 			}
@@ -145,7 +145,7 @@ namespace Configurator.Configuration
 		{
             // Works on a copy so the list can be changed in the loop. A single Reset event is
             // raised, even when the list was already empty.
-            foreach (INode node in new List<INode>(this.List.Cast<INode>()))
+            foreach (INode node in new List<INode>(this.List))
             {
                 node.Changed -= Node_Changed;
                 this.List.Remove(node);

@@ -247,8 +247,7 @@ namespace Configurator.Configuration
 		/// <returns>Элемент дерева</returns>
 		public override TreeNode GetTreeNode()
 		{
-			TreeNode node = base.GetTreeNode();
-			return node;
+			return base.GetTreeNode();
 		}
 		/// <summary>
 		/// !Записывает объект в xml-файл!

@@ -83,8 +83,7 @@ namespace Configurator.Configuration
 		}
 		public override TreeNode GetTreeNode()
 		{
-            TreeNode node = base.GetTreeNode();
-			return node;
+            return base.GetTreeNode();
 		}
 		private string m_Guid;
 		/// <summary>

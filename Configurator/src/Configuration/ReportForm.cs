@@ -52,8 +52,7 @@ namespace Configurator.Configuration
 
 		public override TreeNode GetTreeNode()
 		{
-            TreeNode node = base.GetTreeNode();
-			return node;
+            return base.GetTreeNode();
 		}
 
 		public override void WriteXml(XmlWriter xmlWriter)

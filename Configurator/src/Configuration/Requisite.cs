@@ -343,13 +343,11 @@ namespace Configurator.Configuration
         public static Requisite Create(int RequisiteNumber)
         {
             // For example number 5 gives column "A05"; the id is left unset.
-            var result = new Requisite
+            return new Requisite
                              {
                                  ColumnName = "A0" + RequisiteNumber,
                                  Type = "String"
                              };
-
-            return result;
         }
     }
 }

@@ -139,13 +139,11 @@ namespace Configurator.Configuration
         public static Table Create(int tableNumber)
         {
             // For example number 3 gives table name "T03"; the id is left unset.
-            var result = new Table
+            return new Table
                             {
                                 TableName = "T0" + tableNumber,
                                 GUID = System.Guid.NewGuid().ToString()
                             };
-
-            return result;
         }
     }
 }

@@ -364,8 +364,7 @@ namespace Configurator.Configuration.FormElements
         /// </summary>
         public override FormElement CopyTo()
         {
-            FormCommandBarButton res = new FormCommandBarButton(Id,Type) { Menu = Menu == null ? null : (FormMenu)Menu.CopyTo(), View = (View)View.Clone() };
-            return res;
+            return new FormCommandBarButton(Id,Type) { Menu = Menu == null ? null : (FormMenu)Menu.CopyTo(), View = (View)View.Clone() };
         }
 
         public override string TypeName
@@ -457,13 +456,11 @@ namespace Configurator.Configuration.FormElements
         /// </summary>
         public override FormElement CopyTo()
         {
-            FormButton res = new FormButton(Id)
+            return new FormButton(Id)
                                  {
                                      Enabled = Enabled,
                                      View = View.Clone() as View
                                  };
-
-            return res;
         }
 
         /// <summary>

@@ -126,8 +126,7 @@ namespace Configurator.UI.Forms
 
 		public HelpCommand GetCommand()
 		{
-			HelpCommand cmd = HelpCommand.CreateTopicCommand("WorkingWithConfiguration");
-			return cmd;
+			return HelpCommand.CreateTopicCommand("WorkingWithConfiguration");
 		}
 
 		private void Window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)

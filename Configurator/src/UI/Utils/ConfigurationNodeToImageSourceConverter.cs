@@ -20,21 +20,15 @@ namespace Configurator.UI.Utils
         {
             if (value is CodeRequisite || value is NameRequisite)
             {
-                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/SpecialRequisite.png", UriKind.RelativeOrAbsolute));
-
-                return source;
+                return new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/SpecialRequisite.png", UriKind.RelativeOrAbsolute));
             }
             else if (value is Requisite)
             {
-                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Requisite.png", UriKind.RelativeOrAbsolute));
-
-                return source;
+                return new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Requisite.png", UriKind.RelativeOrAbsolute));
             }
             else if (value is CatalogGrouping)
             {
-                BitmapImage source = new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Grouping.png", UriKind.RelativeOrAbsolute));
-
-                return source;
+                return new BitmapImage(new Uri("/Configurator;component/ImagesForWPF/Grouping.png", UriKind.RelativeOrAbsolute));
             }
             // Any other node type gets no icon, so the bound image stays empty.
             return null;

@@ -412,8 +412,7 @@ namespace Configurator.Utils.EmulationSdk
             string stdError;
             // adb install can exit normally while printing INSTALL_FAILED, so success requires
             // both a non-negative result and no such marker.
-            var result = RunUtility(utilityPath, arguments, out stdOutput, out stdError, out process, 30000, waitForExit) >= 0 && stdOutput.IndexOf("INSTALL_FAILED") < 0;
-            return result;
+            return RunUtility(utilityPath, arguments, out stdOutput, out stdError, out process, 30000, waitForExit) >= 0 && stdOutput.IndexOf("INSTALL_FAILED") < 0;
         }
 
         /// <summary>

@@ -187,7 +187,6 @@ namespace Configurator.Utils.EmulationSdk
             ///////////////
             // Repack temp installer
             ///////////////
-            var setupCab = new CabEngine();
             var after = new CabInfo(newFile);
             // Packs the folder recursively without compression into the new archive.
             after.Pack(

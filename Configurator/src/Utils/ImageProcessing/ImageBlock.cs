@@ -96,7 +96,7 @@ namespace Configurator.Utils.ImageProcessing
             block[i] = images[i];
          }
          // The internal bitmap itself is returned, not a copy.
-         return block._storage as Image;
+         return block._storage;
       }
 
       private Point GetImagePosition(int imageIndex)
@@ -148,8 +148,7 @@ namespace Configurator.Utils.ImageProcessing
             }
             // Returns a new bitmap copied from the slot, so changes to it do not affect the stored
             // image.
-            Image value = Bitmap32Functions.GetBitmapPart(_storage, new Rectangle(GetImagePosition(index), ImagesSize));
-            return value;
+            return Bitmap32Functions.GetBitmapPart(_storage, new Rectangle(GetImagePosition(index), ImagesSize));
          }
       }
    }

@@ -695,7 +695,7 @@ namespace Configurator.Configuration.Components.DesignEditor
 			Control changeControl = 
                   e.ChangedElement == m_document
 				? m_controlContainer
-				: GetControl(((DesignElement)(object)e.ChangedElement).Id);
+				: GetControl(((DesignElement)e.ChangedElement).Id);
 
 			switch (e.ChangeType)
 			{

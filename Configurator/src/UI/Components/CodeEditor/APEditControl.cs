@@ -711,13 +711,11 @@ namespace Configurator.UI.Components.CodeEditor
                 return;
             }
 
-            const int MIN_DIGITS = MinimumVisibleDigitsNumber;
-
             int firstVisibleLine = ((INativeScintilla)this).GetFirstVisibleLine();
             int lineCount = LinesOnScreen;
 
             // лог10 от номера последней видимой строки, округленный вверх
-            int numDigits = Math.Max(MIN_DIGITS, (int)Math.Ceiling(Math.Log10(firstVisibleLine + lineCount + 1)));
+            int numDigits = Math.Max(MinimumVisibleDigitsNumber, (int)Math.Ceiling(Math.Log10(firstVisibleLine + lineCount + 1)));
 
             // The sample "_9999" is measured in the line-number style, so the leading underscore
             // adds room for one more character.
