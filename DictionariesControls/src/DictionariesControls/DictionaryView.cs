@@ -1636,10 +1636,10 @@ namespace DictionariesControls
             if (_langRU == null)
                 return;
 
-            string m_strCode = string.Empty;
+            string selectedCode = string.Empty;
             if (DicView.SelectedItems.Count > 0)
             {
-                m_strCode = DicView.SelectedItems[0].Name;
+                selectedCode = DicView.SelectedItems[0].Name;
             }
             // Groups and items are sorted with the same comparer, whose Column is set by header
             // clicks.
@@ -1669,10 +1669,10 @@ namespace DictionariesControls
             DicView.Items.Clear();
             DicView.Items.AddRange(items.ToArray());
             
-            if (m_strCode != string.Empty && DicView.Items[m_strCode] != null)
+            if (selectedCode != string.Empty && DicView.Items[selectedCode] != null)
             {
-                DicView.Items[m_strCode].Selected = true;
-                DicView.EnsureVisible(DicView.Items[m_strCode].Index);
+                DicView.Items[selectedCode].Selected = true;
+                DicView.EnsureVisible(DicView.Items[selectedCode].Index);
             }
         }
 

@@ -207,11 +207,11 @@ namespace Configurator.Utils.ImageProcessing
          absorbing.BeginEdit();
          foreach (ImagePointer pointer in absorbing._images)
          {
-            int freeSpace = _gaps.First();
-            _storage[freeSpace] = pointer.GetImage();
-            pointer.Index = freeSpace;
+            int freeIndex = _gaps.First();
+            _storage[freeIndex] = pointer.GetImage();
+            pointer.Index = freeIndex;
             pointer.MemoryPage = this;
-            _gaps.Remove(freeSpace);
+            _gaps.Remove(freeIndex);
             _images.Add(pointer);
          }
          absorbing._images.Clear();

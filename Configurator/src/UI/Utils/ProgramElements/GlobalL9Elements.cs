@@ -78,18 +78,18 @@ namespace Configurator.UI.Utils.ProgramElements
                 }
                 else
                 {
-                    var defaultNamesTrio = new string[] { defaultEnglishName + (i + 1), defaultRussianName + (i + 1) };
-                    var listsTrio = new List<string>[] { englishNames, russianNames };
-                    for (int j = 0; j < defaultNamesTrio.Length; j++)
+                    var defaultNames = new string[] { defaultEnglishName + (i + 1), defaultRussianName + (i + 1) };
+                    var nameLists = new List<string>[] { englishNames, russianNames };
+                    for (int j = 0; j < defaultNames.Length; j++)
                     {
                         int k = 2;
-                        string name = defaultNamesTrio[j];
+                        string name = defaultNames[j];
                         while (presented.Contains(name))
                         {
-                            name = string.Format("{0}_{1}", defaultNamesTrio[j], k);
+                            name = string.Format("{0}_{1}", defaultNames[j], k);
                             k++;
                         }
-                        listsTrio[j].Add(name);
+                        nameLists[j].Add(name);
                         presented.Add(name);
                     }
                 }
