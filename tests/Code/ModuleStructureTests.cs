@@ -96,6 +96,8 @@ namespace Tests.Code
             finally
             {
                 ConfigurationDocument.Current = null;
+                // As at the program's exit: later tests' configurations get no background parser.
+                ModulesManager.Stop();
             }
         }
     }
