@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Configurator;
 using Configurator.Configuration;
 using Configurator.UI.Utils.L9Structures;
@@ -92,6 +94,18 @@ namespace Tests.Code
                 module.Update(Text, at, inserted.Length, true, true);
                 Assert.Equal(new[] { "Старт", "Сумма" }, Names(module));
                 Assert.Equal(new[] { 8, 10 }, new[] { module.Functions.Last().RelativeLocation.FirstLine, module.Functions.Last().RelativeLocation.LastLine });
+
+                // The method inserted again while its parse waits in the queue, then the
+                // configuration closed: the dropped parse doesn't leave its reader waiting.
+                object queue = typeof(L9ConstructionsUpdater).GetField("_updatesQueueSync", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                L9MethodDefinition added;
+                lock (queue)
+                {
+                    module.Update(longer, at, inserted.Length, false, true);
+                    added = module.Functions.ElementAt(1);
+                    ConfigurationDocument.Current = null;
+                }
+                Assert.True(Task.Run(() => added.NestedConstructions.Count()).Wait(5000));
             }
             finally
             {

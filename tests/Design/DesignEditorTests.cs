@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Configurator.Configuration;
 using Configurator.Configuration.Components.DesignEditor;
 using Configurator.Configuration.Design;
 using Configurator.Configuration.FormElements;
@@ -109,6 +111,17 @@ namespace Tests.Design
                 Assert.Empty(target.Document.Elements);
                 Assert.Null(target.GetControl("First"));
             }
+
+            // A copied tab page keeps its icon, still guarded against deletion, when the source
+            // page's icon is replaced.
+            var list = new ConfigurationImageList();
+            var icon = new ConfigurationIcon("Star", Color.Empty, new Bitmap(16, 16));
+            list.Icons = new List<ConfigurationIcon> { icon };
+            var page = new DesignTabPage("Page1") { Icon = IconPointer.Create(list, icon) };
+            var pageCopy = (DesignTabPage)page.CopyTo();
+            page.Icon = null;
+            Assert.Same(icon, pageCopy.Icon.Icon);
+            Assert.True(icon.IsDeletingSuppressed());
         }
     }
 }

@@ -5,6 +5,8 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Configurator;
 using Configurator.Configuration;
+using Configurator.Configuration.FormElements;
+using Configurator.UI.Components.PropertyGridEx;
 using Configurator.UI.Forms;
 using Configurator.UI.Utils;
 using Configurator.UI.Utils.FormSizes;
@@ -37,6 +39,15 @@ namespace Tests.Help
                 Assert.Equal("1010", command.Parameter);
                 // Tables have no topic: ShowHelp then opens the table of contents.
                 Assert.Null(HelpCommand.FindCommand(tables));
+            }
+            // F1 on a property of a table box, which has no help topic.
+            using (var box = new PropertiesForm { Source = new FormTableBox("Box1") })
+            {
+                box.CreateControl();
+                var grid = (PropertyGridEx)box.Controls.Find("propertyGridSource", true)[0];
+                grid.SelectCell(Program.Language["Prop_GridLines"]);
+                Assert.Equal("GridLines", grid.SelectedGridItem.PropertyDescriptor.Name);
+                Assert.Null(grid.GetCommand());
             }
             // A key that the map lacks gives a topic command without a topic.
             Assert.Null(HelpCommand.CreateTopicCommand("NoSuchPage").Parameter);

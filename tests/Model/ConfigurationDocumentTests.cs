@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using Configurator;
 using Configurator.Configuration;
 using Configurator.Configuration.Design;
@@ -191,6 +193,43 @@ namespace Tests.Model
             Assert.Equal(FormModuleText, File.ReadAllText(Path.Combine(loaded.ModulesFolder, moduleFile)));
             Assert.Equal("var Total;\r\n", File.ReadAllText(Path.Combine(loaded.ModulesFolder, loaded.GlobalModuleFileName)));
             loaded.RemoveFolders();
+        }
+
+        [Fact]
+        public void FormElementsAreSavedWithTheirPlaceInAScrolledBoxTheirBorderAndTheirColumnsBinding()
+        {
+            ConfigurationDocument shop = CreateShop();
+            ConfigurationElementForm form = shop.GetNodes<ConfigurationElementForm>().Single(f => f.Id == "Form1");
+            FormDesign design = form.Nodes.OfType<FormDesign>().Single();
+            var box = new FormScrollBox("Scroll1");
+            var scrollBox = new DesignScrollBox("Scroll1") { CommonProperty = box, Y = 80, Width = 200, Height = 100 };
+            design.Document.Elements.Add(scrollBox);
+            form.Elements.Add(box);
+            foreach (DesignElement element in new DesignElement[] { new DesignButton("Button2"), new DesignPictureBox("Picture1"), new DesignHTMLDocument("Html1") })
+            {
+                FormElement common = element is DesignButton ? new FormButton(element.Id) : element is DesignPictureBox ? (FormElement)new FormPictureBox(element.Id) : new FormHTMLDocument(element.Id);
+                element.CommonProperty = common;
+                element.Y = 30;
+                element.Width = element.Height = 20;
+                scrollBox.Elements.Add(element);
+                form.Elements.Add(common);
+            }
+            // As after the designer's box was scrolled down by 120 pixels.
+            typeof(DesignScrollBox).GetField("_scrollLocation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scrollBox, -120);
+            // Elements that the design doesn't place are written from the form's own elements.
+            form.Elements.Add(new FormHTMLDocument("Html2") { Border = true });
+            var grid = new FormDataGrid("Grid1");
+            grid.Elements.Add(new FormDataGridColumn("Column1") { DataMember = "Price" });
+            form.Elements.Add(grid);
+
+            shop.SaveXMLCofiguration(shop);
+
+            XElement dialog = XDocument.Load(Path.Combine(shop.ConfigurationFolder, Settings.MainFile)).Descendants("DIALOG").Single();
+            Func<string, XElement> saved = id => dialog.Descendants().Single(e => (string)e.Attribute("ID") == id);
+            Assert.Equal(new[] { "150", "150", "150" }, new[] { "Button2", "Picture1", "Html1" }.Select(id => (string)saved(id).Attribute("T")));
+            Assert.Equal("1", (string)saved("Html2").Attribute("BORDER"));
+            Assert.Equal("Price", (string)saved("Column1").Attribute("DATAMEMBER"));
+            shop.RemoveFolders();
         }
 
         [Fact]

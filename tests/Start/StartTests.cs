@@ -1,8 +1,13 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Markup;
 using Compilation;
 using Configurator;
 using Configurator.UI.Forms;
+using Configurator.UI.Utils;
 using Configurator.Utils;
 using Xunit;
 
@@ -51,6 +56,35 @@ namespace Tests.Start
             Assert.Contains(Settings.DefaultLanguageFileName, Directory.GetFiles(Settings.LanguagesFolder, "*.lng").Select(Path.GetFileName));
             Assert.Equal("Configurator", Program.Language["MainWindowText"]);
             Assert.Equal(Settings.DefaultLanguageFileName, Settings.Current.LanguageFileName);
+        }
+
+        private class Target : IServiceProvider, IProvideValueTarget
+        {
+            public object TargetObject { get; } = new object();
+            public object TargetProperty { get { return null; } }
+            public object GetService(Type serviceType) { return this; }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void BindInAWindowThatIsThenClosed()
+        {
+            var binding = new LanguageBinding { Key = "btnOk" };
+            Assert.Equal(Program.Language["btnOk"], binding.ProvideValue(new Target()));
+        }
+
+        [Fact]
+        public void ALanguageBindingWhoseWindowIsGoneLetsGoOnTheNextLanguageChange()
+        {
+            Program.LoadSettings();
+            Program.Language = Program.LoadLanguage(null);
+            BindInAWindowThatIsThenClosed();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Program.Language = Program.LoadLanguage(null);
+
+            var handlers = (Delegate)typeof(Program).GetField("LanguageChanged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.DoesNotContain(handlers == null ? new Delegate[0] : handlers.GetInvocationList(), handler => handler.Target is LanguageBinding);
         }
 
         [Fact]

@@ -134,8 +134,7 @@ namespace Configurator.Configuration.Design
 
 		public override DesignElement CopyTo()
 		{
-			// The copy takes over the same Icon instance, but ColumnWidth is cloned, so changing
-			// the copy's width leaves the source alone.
+			// Icon and ColumnWidth are cloned, so the copy and the source share neither.
 			return new DesignGridTableColumn(Id)
 				{
 					Height = Height,
@@ -144,7 +143,7 @@ namespace Configurator.Configuration.Design
 					Y = Y,
 					ColumnWidth = ColumnWidth.Clone() as ColumnWidth,
 					Visible = Visible,
-					Icon = Icon,
+					Icon = (IconPointer) Icon.Clone(),
                     ShowIconInRow = ShowIconInRow
 				};
 		}

@@ -67,9 +67,7 @@ namespace Configurator.Configuration.Design
             xmlWriter.WriteStartElement("HTMLDOCUMENT");
             xmlWriter.WriteAttributeString("ID", this.Id);
             xmlWriter.WriteAttributeString("L", this.X.ToString());
-            // T is written from Y, which includes the scroll-box offset, unlike the elements that
-            // write RealPosition.
-            xmlWriter.WriteAttributeString("T", this.Y.ToString());
+            xmlWriter.WriteAttributeString("T", this.RealPosition.ToString());
             xmlWriter.WriteAttributeString("W", this.Width.ToString());
             xmlWriter.WriteAttributeString("H", this.Height.ToString());
             xmlWriter.WriteAttributeString("BORDER", (bool)this.CommonProperty["Border"] ? "1" : "0");

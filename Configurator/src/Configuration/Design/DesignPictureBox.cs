@@ -58,8 +58,7 @@ namespace Configurator.Configuration.Design
             xmlWriter.WriteStartElement("PICTUREBOX");
             xmlWriter.WriteAttributeString("ID", this.Id);
             xmlWriter.WriteAttributeString("L", this.X.ToString());
-            // T is written from Y, so it follows Y rather than RealPosition.
-            xmlWriter.WriteAttributeString("T", this.Y.ToString());
+            xmlWriter.WriteAttributeString("T", this.RealPosition.ToString());
             xmlWriter.WriteAttributeString("W", this.Width.ToString());
             xmlWriter.WriteAttributeString("H", this.Height.ToString());
             xmlWriter.WriteAttributeString("ORDER", this.CommonProperty["Order"].ToString());

@@ -233,8 +233,7 @@ namespace Configurator.Configuration.Design
         /// <returns></returns>
         public override DesignElement CopyTo()
         {
-            // Icon is assigned the same pointer, not a copy. If the original later replaces its
-            // icon, the setter disposes that shared pointer, including in the copy.
+            // The copy gets its own icon pointer, as the setter disposes the one it replaces.
             return new DesignTabPage(Id)
                    {
                        X = X,
@@ -242,7 +241,7 @@ namespace Configurator.Configuration.Design
                        Width = Width,
                        Height = Height,
                        View = (View) View.Clone(),
-                       Icon = this.Icon
+                       Icon = Icon == null ? null : (IconPointer) Icon.Clone()
                    };
         }
     }

@@ -146,7 +146,7 @@ namespace Configurator.Configuration.Design {
                 Y = Y,
                 ColumnWidth = ColumnWidth.Clone() as ColumnWidth,
                 Visible = Visible,
-                Icon = Icon,
+                Icon = (IconPointer) Icon.Clone(),
                 MinimumWidth = MinimumWidth,
                 MaximumWidth = MaximumWidth,
                 MinimalHeight = MinimalHeight,

@@ -134,8 +134,8 @@ namespace Configurator.Configuration.FormElements
             get
             {
                 string result = null;
-                // Throws if the parent is not a FormGrid, and also for any grid type other than
-                // the three listed.
+                // Throws if the parent is not a FormGrid. A table box's column has no help topic
+                // and gets null.
                 switch ((Parent as FormGrid).GridType)
                 {
                     case Configuration.GridType.Table:
@@ -146,6 +146,8 @@ namespace Configurator.Configuration.FormElements
                         break;
                     case Configuration.GridType.Data:
                         result = "Configurator.FormElements.DataGrid.Column";
+                        break;
+                    case Configuration.GridType.Box:
                         break;
                     default:
                         throw new Exception("Unknown grid type");

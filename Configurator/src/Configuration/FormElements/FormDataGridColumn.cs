@@ -99,6 +99,7 @@ namespace Configurator.Configuration.FormElements
             {
                 xmlWriter.WriteAttributeString("DICT", View.Value);
             }
+            xmlWriter.WriteAttributeString("DATAMEMBER", DataMember);
 
             xmlWriter.WriteAttributeString("WIDTH", "70");
             xmlWriter.WriteAttributeString("WTYPE", "0");

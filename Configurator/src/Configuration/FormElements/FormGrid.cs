@@ -315,8 +315,7 @@ namespace Configurator.Configuration.FormElements
         {
             get
             {
-                // A Box grid throws here, so property help must not be requested for a table box
-                // through this path.
+                // A Box grid has no help topic, as in GetCommand, and gets null.
                 switch (m_GridType)
                 {
                     case GridType.Table:
@@ -325,6 +324,8 @@ namespace Configurator.Configuration.FormElements
                         return "Configurator.FormElements.TreeGrid";
                     case GridType.Data:
                         return "Configurator.FormElements.DataGrid";
+                    case GridType.Box:
+                        return null;
                     default:
                         throw new Exception("Unknown grid type");
                 }

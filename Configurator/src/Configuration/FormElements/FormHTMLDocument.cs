@@ -57,9 +57,7 @@ namespace Configurator.Configuration.FormElements
             xmlWriter.WriteAttributeString("T", "0");
             xmlWriter.WriteAttributeString("W", "0");
             xmlWriter.WriteAttributeString("H", "0");
-            // The mapping is reversed compared with the other controls: Border true writes "0" and
-            // false writes "1".
-            xmlWriter.WriteAttributeString("BORDER", Border ? "0" : "1");
+            xmlWriter.WriteAttributeString("BORDER", Border ? "1" : "0");
             xmlWriter.WriteAttributeString("DISABLED", Enabled ? "0" : "1");
             xmlWriter.WriteAttributeString("ORDER", Order.ToString());
 

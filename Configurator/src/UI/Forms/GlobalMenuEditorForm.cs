@@ -936,15 +936,14 @@ namespace Configurator.UI.Forms
                 GlobalMenuModule.NotifyFormElementChanged();
                 treeViewMenuEvents.SelectedNode.Remove();
 
-                // Only the first button that refers to the deleted menu is cleared, because of the
-                // break. Every element of the command bar is cast to FormCommandBarButton, so a
-                // different element type would throw here.
+                // Every button that refers to the deleted menu is cleared. Every element of the
+                // command bar is cast to FormCommandBarButton, so a different element type would
+                // throw here.
                 foreach (FormElement fe in (GlobalMenuModule.CommandBar as FormCommandBar).Elements)
                 {
                     if ((fe as FormCommandBarButton).Menu != null && (fe as FormCommandBarButton).Menu.Id == deletedMenuId)
                     {
                         (fe as FormCommandBarButton).Menu = null;
-                        break;
                     }
                 }
             }
@@ -1096,8 +1095,9 @@ namespace Configurator.UI.Forms
                 return false;
             if (((PopupMenu)dragTreeNode.Tag) == null)
                 return false;
-            // A node dropped on itself passes this check; DoDrop then removes it, and its Index
-            // becomes -1.
+            // A node dropped on itself stays where it is.
+            if (dragTreeNode == dropTreeNode)
+                return false;
             if (dropTreeNode.Level == 0)
                 return true;
             

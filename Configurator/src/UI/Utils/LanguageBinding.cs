@@ -8,12 +8,17 @@ namespace Configurator.UI.Utils
         public LanguageBinding()
         {
             // Each instance listens to the static language event, so its target text is replaced
-            // whenever the interface language changes.
+            // whenever the interface language changes, until its target is gone.
             Program.LanguageChanged += new EventHandler(Program_LanguageChanged);
         }
 
         private void Program_LanguageChanged(object sender, EventArgs e)
         {
+            if (!TargetAlive)
+            {
+                Program.LanguageChanged -= Program_LanguageChanged;
+                return;
+            }
             // This mirrors ProvideValueInternal. An empty key gives an empty string, and with no
             // language loaded the key is shown as a placeholder, for example "<Id: btnOk>".
             String example = String.Empty;

@@ -7,11 +7,12 @@ namespace Configurator.UI.Utils
 {
 	/// <summary>
 	/// A markup extension that remembers the object and property it was applied to, so a
-	/// subclass can later push a new value there with UpdateValue.
+	/// subclass can later push a new value there with UpdateValue. The object is held weakly, so
+	/// a closed window is not kept alive by the extension.
 	/// </summary>
 	public abstract class UpdatableMarkupExtension : MarkupExtension
 	{
-		private object m_TargetObject;
+		private WeakReference m_TargetObject;
 		private object m_TargetProperty;
 
 		public sealed override object ProvideValue(IServiceProvider serviceProvider)
@@ -19,7 +20,7 @@ namespace Configurator.UI.Utils
 			var target = serviceProvider.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget;
 			if (target != null)
 			{
-				m_TargetObject = target.TargetObject;
+				m_TargetObject = new WeakReference(target.TargetObject);
 				m_TargetProperty = target.TargetProperty;
 			}
 			return ProvideValueInternal(serviceProvider);
@@ -27,12 +28,21 @@ namespace Configurator.UI.Utils
 
 		protected abstract object ProvideValueInternal(IServiceProvider serviceProvider);
 
+		/// <summary>
+		/// False once the object it was applied to has been collected.
+		/// </summary>
+		protected bool TargetAlive
+		{
+			get { return m_TargetObject == null || m_TargetObject.IsAlive; }
+		}
+
 		protected void UpdateValue(object value)
 		{
-			if (m_TargetObject == null)
+			object targetObject = m_TargetObject == null ? null : m_TargetObject.Target;
+			if (targetObject == null)
 				return;
 			var dependencyProperty = m_TargetProperty as DependencyProperty;
-			var dependencyObject = m_TargetObject as DependencyObject;
+			var dependencyObject = targetObject as DependencyObject;
 			if (dependencyProperty != null && dependencyObject != null)
 			{
 				// The target may belong to another thread's dispatcher.
@@ -44,7 +54,7 @@ namespace Configurator.UI.Utils
 			}
 			var property = m_TargetProperty as PropertyInfo;
 			if (property != null)
-				property.SetValue(m_TargetObject, value, null);
+				property.SetValue(targetObject, value, null);
 		}
 	}
 }

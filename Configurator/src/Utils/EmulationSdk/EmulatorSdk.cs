@@ -466,9 +466,12 @@ namespace Configurator.Utils.EmulationSdk
                 }
                 catch { }
 
-                // The killer stops aplbrs.exe before its configuration is overwritten; tmp.tmp is
-                // the marker that WinMobileRunSolvoRia later waits for.
+                // The killer stops aplbrs.exe before its configuration is overwritten; the copy
+                // waits for its marker tmp.tmp, which WinMobileRunSolvoRia later removes.
                 WinMobileRunApp(WinMobile_ProcessKillerStartUri, "aplbrs.exe", WinMobile_TmpFile);
+                var now = DateTime.Now;
+                while (!rapi.DeviceFileExists(WinMobile_TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
+                    Application.DoEvents();
                 rapi.CopyFileToDevice(pathToAssembly, destinationPath, true);
                 rapi.Disconnect();
                 return true;

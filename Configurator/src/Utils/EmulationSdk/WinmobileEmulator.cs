@@ -81,8 +81,12 @@ namespace Configurator.Utils.EmulationSdk
                 catch { }
 
                 // The killer is started before the configuration is replaced so the running app
-                // releases the file.
+                // releases the file; its marker file tells that it has done so. RunSolvoRia
+                // removes the marker.
                 RunApp(ProcessKillerStartUri, "aplbrs.exe", TmpFile, false);
+                var now = DateTime.Now;
+                while (!rapi.DeviceFileExists(TmpFile) && (DateTime.Now - now).TotalSeconds < 30)
+                    Application.DoEvents();
                 rapi.CopyFileToDevice(pathToAssembly, destinationPath, true);
                 rapi.Disconnect();
                 return true;

@@ -54,12 +54,18 @@ namespace Configurator.UI.Utils.L9Structures
 		static void ConfigurationDocument_BeforeCurrentConfigurationChanged(object sender, EventArgs e)
 		{
 			lock (_updatesQueueSync)
+			{
+				// A dropped update counts as done, so no reader waits for it.
+				_updatesQueue.ForEach(info => info.Updater._updated = true);
 				_updatesQueue.Clear();
+			}
 		}
 
 		public static void Stop()
 		{
 			_stopped = true;
+			lock (_updatesQueueSync)
+				_updatesQueue.ForEach(info => info.Updater._updated = true);
 			_taskAdded.Set();
 		}
 		
@@ -120,7 +126,7 @@ namespace Configurator.UI.Utils.L9Structures
     	public bool Updated { get { return _updated; } }
 		private readonly IL9Construction _parentConstruction;
         private List<IL9Construction> _constructions;
-    	private bool _updated;
+    	private volatile bool _updated;
 		private readonly object _constructionsSync = new object();
 
 		public L9ConstructionsUpdater(IL9Construction parentConstruction)
