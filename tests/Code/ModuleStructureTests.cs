@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using Configurator;
 using Configurator.Configuration;
 using Configurator.UI.Utils.L9Structures;
@@ -105,7 +104,9 @@ namespace Tests.Code
                     added = module.Functions.ElementAt(1);
                     ConfigurationDocument.Current = null;
                 }
-                Assert.True(Task.Run(() => added.NestedConstructions.Count()).Wait(5000));
+                var reader = new Thread(() => added.NestedConstructions.Count()) { IsBackground = true };
+                reader.Start();
+                Assert.True(reader.Join(5000));
             }
             finally
             {
