@@ -55,8 +55,7 @@ namespace Configurator.UI.Utils.L9Structures
 		{
 			lock (_updatesQueueSync)
 			{
-				// A dropped update counts as done, so no reader waits for it.
-				_updatesQueue.ForEach(info => info.Updater._updated = true);
+				MarkQueuedUpdatesDone();
 				_updatesQueue.Clear();
 			}
 		}
@@ -65,8 +64,17 @@ namespace Configurator.UI.Utils.L9Structures
 		{
 			_stopped = true;
 			lock (_updatesQueueSync)
-				_updatesQueue.ForEach(info => info.Updater._updated = true);
+				MarkQueuedUpdatesDone();
 			_taskAdded.Set();
+		}
+
+		/// <summary>
+		/// An update that will never run counts as done, so no reader waits for it. Called under
+		/// the queue's lock.
+		/// </summary>
+		private static void MarkQueuedUpdatesDone()
+		{
+			_updatesQueue.ForEach(info => info.Updater._updated = true);
 		}
 		
 		/// <summary>
